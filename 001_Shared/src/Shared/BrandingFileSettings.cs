@@ -1,0 +1,18 @@
+using CustomSerializer;
+
+namespace Shared
+{
+    class BrandingFileSettings : FileSettingsSerializer
+    {
+        public string ApplicationName = "";
+        public string PartNumber = "";
+        public string ApplicationIcon = "";
+        public string AppDataDir = "";
+
+        public BrandingFileSettings()
+            : base("appcfg")
+        {
+
+        }
+    }
+}

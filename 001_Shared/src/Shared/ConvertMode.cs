@@ -1,0 +1,8 @@
+namespace Shared
+{
+    public enum ConvertMode
+    {
+        PCMToGSM = 0,
+        GSMToPCM = 1,
+    }
+}

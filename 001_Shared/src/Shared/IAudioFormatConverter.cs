@@ -1,0 +1,9 @@
+using System;
+
+namespace Shared
+{
+    public interface IAudioFormatConverter : IDisposable
+    {
+        byte[] ConvertData(byte[] data);
+    }
+}

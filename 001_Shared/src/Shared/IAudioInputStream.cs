@@ -1,0 +1,11 @@
+using System;
+
+namespace Shared
+{
+    public interface IAudioInputStream : IDisposable
+    {
+        event Action<byte[]> OnData;
+        void Start();
+        void Stop();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Shared
+{
+    public interface IFileWriter : IDisposable
+    {
+        void Write(byte[] data);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Shared
+{
+    public interface IInputAudioDevice
+    {
+        IAudioInputStream CreateInputStream(AudioFormat format, TimeSpan bufferLen);
+    }
+}

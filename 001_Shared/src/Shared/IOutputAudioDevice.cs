@@ -1,0 +1,7 @@
+namespace Shared
+{
+    public interface IOutputAudioDevice
+    {
+        IAudioOutputStream CreateOutputStream(AudioFormat format);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Shared
+{
+    public interface IPrecisionTimer
+    {
+        event EventHandler PrecisionElapsed;
+        void Start();
+        void Stop();
+        void Dispose();
+    }
+}

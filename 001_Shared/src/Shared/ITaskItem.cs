@@ -1,0 +1,8 @@
+namespace Shared
+{
+    public interface ITaskItem
+    {
+        void Cancel();
+        void AsyncProcessTask();
+    }
+}

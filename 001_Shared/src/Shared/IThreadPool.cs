@@ -1,0 +1,9 @@
+using System;
+
+namespace Shared
+{
+    public interface IThreadPool : IDisposable
+    {
+        void QueueUserWorkItem(ITaskItem taskItem, Action<TaskResult> taskFinishedCallback);
+    }
+}

@@ -1,0 +1,4 @@
+namespace Shared
+{
+    public delegate void OnItemExpireDel<K, V>(K key, V value, ref bool remove);
+}

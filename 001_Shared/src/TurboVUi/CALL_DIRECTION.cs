@@ -1,0 +1,11 @@
+namespace TurboVUi
+{
+    public enum CALL_DIRECTION
+    {
+        NONE,
+        TX,
+        RX,
+        TX_HANG,
+        RX_HANG,
+    }
+}

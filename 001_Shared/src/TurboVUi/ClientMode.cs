@@ -1,0 +1,8 @@
+namespace TurboVUi
+{
+    public enum ClientMode
+    {
+        Normal = 0,
+        IOSVoipOnly = 1,
+    }
+}

@@ -1,0 +1,8 @@
+namespace TurboVUi
+{
+    public enum ProtocolVersion : int
+    {
+        CustomSerializer = 0,
+        Protobuf,
+    }
+}

@@ -1,0 +1,8 @@
+namespace TurboVUi {
+	public enum TxCallAlertStatusEnum {
+		[StringValue("SUCCESS")]
+		Success,
+		[StringValue("FAILED")]
+		Failed
+	}
+}

@@ -1,0 +1,3 @@
+namespace TurboVUiAudioLib {
+	public delegate void OnInvokeDel();
+}

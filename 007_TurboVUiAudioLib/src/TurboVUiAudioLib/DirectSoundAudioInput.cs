@@ -1,0 +1,65 @@
+using SlimDirectSoundAudio;
+using SlimDX.Multimedia;
+using System;
+using Shared;
+using SlimDX.DirectSound;
+
+namespace TurboVUiAudioLib {
+    public class DirectSoundInputDevice: IInputAudioDevice {
+        public DeviceInfo Device;
+
+        public DirectSoundInputDevice(DeviceInfo dev) {
+            if (dev == null) {
+                throw new ArgumentNullException("dev");
+            }
+            Device = dev;
+        }
+
+        public IAudioInputStream CreateInputStream(AudioFormat format, TimeSpan bufferLen) {
+            return new DirectSoundInputStream(Device, format, bufferLen);
+        }
+    }
+
+    public class DirectSoundInputStream : IAudioInputStream {
+        private DSRecorder waveInRecorder;
+        public event Action<byte[]> OnData;
+        
+        public DirectSoundInputStream(DeviceInfo dev, AudioFormat format, TimeSpan bufferLen) {
+            WaveFormat waveFormat = new WaveFormat();
+            waveFormat.FormatTag = format.FormatTag;
+            waveFormat.SamplesPerSecond = format.SampleRate;
+            waveFormat.BitsPerSample = format.BitsPerSample;
+            waveFormat.Channels = 1;
+            waveFormat.BlockAlignment = format.BlockAlignment;
+            waveFormat.AverageBytesPerSecond = format.AverageBytesPerSecond;
+
+            waveInRecorder = new DSRecorder(dev.DirectSoundId, waveFormat, 3, bufferLen, 
+                ThreadPoolNotificationManager.Instance);
+           
+            waveInRecorder.OnRecordData += new OnRecordDataDel(WaveInRecorder_OnRecordData);
+        }
+
+        public void Start() {
+            waveInRecorder.Start();
+        }
+
+        void WaveInRecorder_OnRecordData(byte[] data) {
+            if (OnData != null) {
+                OnData(data);
+            }
+        }
+
+        public void Dispose() {
+            Stop();  // must stop first
+            if (waveInRecorder != null) {
+                waveInRecorder.OnRecordData -= new OnRecordDataDel(WaveInRecorder_OnRecordData);
+                waveInRecorder.Dispose();
+                waveInRecorder = null;
+            }
+        }
+
+        public void Stop() {
+            waveInRecorder.Stop();
+        }
+    }
+}
