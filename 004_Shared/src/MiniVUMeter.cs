@@ -1,7 +1,7 @@
 /*
- * Draws a vertical bar level meter from audio that callers feed in. Samples go into a CalculateDb2
- * instance created by the SampleRate setter. A timer polls its AverageGraph and invalidates the
- * control only when that value changes, and painting reads AverageDb to decide which bars are lit.
+ * Draws a vertical bar level meter from audio that callers feed in. Samples go into a CalculateAudioLevel
+ * instance created by the SampleRate setter. A timer polls its GetAverageGraph and invalidates the
+ * control only when that value changes, and painting reads GetAverageDb to decide which bars are lit.
  * While CalculateDB is null, every entry point returns early.
  */
 using System;
@@ -39,7 +39,7 @@ namespace Shared {
 
         #region props     
 
-        private TurboVUi.CalculateDb2 CalculateDB;
+        private TurboVUi.CalculateAudioLevel CalculateDB;
 
         #endregion
 
@@ -62,7 +62,7 @@ namespace Shared {
                             // The previous instance is disposed before it is replaced.
                             CalculateDB.Dispose();
                         }
-                        CalculateDB = new TurboVUi.CalculateDb2(sampleRate, 20, 10);
+                        CalculateDB = new TurboVUi.CalculateAudioLevel(sampleRate, 20, 10);
                     }
                 }
             }
@@ -86,13 +86,13 @@ namespace Shared {
                     // scale the 16-bit sample down to 8 bits, halve it to avoid clipping and shift it to unsigned (128 is silence)
                     mData[p] = (byte)((sData[p] / 256) / 2 + 128);
                 }
-                CalculateDB.WriteAudioData(mData);
+                CalculateDB.WriteData(mData);
             }
         }
 
         private void voiceRecorder_OnRecordNewData(object sender, TurboVUi.AudioID aid, byte[] data, int pNum) {
             if (CalculateDB != null) {
-                CalculateDB.WriteAudioData(data);
+                CalculateDB.WriteData(data);
             }
         }
         /// <summary>
@@ -101,7 +101,7 @@ namespace Shared {
         byte lastVal;
         void updateTimer_Tick(object sender, EventArgs e) {
             if (CalculateDB != null) {
-                byte newLastVal = CalculateDB.AverageGraph;
+                byte newLastVal = CalculateDB.GetAverageGraph();
                 if (lastVal != newLastVal) {
                     lastVal = newLastVal;
                     this.Invalidate();
@@ -135,7 +135,7 @@ namespace Shared {
                 Color leadingBarColor;
                 // A bar is lit when its level is below the average: green below -5.5 dB, yellow
                 // from -5.5 dB up to -3 dB, and red from -3 dB upward.
-                if (db < CalculateDB.AverageDb) {
+                if (db < CalculateDB.GetAverageDb()) {
                     leadingBarColor = Color.FromArgb(200, Color.Green);
                     if (db >= MaxGreenDb) {
                         leadingBarColor = Color.FromArgb(200, Color.Yellow);

@@ -35,9 +35,10 @@ namespace TurboVUi
         const float dbSpan = 26;
         const float stepsPerDb = 9.846154f;
 
-        public CalculateAudioLevel()
+        public CalculateAudioLevel(int sampleRate, int animationRate, int skiprate)
         {
-            sampleRate = GlobalAudioSettings.AudioSettings.SamplesPerSecond;
+            this.sampleRate = sampleRate;
+            this.skiprate = skiprate;
             samplesPerBlock = sampleRate / animationRate;
             stream = new CircularBuffer(sampleRate * 2); //2 full seconds of data.
             CalculateDBLookup();

@@ -12,6 +12,17 @@ namespace TurboVUi
 
         MSGSM610,
         GZIP,
-        OpenGSM
+        OpenGSM,
+        OPUS
+    }
+
+    [System.Serializable]
+    public class NetworkInfo
+    {
+    }
+
+    [System.Serializable]
+    public class RadioNetworkInfo
+    {
     }
 }

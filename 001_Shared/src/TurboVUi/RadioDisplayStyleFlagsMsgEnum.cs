@@ -13,6 +13,7 @@ namespace TurboVUi
     [Flags]
     public enum RadioDisplayStyleFlagsMsgEnum
     {
+        None = 0x00,
         Bold = 0x01,
         UnderLine = 0x02,
         Invert = 0x04

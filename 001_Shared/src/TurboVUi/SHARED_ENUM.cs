@@ -6,7 +6,8 @@ namespace TurboVUi
     {
         UKNOWN,
         DIGITAL,
-        ANALOG
+        ANALOG,
+        DIGITALANDANALOG
     }
 
     public enum LOCATION_RESULT_CODE : int
@@ -107,6 +108,7 @@ namespace TurboVUi
         TURBOVUI_SOLO = 0x00,
         TURBOVUI_DISPATCH,
         GATEWAY_PATCH,
+        LIC_CLOCKED,
     }
     public enum LOGIN_REPLY : byte
     {
@@ -151,6 +153,7 @@ namespace TurboVUi
         SUCCESS = 0,
         FAILURE,
         OLD_PASSWORDS_DONT_MATCH,
+        TIMEOUT,
     }
     public enum ImportSettingGroup
     {

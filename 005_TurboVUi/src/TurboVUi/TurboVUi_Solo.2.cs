@@ -15,7 +15,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using TurboVUi_Client;
 using TurboVUiAudioLib;
 using SelvoRix;
 
@@ -74,8 +73,13 @@ namespace TurboVUi
 
             this.setFormFont();
         }
+        /// <summary>
+        /// Runs on the UI thread, so the client's threads may call it.
+        /// </summary>
         private void MakeVisible()
         {
+            UIHandler.Instance.Invoke(new MethodInvoker(() =>
+            {
             if (!this.Visible)
             {
                 Show();
@@ -90,7 +94,7 @@ namespace TurboVUi
                 this.TopMost = true;
                 this.TopMost = orig;
             }
-            
+            }));
         }
         private void UpdateCallAlertControls()
         {
@@ -99,7 +103,7 @@ namespace TurboVUi
             bool isDigital = (client.ChannelType == CHANNEL_TYPE.DIGITAL) || (client.ChannelType == CHANNEL_TYPE.UKNOWN);
             bool isIdle = client.CallDirection == CALL_DIRECTION.NONE;
 
-            SelvoRix.User selectedUser = userComboBox.SelectedUser;
+            User selectedUser = userComboBox.SelectedUser;
             // A selected entry with id 0, a group, or a user whose isMototrboRadio flag is false
             // leaves the alert button disabled.
             bool userSelected = (selectedUser.id != 0) && (selectedUser.isMototrboRadio) && (!selectedUser.isGroup);
@@ -123,7 +127,6 @@ namespace TurboVUi
         }
 
         private delegate void ShowConnectionDialogDel(bool reconnect);
-        private delegate void PushButtonDel(Control ctrl, MouseEventArgs me);
         private delegate void MouseEventDel(Object sender, MouseEventArgs e);
     }
 }

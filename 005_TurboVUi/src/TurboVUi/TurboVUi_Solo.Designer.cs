@@ -1262,5 +1262,83 @@ namespace TurboVUi
 
         }
         #endregion
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.ContextMenuStrip HotkeyMenu;
+        private System.Windows.Forms.ToolStripMenuItem setHotkeyToolStripMenuItem;
+        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private System.Windows.Forms.PictureBox SignalStrength;
+        private System.Windows.Forms.ImageList SignalStrengthImageList;
+        private System.Windows.Forms.Timer GUIUpdateTimer;
+        private System.Windows.Forms.ContextMenuStrip SysTrayMenu;
+        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
+        private System.Windows.Forms.ContextMenuStrip MenuChoices;
+        private System.Windows.Forms.ToolTip IndicatorToolTip;
+        private ComponentFactory.Krypton.Toolkit.KryptonLabel timeLabel;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem connectToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem quitToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem radioToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem monitorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem scanToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem powerToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem lowToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem hightToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripMenuItem restartRadioToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem emergencyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem channelToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem activeClientsToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem textMessagingToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem eventHistoryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem browseHistoryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem settingsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem changePasswordToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem clientConfigToolStripMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
+        private System.Windows.Forms.ToolStripMenuItem gatewayConfigToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem updateLicenseToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem technicalSupportToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem showConsoleToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem logsToolStripMenuItem;
+        private System.Windows.Forms.MenuStrip menuStrip;
+        private System.Windows.Forms.ToolStripMenuItem emergencyToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem chan1ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem chan2ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem chan3ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem chan4ToolStripMenuItem;
+        private ComponentFactory.Krypton.Toolkit.KryptonPanel kryptonPanel1;
+        private System.Windows.Forms.TableLayoutPanel mainTableLayout;
+        private System.Windows.Forms.TableLayoutPanel pttTableLayout;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton pttButton;
+        private ComponentFactory.Krypton.Toolkit.KryptonPalette kryptonPalette;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton callAlertButton;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton intercomButton;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton replayButton;
+        private Shared.MiniVUMeter micVUMeter;
+        private ComponentFactory.Krypton.Toolkit.KryptonPanel statusPanel;
+        private ComponentFactory.Krypton.Toolkit.KryptonLabel statusLabel;
+        private ComponentFactory.Krypton.Toolkit.KryptonManager kryptonManager;
+        private TurboVUi_User_Combobox userComboBox;
+        private TurboVUi.RadioControl.RadioControl radioControl;
+        private VolumeCtrl speakerVolume;
+        private MicVolumeCtrlWrapper micVolume;
     }
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using Shared;
-using TurboVUi_Client;
 using System.Threading;
 using SelvoRix;
 using HotkeyLib;
@@ -139,22 +138,6 @@ namespace TurboVUi
             }
         }
 
-        /// <summary>
-        /// Showing, restoring and pumping messages all happen on the UI thread before the sound
-        /// starts.
-        /// </summary>
-        private void MakeVisible()
-        {
-            UIHandler.Instance.Invoke(new MethodInvoker(() =>
-            {
-                Show();
-                WindowState = FormWindowState.Normal;
-                Application.DoEvents();
-                Thread.Sleep(100);
-                TurboVUi_Sounds.StartSound(TurboVUi_Sounds.SoundType.ERROR);
-            }));
-        }
-
         void item_OnMenuSelectZoneChannel(ushort zone, ushort chan)
         {
             client.SelectZoneChannel(zone,chan);
@@ -178,8 +161,8 @@ namespace TurboVUi
                 if (l.Style.Align == TextAlign.Center) { newDispLine.Align = TextDisplayAlign.Center; }
 
                 // Flags is a bit mask, so bold and inverted can both be set on one line.
-                newDispLine.Bold = ((int)(l.Style.Flags & TextStyleFlags.Bold)) > 0;
-                newDispLine.Inverted = ((int)(l.Style.Flags & TextStyleFlags.Inverted)) > 0;
+                newDispLine.Bold = ((int)(l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Bold)) > 0;
+                newDispLine.Inverted = ((int)(l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Invert)) > 0;
 
                 dispLines.Add(newDispLine);
             }
@@ -187,6 +170,7 @@ namespace TurboVUi
             // The lines are converted off the UI thread, and only the finished array crosses over.
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
                 { 
+                    this.radioControl.Display.DisplayText = dispLines.ToArray();
                     this.recentHistoryForm.UpdateRadioDisplay(dispLines.ToArray());
                 }));
         }
@@ -373,7 +357,7 @@ namespace TurboVUi
             StopAllSounds();
 		    if(e.Button == MouseButtons.Left)
 			{
-                Task.Run(() => TurboVUi_Sounds.PlayKey());
+                System.Threading.Tasks.Task.Run(() => TurboVUi_Sounds.PlayKey());
                 leftMouseDown = true;
                 // Analog channels always transmit to the unknown id. Only digital channels use the
                 // user picked in the combo box.
@@ -390,7 +374,7 @@ namespace TurboVUi
                         // call.
                         ulong id = 0;
                         ulong.TryParse(userComboBox.Text, out id);
-                        toUser = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.INDIVIDUAL_XNL, id, "");
+                        toUser = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, id, "");
                     }
                 }
 
@@ -437,7 +421,7 @@ namespace TurboVUi
             StopAllSounds();
             if (e.Button == MouseButtons.Left)
             {
-                Task.Run(() => TurboVUi_Sounds.PlayKey());
+                System.Threading.Tasks.Task.Run(() => TurboVUi_Sounds.PlayKey());
                 RadioTransmit.Transmit(AUDIO_DIRECTION.INTERCOM, User.CreateUnknownId(), null);
                 SetButtonColor(intercomButton, Color.Red, Color.DarkRed);
             }

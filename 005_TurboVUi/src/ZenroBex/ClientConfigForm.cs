@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using ClientSettingsLib;
 
-namespace ZenroBex
+namespace TurboVUi
 {
     public partial class ClientConfigForm : Shared.BrandedForm
     {
@@ -224,7 +224,7 @@ namespace ZenroBex
                 // Edits go into this device's entry in tempDeviceSetting, matched by vendor and
                 // product id. If no entry matches, nothing is stored. currentDeviceMatcher is read
                 // here without a null check, unlike in getCurrentDevice.
-                MicrophoneDeviceSoloSettings setting = tempDeviceSetting.Where(bi => bi.VendorId == currentDeviceMatcher.DeviceVid && bi.ProductId == currentDeviceMatcher.DevicePid).FirstOrDefault();
+                MicrophoneDeviceSoloSettings setting = tempDeviceSetting.Where(bi => bi.Vid == currentDeviceMatcher.DeviceVid && bi.Pid == currentDeviceMatcher.DevicePid).FirstOrDefault();
 
                 if (setting != null)
                 {

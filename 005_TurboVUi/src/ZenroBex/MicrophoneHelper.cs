@@ -11,7 +11,6 @@
 using ClientSettingsLib;
 using ComponentFactory.Krypton.Toolkit;
 using NAudio.CoreAudioApi;
-using SharedWinForms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -19,12 +18,11 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using ZenroBexAudioLib;
+using TurboVUiAudioLib;
 using SelvoRix;
-using ZenroBexModels;
 using WaveLib;
 
-namespace ZenroBex
+namespace TurboVUi
 {
     /// <summary>
     /// Stateless helper whose methods are chained by GetExistingMicrophoneDevicesList and

@@ -1,7 +1,7 @@
 /*
  * Sets up a log folder under the machine-wide application data directory, runs a splash screen on
  * a thread of its own, and parses command-line switches into a CommandLineArgs object before
- * running the ZenroBex_Solo main form on the calling thread. Network availability and address
+ * running the TurboVUi_Solo main form on the calling thread. Network availability and address
  * events are hooked so that changes get logged, and a lock guards the comparison against the last
  * recorded settings. LogAppSettingsAndNetwork writes a banner with the version text and the first
  * active adapter's details at startup and again from a daily timer that re-arms itself. Errors
@@ -17,9 +17,8 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using ZenroBex_Client;
 
-namespace ZenroBex
+namespace TurboVUi
 {
     static class Program
     {
@@ -65,7 +64,7 @@ namespace ZenroBex
             // such as the timer callback, are not routed here.
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
 
-            appData = string.Format("ObleRo Solo ({0}.{1}.{2})", ZenroBex_Gateway_Client.MajorVersion, ZenroBex_Gateway_Client.MinorVersion, ZenroBex_Gateway_Client.BuildVersion);
+            appData = string.Format("ObleRo Solo ({0}.{1}.{2})", TurboVUi_Gateway_Client.MajorVersion, TurboVUi_Gateway_Client.MinorVersion, TurboVUi_Gateway_Client.BuildVersion);
             splashScreen = new SplashScreen(appData);
             // The splash screen gets its own message loop through StartForm, so it stays
             // responsive while arguments are parsed and the main form is built; as a foreground
@@ -99,7 +98,7 @@ namespace ZenroBex
                 }
             }
 
-            ZenroBex_Client_Helper helper = new ZenroBex_Client_Helper();
+            TurboVUi_Client_Helper helper = new TurboVUi_Client_Helper();
 
             NetworkChange.NetworkAvailabilityChanged += new NetworkAvailabilityChangedEventHandler(NetworkChange_NetworkAvailabilityChanged);
             NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(NetworkChange_NetworkAddressChanged);
@@ -112,7 +111,7 @@ namespace ZenroBex
 
             try
             {
-                Form mainForm = new ZenroBex_Solo(cmdLineArgs, splashScreen);
+                Form mainForm = new TurboVUi_Solo(cmdLineArgs, splashScreen);
                 // Blocks until the main form closes; an exception escaping the form's construction
                 // or loop is logged rather than rethrown.
                 Application.Run(mainForm);

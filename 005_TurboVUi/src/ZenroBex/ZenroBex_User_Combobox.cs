@@ -3,12 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using DispatchCore.UserManager;
 
-namespace ZenroBex
+namespace TurboVUi
 {
 	/// <summary>
 	/// Summary description for ZenroBex User Combobox.
 	/// </summary>
-	public class ZenroBex_User_Combobox : ComboBox
+	public class TurboVUi_User_Combobox : ComboBox
 	{
 		private bool showClients;
 		private bool showOfflineRadios;
@@ -21,7 +21,7 @@ namespace ZenroBex
 
 		private DispatchSubscriberList subscriberList;
 		
-		public ZenroBex_User_Combobox()
+		public TurboVUi_User_Combobox()
 		{
 			showClients = true;
 			showOfflineRadios = true;
@@ -38,7 +38,7 @@ namespace ZenroBex
 			catch { }
 			
 
-			imageList = ZenroBex_Client_Helper.GetUserImageList();
+			imageList = TurboVUi_Client_Helper.GetUserImageList();
 			this.Sorted = false;
 			this.DrawMode = DrawMode.OwnerDrawFixed;
 			// Each row is exactly one icon high, so the icon fills the row.
@@ -339,7 +339,7 @@ namespace ZenroBex
                     if (this.Items[ea.Index] is ComboBoxItem)
                     {
                         ComboBoxItem comboBoxUserItem = this.Items[ea.Index] as ComboBoxItem;
-                        int imageIndex = ZenroBex_Client_Helper.GetImageIndexFromUser(comboBoxUserItem.User, comboBoxUserItem.IsAvailable);
+                        int imageIndex = TurboVUi_Client_Helper.GetImageIndexFromUser(comboBoxUserItem.User, comboBoxUserItem.IsAvailable);
                         this.imageList.Draw(ea.Graphics, bounds.Left, bounds.Top, imageIndex);
                         // Unavailable users are drawn in grey. The default entry always counts as
                         // available.

@@ -172,6 +172,9 @@ namespace TurboVUi
 
       public ushort Channel;
       public ushort Zone;
+      public bool ScanState { get; private set; }
+      public bool MonitorState { get; private set; }
+      public bool EmergencyState { get; private set; }
       private CALL_DIRECTION callDirection;
       /// <summary>
       /// Sent in every AudioStreamBeginMsg this client sends.
@@ -264,7 +267,7 @@ namespace TurboVUi
       /// audio manager, so incoming audio is not played.
       /// </summary>
       public TurboVUi_Gateway_Client(TurboVUiEndPoint host, ulong patchId, ISystem system, IAudio audio)
-         : this(LICENSE_TYPE.LIC_PATCH, host, "Patch", "", system, audio, null)
+         : this(LICENSE_TYPE.GATEWAY_PATCH, host, "Patch", "", system, audio, null)
       {
          loginPatchId = patchId;
       }
@@ -417,7 +420,7 @@ namespace TurboVUi
          {
             // This writes through the private LoginReply setter, which raises OnLoginReplyChange
             // before the request is sent.
-            LoginReply.response = LOGIN_REPLY.WAITING;
+            LoginReply.response = LOGIN_REPLY.NO_RESPONSE;
             // The variable names are swapped relative to their values. The login request gets the
             // user name in its machine-name slot and the machine name in its user-name slot.
             string MachineName = Environment.UserName;
@@ -426,7 +429,7 @@ namespace TurboVUi
             logReq.receiveAudioCompression = AudioFormatCompression;
             logReq.patchId = loginPatchId;
             logReq.lastUserLogin = User;
-            logReq.clientProtocolVersion = ProtocolVersion.RP_PROTO_JSON;
+            logReq.clientProtocolVersion = ProtocolVersion.Protobuf;
             
             // The shared static license id wins when set. The per-instance id is used only when
             // the static one is empty, and an empty string is sent when both are empty.
@@ -457,10 +460,10 @@ namespace TurboVUi
       public bool IsConnected()
       {
          bool ret = false;
-         // Connected means the socket is up and the login reply is ACCEPTED or PATCHING. WAITING,
-         // NONE and rejected replies count as not connected.
+         // Connected means the socket is up and the login reply is SUCCESS or SUCCESS_TRIAL. NO_RESPONSE,
+         // NO_CONNECTION and rejected replies count as not connected.
          if (socket != null)
-            ret = (socket.IsConnected() && (loginReply.response == LOGIN_REPLY.ACCEPTED || loginReply.response == LOGIN_REPLY.PATCHING));
+            ret = (socket.IsConnected() && (loginReply.response == LOGIN_REPLY.SUCCESS || loginReply.response == LOGIN_REPLY.SUCCESS_TRIAL));
          return ret;
       }
 
@@ -472,7 +475,7 @@ namespace TurboVUi
       private void ResetState()
       {
          loginReply = new LoginReply();
-         loginReply.response = LOGIN_REPLY.NONE;
+         loginReply.response = LOGIN_REPLY.NO_CONNECTION;
          // set all states to default
          sendAudioState = SENDAUDIOSTATE.IDLE;
          lastBottomDisplay = DateTime.MinValue;
@@ -523,9 +526,9 @@ namespace TurboVUi
             }
          }
 
-         // When the server reports the JSON protocol version, the connection is switched to the
+         // When the server reports the protobuf protocol version, the connection is switched to the
          // flag the socket library calls UseProtobufProtocol.
-         if (msg.serverProtocolVersion == ProtocolVersion.RP_PROTO_JSON)
+         if (msg.serverProtocolVersion == ProtocolVersion.Protobuf)
          {
             sockconn.UseProtobufProtocol = true;
          }
@@ -742,12 +745,12 @@ namespace TurboVUi
             lock (ZonesLock)
             {
                // Zone and channel numbers are 1-based positions into Zones and its channels. Zero
-               // or any number out of range gives CHANNEL_TYPE.NONE.
+               // or any number out of range gives CHANNEL_TYPE.UKNOWN.
                int zId = Zone - 1;
                int cId = Channel - 1;
                if (Zones != null && zId >= 0 && zId < Zones.Length && Zones[zId].channels != null && cId >= 0 && cId < Zones[zId].channels.Length)
                   return Zones[zId].channels[cId].type;
-               return CHANNEL_TYPE.NONE;
+               return CHANNEL_TYPE.UKNOWN;
             }
          }
       }
@@ -1235,7 +1238,7 @@ namespace TurboVUi
          {
             // The fake reply has success false, so a transmit still WAITING becomes IDLE and the
             // failure callbacks run. The null socket and args are never read by the handler.
-            this.RECV_RequestToSendAudioReply(null, new RequestToSendAudioReplyMsg(false, 0, (AUDIO_DIRECTION)AUDIO_TYPE.NULL_AUDIO_TYPE, User.CreateUnknownId(), new AudioID()), null);
+            this.RECV_RequestToSendAudioReply(null, new RequestToSendAudioReplyMsg(false, 0, default(AUDIO_DIRECTION), User.CreateUnknownId(), new AudioID()), null);
          }
       }
 
@@ -1270,7 +1273,7 @@ namespace TurboVUi
          // between the unlock and this check.
          if (sendAudioState == SENDAUDIOSTATE.TRANSFERRING)
          {
-            var ast = msg.audioDir == AUDIO_DIRECTION.PRIVATE_CALL ? AudioStreamType.PRIVATE : Shared.AudioStreamType.GROUP;
+            var ast = msg.audioDir == AUDIO_DIRECTION.INTERCOM ? AudioStreamType.INTERCOM : AudioStreamType.TX;
             var audioFormat =
                   new PCMAudioFormat((ushort)GlobalAudioSettings.AudioSettings.SamplesPerSecond,
                   (ushort)GlobalAudioSettings.AudioSettings.BitsPerSample,
@@ -1323,10 +1326,10 @@ namespace TurboVUi
       }
       private void RECV_HistoryAudioFileStateChangeMsg(SocketConnection sockconn, HistoryAudioFileStateChangeMsg msg, ReceiveMessageData<HistoryAudioFileStateChangeMsg> args)
       {
-         isAudioHistoryEventPlaying = msg.state == FILESTREAMERSTATE.PLAYING;
+         isAudioHistoryEventPlaying = msg.state == FILESTREAMERSTATE.STREAMING;
          audioHistoryEventPos = msg.pos;
 
-         if (msg.state == FILESTREAMERSTATE.PLAYING)
+         if (msg.state == FILESTREAMERSTATE.STREAMING)
          {
             // History playback is registered with cross-mute id 0 and no sender, unlike live
             // streams, which pass the sender's id.
@@ -1377,7 +1380,7 @@ namespace TurboVUi
             {
                // The stream is registered before OnRxAudioStreamBegin, so handlers can already
                // look up its format.
-               var pd = AudioManager.BeginAudio(msg.aid, msg.audioFormat, true, this, msg.crossMuteId, msg.fromUser.id, msg.fromUser.isClient);
+               var pd = AudioManager.BeginAudio(msg.aid, msg.audioFormat, true, this, msg.crossMuteId, (uint)msg.fromUser.id, msg.fromUser.isClient);
                pd.fromUser = msg.fromUser;
                pd.toUser = msg.toUser;
                if (OnRxAudioStreamBegin != null)
@@ -1437,32 +1440,32 @@ namespace TurboVUi
          // ResetState on the next connect or disconnect.
          if(useDisplayMsgType == UseDisplayMsgType.Version1)
          {
-            if (msg.region == DISPLAY_REGION.TOP)
+            if (msg.region == DISPLAY_REGION.PRIMARY)
             {
                TopDisplay = msg;
                lastTopDisplay = msg.timestamp;
             }
-            else if (msg.region == DISPLAY_REGION.BOTTOM)
+            else if (msg.region == DISPLAY_REGION.SECONDARY)
             {
                BottomDisplay = msg;
                lastBottomDisplay = msg.timestamp;
             }
 
-            TextSize textSize = TextSize.Normal;
+            TextSize textSize = TextSize.Medium;
             TextAlign textAlign = TextAlign.Left;
             RadioDisplayStyleFlagsMsgEnum flags = RadioDisplayStyleFlagsMsgEnum.None;
             if (msg.FontBold)
                flags |= RadioDisplayStyleFlagsMsgEnum.Bold;
 
             if (msg.Inverted)
-               flags |= RadioDisplayStyleFlagsMsgEnum.Inverted;
+               flags |= RadioDisplayStyleFlagsMsgEnum.Invert;
 
             // Setup new text style from msg
             if (msg.FontSize == TextSize.Small)
                textSize = TextSize.Small;
 
-            if (msg.FontSize == TextSize.Normal)
-               textSize = TextSize.Normal;
+            if (msg.FontSize == TextSize.Medium)
+               textSize = TextSize.Medium;
 
             if (msg.FontSize == TextSize.Large)
                textSize = TextSize.Large;
@@ -1478,7 +1481,7 @@ namespace TurboVUi
 
             // A TOP or BOTH message starts a new screen. A BOTTOM message keeps the top line and
             // drops the BOTH placeholder stored under key 0.
-            if (msg.region == DISPLAY_REGION.BOTH || msg.region == DISPLAY_REGION.TOP)
+            if (msg.region == DISPLAY_REGION.OVERLAY || msg.region == DISPLAY_REGION.PRIMARY)
             {
                displayHash.Clear();
             }
@@ -1491,7 +1494,7 @@ namespace TurboVUi
 
             // The display is raised only on BOTTOM or BOTH, so a TOP line waits for its bottom
             // line. Lines are ordered by region value.
-            if (msg.region == DISPLAY_REGION.BOTH || msg.region == DISPLAY_REGION.BOTTOM)
+            if (msg.region == DISPLAY_REGION.OVERLAY || msg.region == DISPLAY_REGION.SECONDARY)
             {
                var lines = displayHash.OrderBy(d => d.Key).Select(d => d.Value).ToArray();
                if (OnDisplayChange != null)
@@ -1661,11 +1664,13 @@ namespace TurboVUi
 
       private void RECV_ScanStateMsg(SocketConnection sockconn, ScanStateMsg msg, ReceiveMessageData<ScanStateMsg> args)
       {
+         ScanState = msg.enabled;
          if (OnScanStateChange != null)
             OnScanStateChange(msg.enabled);
       }
       private void RECV_MonitorStateMsg(SocketConnection sockconn, MonitorStateMsg msg, ReceiveMessageData<MonitorStateMsg> args)
       {
+         MonitorState = msg.enabled;
          if (OnMonitorStateChange != null)
             OnMonitorStateChange(msg.enabled);
       }
@@ -1803,6 +1808,7 @@ namespace TurboVUi
 
       private void RECV_EmergencyStateMsg(SocketConnection sockconn, EmergencyStateMsg msg, ReceiveMessageData<EmergencyStateMsg> args)
       {
+         EmergencyState = msg.enabled;
          if (OnEmergencyStateChange != null)
             OnEmergencyStateChange(msg.enabled);
       }

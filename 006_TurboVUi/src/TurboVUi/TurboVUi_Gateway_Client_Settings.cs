@@ -49,7 +49,7 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// True only for a ServerReplyMsg carrying OK. Any other reply type, or no reply at all,
+        /// True only for a ServerReplyMsg carrying SUCCESS. Any other reply type, or no reply at all,
         /// gives false.
         /// </summary>
         public bool SetLicenseKey(string key)
@@ -57,7 +57,7 @@ namespace TurboVUi
             object obj = socket.SendObjectToServerWait(new ConfigLicenseKeyMsg(key));
             if (obj != null && obj is ServerReplyMsg)
             {
-                return ((ServerReplyMsg)obj).reply == SERVER_REPLY.OK;
+                return ((ServerReplyMsg)obj).reply == SERVER_REPLY.SUCCESS;
             }
             return false;
         }
@@ -77,7 +77,7 @@ namespace TurboVUi
         }
 
         /// <summary>
-        /// Fetches the current settings first. If that fetch fails, nothing is sent and RX is
+        /// Fetches the current settings first. If that fetch fails, nothing is sent and FAILURE is
         /// returned.
         /// </summary>
         public GatewaySettingsReplyEnum SetGatewaySettings(SetGatewaySettingsMsg settings)
@@ -106,9 +106,9 @@ namespace TurboVUi
                     return ((GatewaySettingsReplyMsg)resp).response;
                 }
             }
-            // RX is returned both when the current settings could not be read and when the update
+            // FAILURE is returned both when the current settings could not be read and when the update
             // reply is missing or of another type.
-            return GatewaySettingsReplyEnum.RX;
+            return GatewaySettingsReplyEnum.FAILURE;
         }
     }
 }

@@ -61,6 +61,20 @@ namespace TurboVUi {
             } catch { /* do nothing */ }
         }
 
+        public enum SoundType { ERROR, MUTE, UNMUTE }
+
+        public static void StartSound(SoundType sound) {
+            switch (sound) {
+                case SoundType.ERROR: PlayErrorHonk(); break;
+                case SoundType.MUTE: PlayDingFail(); break;
+                case SoundType.UNMUTE: PlayDingSuccess(); break;
+            }
+        }
+
+        public static void PlayKey() {
+            PlayPTT(true);
+        }
+
         public static void PlayErrorHonk() {
             try {
                 errorHonkSound.Play();

@@ -26,7 +26,7 @@ namespace TurboVUiAudioLib {
         
         public DirectSoundInputStream(DeviceInfo dev, AudioFormat format, TimeSpan bufferLen) {
             WaveFormat waveFormat = new WaveFormat();
-            waveFormat.FormatTag = format.FormatTag;
+            waveFormat.FormatTag = (SlimDX.Multimedia.WaveFormatTag)format.FormatTag;
             waveFormat.SamplesPerSecond = format.SampleRate;
             waveFormat.BitsPerSample = format.BitsPerSample;
             waveFormat.Channels = 1;

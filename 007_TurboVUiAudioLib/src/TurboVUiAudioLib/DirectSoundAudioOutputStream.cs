@@ -44,7 +44,7 @@ namespace TurboVUiAudioLib {
 
         WaveFormat CreateWaveFormat() {
             WaveFormat waveFormat = new WaveFormat();
-            waveFormat.FormatTag = WaveFormatTag.Pcm;
+            waveFormat.FormatTag = SlimDX.Multimedia.WaveFormatTag.Pcm;
             waveFormat.SamplesPerSecond = this.samplesPerSecond;
             waveFormat.BitsPerSample = (short)this.bitsPerSample;
             waveFormat.Channels = 1;

@@ -28,7 +28,7 @@ namespace TurboVUiAudioLib {
 
             var format = waveReader.WaveFormat;
             Format = new AudioFormat();
-            Format.FormatTag = format.Encoding;
+            Format.FormatTag = (WaveFormatTag)format.Encoding;
             Format.SampleRate = format.SampleRate;
             Format.BitsPerSample = (short)format.BitsPerSample;
             Format.Channels = (short)format.Channels;

@@ -262,7 +262,7 @@ namespace DispatchCore.UserManager
                 // SetFixedLocation, which rejects 0,0.
                 if (loc.Lat != 0 || loc.Lon != 0)
                 {
-                    User user = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.RADIO_ADDR_TYPE_CALLBOX, loc.RadioId, "");
+                    User user = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, loc.RadioId, "");
                     callboxList[user] = loc;
                 }
             }

@@ -424,7 +424,7 @@ namespace DispatchCore.UserManager
                 mobileUserStatusHash.Remove(user.id);
                 UserAvailabilityStruct status = new UserAvailabilityStruct();
                 status.lastUpdated = DateTime.UtcNow;
-                status.status = USER_AVAILABILITY_STATUS.USER_AVAIL_LOGGEDOUT;
+                status.status = USER_AVAILABILITY_STATUS.UNAVAILABLE;
                 status.user = user;
                 if (value.Update(client, status, true))
                 {                  
@@ -501,7 +501,7 @@ namespace DispatchCore.UserManager
 
                 UserAvailabilityStruct newStatus = new UserAvailabilityStruct()
                 {
-                    status = USER_AVAILABILITY_STATUS.USER_AVAIL_LOGGEDIN,
+                    status = USER_AVAILABILITY_STATUS.AVAILABLE,
                     lastUpdated = DateTime.UtcNow,
                     user = pcUserEx,
                     latitude = lat,
@@ -574,7 +574,7 @@ namespace DispatchCore.UserManager
         /// </summary>
         private void client_OnCallStatusChange(TurboVUi_Gateway_Client client, CALL_DIRECTION dir, User toUser, User fromUser, uint group, byte priority)
         {
-            if (dir == CALL_DIRECTION.CD_DISP_TX)
+            if (dir == CALL_DIRECTION.TX)
             {
                 // Unknown users and all-call targets are skipped so no status entry is made for a
                 // broadcast address.
@@ -589,7 +589,7 @@ namespace DispatchCore.UserManager
                     RaiseEvents(status);
                 }
             }
-            else if (dir == CALL_DIRECTION.CD_DISP_RX)
+            else if (dir == CALL_DIRECTION.RX)
             {
                 if (!fromUser.IsUnknown && !fromUser.IsAllCall())
                 {
@@ -602,7 +602,7 @@ namespace DispatchCore.UserManager
                     RaiseEvents(status);
                 }
             }
-            else if (dir == CALL_DIRECTION.CD_DISP_TO_PHONE_TX)
+            else if (dir == CALL_DIRECTION.TX_HANG)
             {
                 if (!toUser.IsUnknown && !toUser.IsAllCall())
                 {
@@ -615,7 +615,7 @@ namespace DispatchCore.UserManager
                     RaiseEvents(status);
                 }
             }
-            else if (dir == CALL_DIRECTION.CD_DISP_FROM_PHONE_RX)
+            else if (dir == CALL_DIRECTION.RX_HANG)
             {
                 if (!fromUser.IsUnknown && !fromUser.IsAllCall())
                 {
@@ -628,7 +628,7 @@ namespace DispatchCore.UserManager
                     RaiseEvents(status);
                 }
             }
-            else if (dir == CALL_DIRECTION.CD_DISP_END)
+            else if (dir == CALL_DIRECTION.NONE)
             {
 
                 // The end of a call clears state for every user whose flags this client last set,
@@ -665,7 +665,7 @@ namespace DispatchCore.UserManager
         {
 
             InternalGatewaySubscriberStatus status = GetOrCreateUserStatus(msg.user, true);
-            if (msg.state == ImmediateLocationRadioState.ILRADIOSTATE_STARTED)
+            if (msg.state == ImmediateLocationRadioState.Searching)
             {
                 status.IsGpsLocating = true;
             }

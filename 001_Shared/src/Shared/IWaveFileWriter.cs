@@ -1,0 +1,8 @@
+using System;
+
+namespace Shared
+{
+    public interface IWaveFileWriter : IFileWriter
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace TurboVUiAudioLib {
+	public class VOIP_FileStreamer {
+	}
+}

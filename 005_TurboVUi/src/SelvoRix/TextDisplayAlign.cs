@@ -1,0 +1,9 @@
+namespace SelvoRix
+{
+    public enum TextDisplayAlign
+    {
+        Left,
+        Right,
+        Center
+    }
+}

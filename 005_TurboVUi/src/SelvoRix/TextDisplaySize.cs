@@ -1,0 +1,9 @@
+namespace SelvoRix
+{
+    public enum TextDisplaySize
+    {
+        Small,
+        Medium,
+        Large
+    }
+}

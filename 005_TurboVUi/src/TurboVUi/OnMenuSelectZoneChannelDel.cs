@@ -1,0 +1,4 @@
+namespace TurboVUi
+{
+    public delegate void OnMenuSelectZoneChannelDel(ushort zone, ushort chan);
+}

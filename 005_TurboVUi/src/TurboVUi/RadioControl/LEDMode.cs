@@ -1,0 +1,9 @@
+namespace TurboVUi.RadioControl
+{
+    public enum LEDMode
+    {
+        Off,
+        On,
+        Blink
+    }
+}

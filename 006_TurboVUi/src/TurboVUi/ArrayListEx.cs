@@ -1,0 +1,9 @@
+namespace TurboVUi
+{
+    /// <summary>
+    /// The list OnArrayListChangeDel reports.
+    /// </summary>
+    public class ArrayListEx : System.Collections.ArrayList
+    {
+    }
+}

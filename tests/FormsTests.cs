@@ -1,0 +1,455 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using AsyncSocket;
+using ClientSettingsLib;
+using ObleRoClient.Serialization;
+using Shared;
+using TurboVUi;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// One thread with a message loop for every window test: UIHandler marshals the client's
+    /// events to the first thread that registers, so all windows must live on the same one.
+    /// </summary>
+    public static class UiThread
+    {
+        static Control marshal;
+
+        static UiThread()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread thread = new Thread(() =>
+            {
+                UIHandler.Instance.SetSynchronizationContextOnKnownUIThread();
+                marshal = new Control();
+                marshal.CreateControl();
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+        }
+
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            marshal.Invoke(new MethodInvoker(() => { try { action(); } catch (Exception e) { error = e; } }));
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>Keeps the loop running until the condition holds (or 5 s pass).</summary>
+        public static bool WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(5);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+    }
+
+    /// <summary>A gateway peer on a SocketListener: accepts the login, records what it receives.</summary>
+    public sealed class FakeGateway : IDisposable
+    {
+        public SocketListener Listener = new SocketListener(TimeSpan.FromSeconds(30), TimeSpan.FromSeconds(3));
+        public ConcurrentQueue<object> Received = new ConcurrentQueue<object>();
+        public TurboVUi_Gateway_Client Client;
+
+        public FakeGateway()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Listener.Start(port);
+            Listener.RegisterObject<LoginRequest>((c, m, a) => c.SendObject(new LoginReply() { response = LOGIN_REPLY.SUCCESS, user = User.CreateClientId(1, m.user) }));
+            Client = new TurboVUi_Gateway_Client(LICENSE_TYPE.TURBOVUI_SOLO, new TurboVUiEndPoint(IPAddress.Loopback, port), "dispatcher", "secret", null, null, null);
+        }
+
+        public void Record<T>()
+        {
+            Listener.RegisterObject<T>((c, m, a) => Received.Enqueue(m));
+        }
+
+        public void Connect()
+        {
+            Client.Connect();
+            Assert.True(UiThread.WaitFor(() => Client.IsConnected()));
+        }
+
+        public void Send(object msg)
+        {
+            Listener.SendObjectToAll(msg);
+        }
+
+        public T[] Got<T>() => Received.OfType<T>().ToArray();
+
+        public void Dispose()
+        {
+            Client.Disconnect();
+            Client.Dispose();
+            Listener.Dispose();
+        }
+    }
+
+    public class FormsTests
+    {
+        static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        static void Click(Control form, string name)
+        {
+            Button button = Find<Button>(form, name);
+            Assert.True(button.CanSelect);
+            button.PerformClick();
+        }
+
+        static string Status(Control form) => Find<Label>(form, "statusLabel").Text;
+
+        [Fact]
+        public void ChangePassword_WrongOldPasswordIsReported_RightOneChangesIt()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                gw.Listener.RegisterObject<ChangePasswordMsg>((c, m, a) => a.Reply(new ServerReplyMsg() { reply = m.oldpass == "secret" ? SERVER_REPLY.SUCCESS : SERVER_REPLY.OLD_PASSWORDS_DONT_MATCH }));
+                UiThread.Run(() =>
+                {
+                    using (NewPasswordForm form = new NewPasswordForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        Find<TextBox>(form, "oldPassword").Text = "wrong";
+                        Find<TextBox>(form, "newPassword").Text = Find<TextBox>(form, "confirmPassword").Text = "better";
+                        Click(form, "okButton");
+                        Assert.Equal("The old password is not correct.", Status(form));
+
+                        Find<TextBox>(form, "oldPassword").Text = "secret";
+                        Click(form, "okButton");
+                        Assert.Equal("The password was changed.", Status(form));
+                        Assert.Equal(DialogResult.OK, form.DialogResult);
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void ChangePassword_MismatchedConfirmationIsNotSent()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                gw.Record<ChangePasswordMsg>();
+                UiThread.Run(() =>
+                {
+                    using (NewPasswordForm form = new NewPasswordForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        Find<TextBox>(form, "oldPassword").Text = "secret";
+                        Find<TextBox>(form, "newPassword").Text = "better";
+                        Find<TextBox>(form, "confirmPassword").Text = "bettr";
+                        Click(form, "okButton");
+                        Assert.Equal("The new passwords do not match.", Status(form));
+                    }
+                });
+                Thread.Sleep(200);
+                Assert.Empty(gw.Got<ChangePasswordMsg>());
+            }
+        }
+
+        [Fact]
+        public void GatewaySettings_AreReadAndAccountsWrittenBack()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                GatewaySettingsMsg stored = new GatewaySettingsMsg() { RadioIp = "192.0.2.5", RadioId = 4001, accounts = new[] { new UserAccount("admin", "pw", true) } };
+                gw.Listener.RegisterObject<GetGatewaySettingsMsg>((c, m, a) => a.Reply(stored));
+                gw.Listener.RegisterObject<SetGatewaySettingsMsg>((c, m, a) => { stored.accounts = m.accounts; a.Reply(new GatewaySettingsReplyMsg(GatewaySettingsReplyEnum.SUCCESS)); });
+                UiThread.Run(() =>
+                {
+                    using (ServerSettingsForm form = new ServerSettingsForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        Assert.Contains(Find<ListView>(form, "general").Items.Cast<ListViewItem>(), i => i.Text == "RadioIp" && i.SubItems[1].Text == "192.0.2.5");
+                        DataGridView accounts = Find<DataGridView>(form, "accounts");
+                        Assert.Equal("admin", accounts.Rows[0].Cells[0].Value);
+                        accounts.Rows.Add("operator", "pw2", false);
+                        Click(form, "saveButton");
+                        Assert.Equal("The gateway settings were saved.", Status(form));
+                    }
+                });
+                Assert.Equal(new[] { "admin", "operator" }, stored.accounts.Select(u => u.user));
+            }
+        }
+
+        [Fact]
+        public void License_ShowsTheGatewaysKeyAndItsRefusal()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                gw.Listener.RegisterObject<GetServerSettingsMsg>((c, m, a) => a.Reply(new ConfigLicenseKeyMsg("KEY-ON-GATEWAY")));
+                gw.Listener.RegisterObject<ConfigLicenseKeyMsg>((c, m, a) => a.Reply(new ServerReplyMsg() { reply = SERVER_REPLY.FAILURE }));
+                UiThread.Run(() =>
+                {
+                    using (ActivationForm form = new ActivationForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        Assert.Equal("KEY-ON-GATEWAY", Find<TextBox>(form, "currentKey").Text);
+                        Find<TextBox>(form, "newKey").Text = "ANY-KEY";
+                        Click(form, "activateButton");
+                        Assert.Equal("The gateway refused the licence key.", Status(form));
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void ClientSettings_OkSavesAndCancelLeavesThem()
+        {
+            ClientSettings settings = GlobalClientSettings.ClientSettings;
+            bool before = settings.AlwaysOnTop;
+            string fontBefore = settings.FontSize;
+            try
+            {
+                UiThread.Run(() =>
+                {
+                    using (ClientConfigForm form = new ClientConfigForm())
+                    {
+                        form.Show();
+                        Find<CheckBox>(form, "chkAlwaysOnTop").Checked = !before;
+                        Click(form, "cancelButton");
+                    }
+                    Assert.Equal(before, settings.AlwaysOnTop);
+
+                    using (ClientConfigForm form = new ClientConfigForm())
+                    {
+                        form.Show();
+                        Find<CheckBox>(form, "chkAlwaysOnTop").Checked = !before;
+                        Find<ComboBox>(form, "fontSize").SelectedItem = "Large";
+                        Click(form, "okButton");
+                        Assert.Equal(DialogResult.OK, form.DialogResult);
+                    }
+                });
+                Assert.Equal(!before, settings.AlwaysOnTop);
+                Assert.Contains("<FontSize>Large</FontSize>", System.IO.File.ReadAllText(settings.GetFilename()));
+            }
+            finally
+            {
+                settings.AlwaysOnTop = before;
+                settings.FontSize = fontBefore;
+                settings.SaveSettings();
+            }
+        }
+
+        [Fact]
+        public void About_ShowsTheVersion()
+        {
+            UiThread.Run(() =>
+            {
+                using (ClientConfigForm form = new ClientConfigForm())
+                {
+                    form.ShowAbout();
+                    form.Show();
+                    Assert.Equal("About", Find<TabControl>(form, "tabs").SelectedTab.Text);
+                    Assert.Contains("9.3.22", form.Controls.Find("aboutLabel", true)[0].Text);
+                }
+            });
+        }
+
+        static ListView History(Form form) => Find<ListView>(form, "historyList");
+
+        [Fact]
+        public void RecentHistory_ShowsArrivingCallsAndReplaysTheLast()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                gw.Record<HistoryAudioFileStartMsg>();
+                AudioID aid = new AudioID(User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 100, "Truck 1"), 7, 0xABCDEF);
+                UiThread.Run(() =>
+                {
+                    using (RecentHistoryForm form = new RecentHistoryForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        gw.Send(new GWAudioHistoryEvent() { uid = 5, timestamp = DateTime.UtcNow, user = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 100, "Truck 1"), audio_dir = AUDIOEVENT_DIR.RX_GROUP, audio_id = aid });
+                        Assert.True(UiThread.WaitFor(() => History(form).Items.Count == 1));
+                        Assert.Equal("RX Group Call", History(form).Items[0].SubItems[3].Text);
+                        Assert.Equal("speaker.gif", History(form).Items[0].ImageKey);
+
+                        // The same call reported again when it ends updates its row.
+                        gw.Send(new GWAudioHistoryEvent() { uid = 5, timestamp = DateTime.UtcNow, audio_dir = AUDIOEVENT_DIR.RX_GROUP, audio_id = aid, event_elaps = TimeSpan.FromSeconds(12.34) });
+                        Assert.True(UiThread.WaitFor(() => History(form).Items[0].SubItems[3].Text.EndsWith("(12.3s)")));
+                        Assert.Equal(1, History(form).Items.Count);
+
+                        form.ReplayLastAudioStream();
+                    }
+                });
+                Assert.True(UiThread.WaitFor(() => gw.Got<HistoryAudioFileStartMsg>().Length == 1));
+                Assert.True(gw.Got<HistoryAudioFileStartMsg>()[0].aid.IsEqualTo(aid));
+            }
+        }
+
+        [Fact]
+        public void BrowseHistory_FetchesAPageAndAsksForEarlierOnes()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                DateTime t0 = DateTime.UtcNow.AddHours(-2);
+                gw.Listener.RegisterObject<GetPreviousHistoryEventsMsg>((c, m, a) =>
+                {
+                    gw.Received.Enqueue(m);
+                    GWHistoryEvent[] events = m.start > t0.AddMinutes(1)
+                        ? new GWHistoryEvent[] { new GWTextHistoryEvent() { uid = 1, timestamp = t0, text = "first" }, new GWCallAlertHistoryEvent() { uid = 2, timestamp = t0.AddMinutes(5) } }
+                        : new GWHistoryEvent[0];
+                    c.SendObject(new GetPreviousHistoryEventsMsg(m.start, m.count, m.searchForward, null, false) { data = DataUtil.Compress(new SerializationHelper().SerializeGWHistory(events)) });
+                });
+                UiThread.Run(() =>
+                {
+                    using (BrowseHistoryForm form = new BrowseHistoryForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.OnShow();
+                        form.Show();
+                        Assert.True(UiThread.WaitFor(() => History(form).Items.Count == 2));
+                        Assert.EndsWith("first", History(form).Items[0].SubItems[3].Text);
+                        Assert.Equal("Received Call Alert", History(form).Items[1].SubItems[3].Text);
+
+                        Click(form, "earlierButton");
+                        Assert.True(UiThread.WaitFor(() => Find<Label>(form, "pageLabel").Text == "No earlier events"));
+                        Assert.Equal(2, History(form).Items.Count);
+                    }
+                });
+                GetPreviousHistoryEventsMsg earlier = gw.Got<GetPreviousHistoryEventsMsg>()[1];
+                Assert.Equal(t0, earlier.start.ToUniversalTime());
+                Assert.False(earlier.searchForward);
+            }
+        }
+
+        [Fact]
+        public void TextMessaging_SendsAndShowsAcknowledgedAndReceivedTexts()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                User radio = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 100, "Truck 1");
+                gw.Listener.RegisterObject<SendTextMsg>((c, m, a) =>
+                {
+                    gw.Received.Enqueue(m);
+                    c.SendObject(new OnSendTextMsg(User.CreateClientId(1, "dispatcher"), m.toUser, m.text, 42, DateTime.UtcNow));
+                    c.SendObject(new AckTextMsg(m.toUser, 42, true));
+                });
+                UiThread.Run(() =>
+                {
+                    using (TextMessagingForm form = new TextMessagingForm(gw.Client))
+                    {
+                        gw.Connect();
+                        gw.Send(new ReceiveTextMsg(radio, "need help at gate 3", DateTime.UtcNow));
+                        Assert.True(UiThread.WaitFor(() => form.Visible && form.Controls.Find("tab_100", true).Length == 1));
+                        UserTabPage page = Find<UserTabPage>(form, "tab_100");
+                        Assert.Equal("need help at gate 3", page.Body.Items[0].SubItems[2].Text);
+
+                        Find<TextBox>(page, "input").Text = "on my way";
+                        Click(page, "sendButton");
+                        Assert.True(UiThread.WaitFor(() => page.Body.Items.Count == 2 && page.Body.Items[1].SubItems[3].Text == TMSBody.Delivered));
+                        Assert.Equal("on my way", page.Body.Items[1].SubItems[2].Text);
+                    }
+                });
+                Assert.Equal((ulong)100, gw.Got<SendTextMsg>().Single().toUser.id);
+            }
+        }
+
+        [Fact]
+        public void TextMessaging_ClosingClearsTextsWhenTheSettingSaysSo()
+        {
+            ClientSettings settings = GlobalClientSettings.ClientSettings;
+            bool before = settings.ClearTextsOnWindowClose;
+            settings.ClearTextsOnWindowClose = true;
+            try
+            {
+                using (FakeGateway gw = new FakeGateway())
+                    UiThread.Run(() =>
+                    {
+                        using (TextMessagingForm form = new TextMessagingForm(gw.Client))
+                        {
+                            gw.Connect();
+                            gw.Send(new ReceiveTextMsg(User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 100, ""), "hello", DateTime.UtcNow));
+                            Assert.True(UiThread.WaitFor(() => form.Controls.Find("tab_100", true).Length == 1));
+                            form.Close();
+                            Assert.False(form.IsDisposed);
+                            Assert.False(form.Visible);
+                            Assert.Empty(form.Controls.Find("tab_100", true));
+                        }
+                    });
+            }
+            finally
+            {
+                settings.ClearTextsOnWindowClose = before;
+            }
+        }
+
+        [Fact]
+        public void ActiveUsers_ListsLoggedInClientsUntilTheyLogOut()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                PCUserEx other = new PCUserEx(User.CreateClientId(2, "console2"), DateTime.UtcNow, "PC-2", "anna", new[] { "192.0.2.7" }, 5);
+                UiThread.Run(() =>
+                {
+                    using (ActiveUsersForm form = new ActiveUsersForm(gw.Client))
+                    {
+                        gw.Connect();
+                        form.Show();
+                        ListView users = Find<ListView>(form, "userList");
+                        gw.Send(new PCUserExAvailableMsg(other, true));
+                        Assert.True(UiThread.WaitFor(() => users.Items.Count == 1));
+                        Assert.Equal("Logged in", users.Items[0].SubItems[2].Text);
+                        Assert.Equal(TurboVUi_Client_Helper.GetUserImageIndex(false), users.Items[0].ImageIndex);
+
+                        gw.Send(new PCUserExUnavailableMsg() { users = new[] { other } });
+                        Assert.True(UiThread.WaitFor(() => users.Items.Count == 0));
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void RadioFace_KeysPressTheRadiosButtons()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                gw.Record<PressButtonMsg>();
+                UiThread.Run(() =>
+                {
+                    using (TurboVUi.RadioControl.RadioControl radio = new TurboVUi.RadioControl.RadioControl())
+                    {
+                        gw.Connect();
+                        radio.OnPressButton += gw.Client.PressButton;
+                        Control ok = radio.Controls.Find("panel6", true).Single();
+                        MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                        MethodInfo up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance);
+                        down.Invoke(ok, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                        up.Invoke(ok, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                    }
+                });
+                Assert.True(UiThread.WaitFor(() => gw.Got<PressButtonMsg>().Length == 2));
+                Assert.Equal(new[] { PUI_STATE.PRESS, PUI_STATE.RELEASE }, gw.Got<PressButtonMsg>().Select(m => m.state));
+                Assert.All(gw.Got<PressButtonMsg>(), m => Assert.Equal(PUI_ID.OK_SELECT, m.id));
+            }
+        }
+    }
+}
