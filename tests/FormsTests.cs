@@ -27,11 +27,12 @@ namespace Tests
         static UiThread()
         {
             ManualResetEvent ready = new ManualResetEvent(false);
+            Control created = null;
             Thread thread = new Thread(() =>
             {
                 UIHandler.Instance.SetSynchronizationContextOnKnownUIThread();
-                marshal = new Control();
-                marshal.CreateControl();
+                created = new Control();
+                IntPtr handle = created.Handle;
                 ready.Set();
                 Application.Run();
             });
@@ -39,6 +40,7 @@ namespace Tests
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne();
+            marshal = created;
         }
 
         public static void Run(Action action)
@@ -351,6 +353,7 @@ namespace Tests
                 {
                     gw.Received.Enqueue(m);
                     c.SendObject(new OnSendTextMsg(User.CreateClientId(1, "dispatcher"), m.toUser, m.text, 42, DateTime.UtcNow));
+                    Thread.Sleep(200); // the radio's acknowledgement comes later
                     c.SendObject(new AckTextMsg(m.toUser, 42, true));
                 });
                 UiThread.Run(() =>
@@ -365,7 +368,9 @@ namespace Tests
 
                         Find<TextBox>(page, "input").Text = "on my way";
                         Click(page, "sendButton");
-                        Assert.True(UiThread.WaitFor(() => page.Body.Items.Count == 2 && page.Body.Items[1].SubItems[3].Text == TMSBody.Delivered));
+                        UiThread.WaitFor(() => page.Body.Items.Count == 2 && page.Body.Items[1].SubItems[3].Text == TMSBody.Delivered);
+                        Assert.Equal(TMSBody.Delivered, page.Body.Items.Cast<ListViewItem>().Last().SubItems[3].Text);
+                        Assert.Equal(2, page.Body.Items.Count);
                         Assert.Equal("on my way", page.Body.Items[1].SubItems[2].Text);
                     }
                 });
@@ -447,8 +452,8 @@ namespace Tests
                     }
                 });
                 Assert.True(UiThread.WaitFor(() => gw.Got<PressButtonMsg>().Length == 2));
-                Assert.Equal(new[] { PUI_STATE.PRESS, PUI_STATE.RELEASE }, gw.Got<PressButtonMsg>().Select(m => m.state));
-                Assert.All(gw.Got<PressButtonMsg>(), m => Assert.Equal(PUI_ID.OK_SELECT, m.id));
+                // The fake gateway handles each message on its own task, so arrival order is not kept.
+                Assert.Equal("OK_SELECT PRESS, OK_SELECT RELEASE", string.Join(", ", gw.Got<PressButtonMsg>().Select(m => m.id + " " + m.state).OrderBy(t => t)));
             }
         }
     }

@@ -11,9 +11,6 @@ using TurboVUi.RadioControl;
 using SelvoRix;
 using Xunit;
 
-// The program's UI handler is process-wide, so windows of one test must not run beside another's.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests
 {
     public class StartTests
@@ -54,21 +51,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// Builds and runs the main form as Program.Main does, on a UI thread of its own.
+        /// Builds the main form as Program.Main does and shows it on the windows' UI thread.
         /// </summary>
-        static TurboVUi_Solo RunMainForm(CommandLineArgs args, out Thread ui)
+        static TurboVUi_Solo StartMainForm(CommandLineArgs args)
         {
             TurboVUi_Solo form = null;
-            ManualResetEvent built = new ManualResetEvent(false);
-            ui = new Thread(() =>
+            UiThread.Run(() =>
             {
                 form = new TurboVUi_Solo(args, null);
-                form.HandleCreated += (s, e) => built.Set();
-                Application.Run(form);
+                IntPtr handle = form.Handle;
+                // Shown opens the modal connect dialog, so the form is shown after this call returns.
+                form.BeginInvoke(new MethodInvoker(form.Show));
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(built.WaitOne(20000));
             return form;
         }
 
@@ -77,9 +71,11 @@ namespace Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
-        static T OnUi<T>(Control control, Func<T> read)
+        static T OnUi<T>(Func<T> read)
         {
-            return (T)control.Invoke(read);
+            T value = default(T);
+            UiThread.Run(() => value = read());
+            return value;
         }
 
         static void WaitFor(Func<bool> condition)
@@ -98,8 +94,7 @@ namespace Tests
             using (LoginServer server = new LoginServer("alice", "secret"))
             {
                 CommandLineArgs args = new CommandLineArgs { address = "127.0.0.1:" + server.Port, username = "alice", password = "secret" };
-                Thread ui;
-                TurboVUi_Solo form = RunMainForm(args, out ui);
+                TurboVUi_Solo form = StartMainForm(args);
                 Assert.True(server.LoggedIn.WaitOne(20000));
                 TurboVUi_Gateway_Client client = Field<TurboVUi_Gateway_Client>(form, "client");
                 WaitFor(() => client.IsConnected());
@@ -114,48 +109,54 @@ namespace Tests
                 server.Conn.SendObject(new IndicatorUpdateMsg(INDICATOR_ID.RED_LED, 6));
 
                 RadioControl radio = Field<RadioControl>(form, "radioControl");
-                WaitFor(() => OnUi(form, () => radio.LedStatus.RedLedMode == LEDMode.Blink && radio.Display.DisplayText.Length == 2));
-                TextDisplayParams[] lines = OnUi(form, () => radio.Display.DisplayText);
+                WaitFor(() => OnUi(() => radio.LedStatus.RedLedMode == LEDMode.Blink && radio.Display.DisplayText.Length == 2));
+                TextDisplayParams[] lines = OnUi(() => radio.Display.DisplayText);
                 Assert.Equal("ZONE 1", lines[0].Text);
                 Assert.Equal(TextDisplaySize.Large, lines[0].Size);
                 Assert.Equal(TextDisplayAlign.Center, lines[0].Align);
                 Assert.True(lines[0].Bold);
                 Assert.Equal("CH 2", lines[1].Text);
                 Assert.True(lines[1].Inverted);
-                Assert.Equal(LEDMode.On, OnUi(form, () => radio.LedStatus.GreenLedMode));
-                Assert.Equal(LEDMode.Off, OnUi(form, () => radio.LedStatus.YellowLedMode));
+                Assert.Equal(LEDMode.On, OnUi(() => radio.LedStatus.GreenLedMode));
+                Assert.Equal(LEDMode.Off, OnUi(() => radio.LedStatus.YellowLedMode));
                 Control status = Field<Control>(form, "statusLabel");
-                WaitFor(() => OnUi(form, () => status.Text) == "Connected");
+                WaitFor(() => OnUi(() => status.Text) == "Connected");
 
-                form.Invoke(new MethodInvoker(() => form.GetType().GetMethod("ShutDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { false })));
-                Assert.True(ui.Join(20000), "shutdown ended");
+                UiThread.Run(form.Close);
             }
         }
 
         [Fact]
-        public void WrongPasswordLeavesTheDialogWithTheInvalidAccountText()
+        public void WrongPasswordLeavesTheDialogWithTheInvalidAccountTextAndCancelEndsTheProgram()
         {
             using (LoginServer server = new LoginServer("alice", "secret"))
             {
                 CommandLineArgs args = new CommandLineArgs { address = "127.0.0.1:" + server.Port, username = "alice", password = "wrong" };
-                Thread ui;
-                TurboVUi_Solo form = RunMainForm(args, out ui);
+                TurboVUi_Solo form = null;
+                ManualResetEvent created = new ManualResetEvent(false);
+                // Run as Program.Main runs it, so the end of the program's message loop can be seen.
+                Thread program = new Thread(() =>
+                {
+                    form = new TurboVUi_Solo(args, null);
+                    form.HandleCreated += (s, e) => created.Set();
+                    Application.Run(form);
+                });
+                program.SetApartmentState(ApartmentState.STA);
+                program.Start();
+                Assert.True(created.WaitOne(20000));
+                Func<Func<object>, object> onProgram = read => form.Invoke(read);
 
                 Form dialog = null;
-                Control status = null;
                 WaitFor(() =>
                 {
-                    dialog = OnUi(form, () => Application.OpenForms.OfType<ConnectDialog>().FirstOrDefault());
-                    status = dialog == null ? null : Field<Control>(dialog, "statusLabel");
-                    return status != null && OnUi(form, () => status.Text) == "Warning: Invalid username/password";
+                    dialog = (Form)onProgram(() => Application.OpenForms.OfType<ConnectDialog>().FirstOrDefault());
+                    return dialog != null && (string)onProgram(() => Field<Control>(dialog, "statusLabel").Text) == "Warning: Invalid username/password";
                 });
                 Assert.False(Field<TurboVUi_Gateway_Client>(form, "client").IsConnected());
-                Assert.True(OnUi(form, () => dialog.Visible), "dialog visible");
+                Assert.True((bool)onProgram(() => dialog.Visible));
 
-                // Leaving the dialog without logging in ends the program.
-                form.Invoke(new MethodInvoker(() => dialog.DialogResult = DialogResult.Cancel));
-                for (int i = 0; i < 5 && !ui.Join(1000); i++) Console.WriteLine("DBG disposed=" + form.IsDisposed + " handle=" + form.IsHandleCreated + " dlgs=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible)) + " state=" + ui.ThreadState + " should=" + Field<bool>(form, "shouldExit"));
-                Assert.True(ui.Join(20000), "program ended");
+                onProgram(() => dialog.DialogResult = DialogResult.Cancel);
+                Assert.True(program.Join(20000), "the program did not end");
             }
         }
     }

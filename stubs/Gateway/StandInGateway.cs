@@ -119,7 +119,7 @@ namespace StandInGateway
             RegisterObject<SendEmergencyMsg>(RECV_EmergencyRevert);
             RegisterObject<RestartRadioMsg>((c, m, d) => RestartRadio());
             RegisterObject<PressButtonMsg>(RECV_Button);
-            RegisterObject<EnterMenuMsg>((c, m, d) => { lock (sync) { menu = m.menu.ToString(); menuZone = zone; } PushRadio(); });
+            RegisterObject<EnterMenuMsg>((c, m, d) => { lock (sync) { menu = m.menu == NAV_MENU_LIST_OPTIONS.ZONE ? "Zone" : m.menu.ToString(); menuZone = zone; } PushRadio(); });
             RegisterObject<RequestToSendAudioMsg>(RECV_RequestToSend, false);
             RegisterObject<AudioStreamBeginMsg>(RECV_AudioBegin, false);
             RegisterObject<AudioStreamDataMsg>(RECV_AudioData, false);
@@ -141,7 +141,7 @@ namespace StandInGateway
             RegisterObject<RemoteMonitorRadioMsg>((c, m, d) => RadioCommand(d, m.user, r => r.Enabled, r => Background(() => Call(r.User, ownRadio, AudioStreamType.REMOTE_MONITOR, Tone(2), AUDIOEVENT_DIR.RX_MONITOR))));
             RegisterObject<RemoteCheckRadioMsg>((c, m, d) => RadioCommand(d, m.user, r => true, r => SendObjectTo(c, new RemoteCheckRadioResponseMsg { user = r.User, success = r.Enabled })));
             RegisterObject<ImmediateLocationRequestMsg>((c, m, d) => RadioCommand(d, m.user, r => true, r => SendObjectTo(c, new ImmediateLocationResponseMsg { user = r.User, state = r.Enabled ? ImmediateLocationRadioState.Found : ImmediateLocationRadioState.Fail })));
-            RegisterObject<TriggeredLocationRequestMsg>((c, m, d) => RadioCommand(null, m.user, r => r.Enabled, r => Location(c, r)));
+            RegisterObject<TriggeredLocationRequestMsg>((c, m, d) => RadioCommand((ReceiveMessageData<TriggeredLocationRequestMsg>)null, m.user, r => r.Enabled, r => Location(c, r)));
             RegisterObject<RebootGatewayMsg>(RECV_Reboot);
             RegisterObject<DisconnectClientMsg>(RECV_DisconnectClient);
             RegisterObject<ServerUpgradeMsg>(RECV_Upgrade, false);
@@ -286,18 +286,12 @@ namespace StandInGateway
             SendObjectTo(c, new GatewayRadioIdMsg { radioId = (int)ownRadio.id });
             SendObjectTo(c, new RadioFirmwareVersMsg { version = new FirmwareVersion { major = 2, minor = 10, build = 5 }, versionDisplayString = "R02.10.05" });
             SendObjectTo(c, new UpdateGatewayTimeMsg { dateTime = DateTime.UtcNow });
+            object[] state;
             lock (sync)
-            {
-                SendObjectTo(c, new ChannelZoneNameUpdateMsg { zones = zones });
-                SendObjectTo(c, new ChannelZoneStateMsg(chan, zone));
-                SendObjectTo(c, new ScanStateMsg(scan));
-                SendObjectTo(c, new MonitorStateMsg(monitor));
-                SendObjectTo(c, new EmergencyStateMsg(emergency));
-                SendObjectTo(c, new PwrStateMsg(power));
-                SendObjectTo(c, Display());
-                SendObjectTo(c, Indicators());
-                SendObjectTo(c, UserStatus());
-            }
+                state = new object[] { new ChannelZoneNameUpdateMsg { zones = zones }, new ChannelZoneStateMsg(chan, zone), new ScanStateMsg(scan), new MonitorStateMsg(monitor),
+                    new EmergencyStateMsg(emergency), new PwrStateMsg(power), Display(), Indicators(), UserStatus() };
+            foreach (object o in state)
+                SendObjectTo(c, o);
             if (req.license_type == LICENSE_TYPE.GATEWAY_PATCH)
                 foreach (Session p in LoggedIn().Where(o => o.Login.license_type == LICENSE_TYPE.GATEWAY_PATCH && o.Login.patchId == req.patchId))
                     SendObjectTo(p.Conn, new PatchUpdateMsg { PatchId = req.patchId, Ips = LoggedIn().Where(o => o.Login.license_type == LICENSE_TYPE.GATEWAY_PATCH && o.Login.patchId == req.patchId).SelectMany(o => o.Login.ip ?? new string[0]).ToArray() });
@@ -312,8 +306,13 @@ namespace StandInGateway
 
         // ---------------------------------------------------------------- the simulated radio
 
-        void SetState(ReceiveMessageData<ScanStateMsg> d, Action set, object push) { set(); d.Reply(Reply(SERVER_REPLY.SUCCESS)); SendObjectToAll(push); PushRadio(); }
-        void SetState(ReceiveMessageData<MonitorStateMsg> d, Action set, object push) { set(); d.Reply(Reply(SERVER_REPLY.SUCCESS)); SendObjectToAll(push); PushRadio(); }
+        void SetState<T>(ReceiveMessageData<T> d, Action set, object push)
+        {
+            lock (sync) set();
+            d.Reply(Reply(SERVER_REPLY.SUCCESS));
+            SendObjectToAll(push);
+            PushRadio();
+        }
 
         void RECV_EmergencyState(SocketConnection c, EmergencyStateMsg m, ReceiveMessageData<EmergencyStateMsg> d)
         {
@@ -344,8 +343,9 @@ namespace StandInGateway
             if (!SelectChannel(m.zone, m.chan))
             {
                 Log("zone " + m.zone + " channel " + m.chan + " does not exist");
-                lock (sync)
-                    SendObjectTo(c, new ChannelZoneStateMsg(chan, zone));
+                ChannelZoneStateMsg now;
+                lock (sync) now = new ChannelZoneStateMsg(chan, zone);
+                SendObjectTo(c, now);
             }
         }
 
@@ -357,9 +357,9 @@ namespace StandInGateway
                     return false;
                 zone = z;
                 chan = ch;
-                Log("radio now on " + zones[z - 1].name + " / " + zones[z - 1].channels[ch - 1].name);
-                SendObjectToAll(new ChannelZoneStateMsg(chan, zone));
             }
+            Log("radio now on " + zones[z - 1].name + " / " + zones[z - 1].channels[ch - 1].name);
+            SendObjectToAll(new ChannelZoneStateMsg(ch, z));
             PushRadio();
             return true;
         }
@@ -426,12 +426,10 @@ namespace StandInGateway
                 case PUI_ID.LEFT_ARROW: case PUI_ID.UP_ARROW: lock (sync) menuZone = (menuZone + zones.Length - 2) % zones.Length + 1; break;
                 case PUI_ID.RIGHT_ARROW: case PUI_ID.DOWN_ARROW: lock (sync) menuZone = menuZone % zones.Length + 1; break;
                 case PUI_ID.OK_SELECT:
-                    if (menu != null)
-                    {
-                        lock (sync) menu = null;
-                        SelectChannel((ushort)menuZone, 1);
+                    bool zoneMenu;
+                    lock (sync) { zoneMenu = menu == "Zone"; menu = null; }
+                    if (zoneMenu && SelectChannel((ushort)menuZone, 1))
                         return;
-                    }
                     break;
             }
             PushRadio();
@@ -553,6 +551,7 @@ namespace StandInGateway
         {
             Session s = Get(c);
             string fail = null;
+            bool call = false;
             User to;
             lock (sync)
             {
@@ -567,7 +566,7 @@ namespace StandInGateway
                 else
                 {
                     streams[m.audioId] = new Stream { Aid = m.audioId, From = s, To = to, Dir = m.audioDir };
-                    if (!intercom)
+                    if (call = !intercom)
                     {
                         callDir = CALL_DIRECTION.TX;
                         callFrom = s.User;
@@ -579,7 +578,7 @@ namespace StandInGateway
             var reply = new RequestToSendAudioReplyMsg(fail == null, SampleRate, m.audioDir, to, m.audioId);
             if (fail != null) { reply.FailSource = "Gateway"; reply.FailReason = fail; }
             SendObjectTo(c, reply);
-            if (fail == null && callFrom == s.User && callDir == CALL_DIRECTION.TX)
+            if (call)
             {
                 SendObjectToAll(CallStatus(CALL_DIRECTION.TX, to, s.User));
                 PushRadio();
@@ -1002,7 +1001,9 @@ Radios: 1001, 1002, 1003 (any other id is an unknown radio); group 1.";
                 case "help": return Help;
                 case "call":
                     if (radio == null) return "call <radio id> [tone|<file.wav>] [seconds]";
-                    double secs = w.Length > 3 ? double.Parse(w[3], System.Globalization.CultureInfo.InvariantCulture) : 2;
+                    double secs;
+                    if (w.Length < 4 || !double.TryParse(w[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out secs))
+                        secs = 2;
                     byte[] pcm;
                     try { pcm = w.Length > 2 && w[2] != "tone" ? ReadWav(w[2]) : Tone(secs); }
                     catch (Exception e) { return "cannot read " + w[2] + ": " + e.Message; }

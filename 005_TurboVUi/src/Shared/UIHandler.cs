@@ -13,31 +13,33 @@ namespace Shared
     {
         public static UIHandler Instance { get; } = new UIHandler();
 
-        private SynchronizationContext context;
+        /// <summary>
+        /// A window made on the UI thread; invoking through it runs code on that thread.
+        /// </summary>
+        private Control uiControl;
         private Thread uiThread;
 
         public void SetSynchronizationContextOnKnownUIThread()
         {
-            if (context != null && uiThread.IsAlive)
+            if (uiControl != null && uiThread.IsAlive)
             {
                 return;
             }
-            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
-            {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            }
+            Control control = new Control();
+            IntPtr handle = control.Handle;
             uiThread = Thread.CurrentThread;
-            context = SynchronizationContext.Current;
+            uiControl = control;
         }
 
         public void Invoke(Delegate method)
         {
-            if (context == null || Thread.CurrentThread == uiThread)
+            Control control = uiControl;
+            if (control == null || Thread.CurrentThread == uiThread)
             {
                 Run(method);
                 return;
             }
-            context.Send(state => Run(method), null);
+            control.Invoke(new MethodInvoker(() => Run(method)));
         }
 
         private static void Run(Delegate method)

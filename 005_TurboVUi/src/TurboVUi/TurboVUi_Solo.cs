@@ -454,7 +454,6 @@ namespace TurboVUi
                 this.promptForExit = promptForExit;
                 shouldExit = true;
                 Close();
-                Application.DoEvents();
                 Thread.Sleep(100);
         }
 
