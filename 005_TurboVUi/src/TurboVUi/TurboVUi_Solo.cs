@@ -529,13 +529,13 @@ namespace TurboVUi
                 case "panel12":
                     hotkeyName = "P4";
                     break;
-                case "button1":
+                case "pttButton":
                     hotkeyName = "PTT";
                     break;
-                case "button2":
+                case "intercomButton":
                     hotkeyName = "Intercom";
                     break;
-                case "button3":
+                case "replayButton":
                     hotkeyName = "Replay";
                     break;
             }
