@@ -1,6 +1,20 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
 using System.Windows.Forms;
+using ClientSettingsLib;
+using DSPUtility;
+using HIDLib;
 using HotkeyLib;
+using NAudio.Wave;
+using StandInGateway;
+using TurboVUi;
 using Xunit;
 
 namespace Tests
@@ -57,6 +71,114 @@ namespace Tests
             Key(hotKeys, WM_KEYUP, Keys.Space);
             Assert.Equal(new[] { "down Left", "up Left" }, seen);
             Assert.Equal(1, activated);
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        [Fact]
+        public void SetHotkeyOnPttTransmitsWhileTheKeyIsHeldAndRaisesTheWindow()
+        {
+            Gateway gateway = new Gateway { LogFolder = Path.Combine(Path.GetTempPath(), "hotkey-tests-" + Guid.NewGuid().ToString("N")) };
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            gateway.Start(port, new[] { new UserAccount("alice", "secret", true) });
+            Func<string, bool> logged = text => File.ReadAllText(Path.Combine(gateway.LogFolder, "gateway.log")).Contains(text);
+            TurboVUi_Solo form = null;
+            try
+            {
+                // Built and shown as Program.Main does; the command line logs it in.
+                UiThread.Run(() =>
+                {
+                    form = new TurboVUi_Solo(new CommandLineArgs { address = "127.0.0.1:" + port, username = "alice", password = "secret" }, null);
+                    IntPtr handle = form.Handle;
+                    form.BeginInvoke(new MethodInvoker(form.Show));
+                });
+                Assert.True(WaitFor(() => Field<TurboVUi_Gateway_Client>(form, "client").IsConnected()));
+                HotkeyManager hotKeys = Field<HotkeyManager>(form, "hotKeys");
+
+                // PTT's right-click menu ▸ Set Hotkey, then F8 in the dialog.
+                UiThread.Run(() => form.BeginInvoke(new MethodInvoker(Field<ToolStripMenuItem>(form, "setHotkeyToolStripMenuItem").PerformClick)));
+                SetHotkeyForm dialog = null;
+                Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<SetHotkeyForm>().FirstOrDefault()) != null));
+                UiThread.Run(() =>
+                {
+                    Assert.Equal("Press the key for PTT", dialog.Controls[0].Text);
+                    Message m = Message.Create(dialog.Handle, WM_KEYDOWN, (IntPtr)Keys.F8, IntPtr.Zero);
+                    dialog.PreProcessMessage(ref m);
+                });
+                Assert.True(WaitFor(() => dialog.IsDisposed));
+
+                bool visibleOnHotkey = GlobalClientSettings.ClientSettings.VisibleOnHotkey;
+                GlobalClientSettings.ClientSettings.VisibleOnHotkey = true;
+                UiThread.Run(() => { form.Hide(); Key(hotKeys, WM_KEYDOWN, Keys.F8); });
+                GlobalClientSettings.ClientSettings.VisibleOnHotkey = visibleOnHotkey;
+                Assert.True(form.Visible);
+                Assert.True(WaitFor(() => logged("-> AudioStreamBeginMsg")));
+                Thread.Sleep(300);
+                Assert.False(logged("-> AudioStreamEndMsg"));
+                UiThread.Run(() => Key(hotKeys, WM_KEYUP, Keys.F8));
+                Assert.True(WaitFor(() => logged("-> AudioStreamEndMsg")));
+            }
+            finally
+            {
+                if (form != null)
+                    UiThread.Run(form.Close);
+                gateway.Stop();
+                try { Directory.Delete(gateway.LogFolder, true); } catch (IOException) { }
+            }
+        }
+
+        static byte[] Pcm(Stream wav)
+        {
+            using (wav)
+            using (WaveFileReader reader = new WaveFileReader(wav))
+            {
+                byte[] data = new byte[reader.Length];
+                return data.Take(reader.Read(data, 0, data.Length)).ToArray();
+            }
+        }
+
+        static short[] Samples(byte[] pcm)
+        {
+            short[] s = new short[pcm.Length / 2];
+            Buffer.BlockCopy(pcm, 0, s, 0, s.Length * 2);
+            return s;
+        }
+
+        [Fact]
+        public void HeadsetMuteButtonPlaysTheMuteAndUnmuteSounds()
+        {
+            TurboVUi_Solo form = null;
+            UiThread.Run(() => form = new TurboVUi_Solo(new CommandLineArgs(), null));
+            HIDDeviceManager headset = Field<HIDDeviceManager>(form, "hidDeviceManager");
+            OnButtonStateChangeDel buttonStateChange = Field<OnButtonStateChangeDel>(headset, "OnButtonStateChange");
+            ResourceManager resources = new ResourceManager("TurboVUiAudioLib.Properties.Resources", typeof(TurboVUi_Sounds).Assembly);
+            TurboVUi_Sounds.Volume = 1;
+            foreach (var c in new[] { new { mute = true, sound = "ding2" }, new { mute = false, sound = "ding1" } })
+            {
+                short[] expected = Samples(AudioUtil.NormalizeAudio(Pcm(resources.GetStream(c.sound)), 16));
+                string speaker = Path.Combine(Path.GetTempPath(), "speaker-" + Guid.NewGuid() + ".wav");
+                Environment.SetEnvironmentVariable("OBLERO_SPEAKER_WAV", speaker);
+
+                buttonStateChange(new HIDButtonState { Mute = c.mute });
+
+                short[] played = new short[0];
+                WaitFor(() => File.Exists(speaker) && (played = Samples(Pcm(new FileStream(speaker, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))).Length >= expected.Length);
+                Assert.Contains(Enumerable.Range(0, Math.Max(0, played.Length - expected.Length + 1)), i => played.Skip(i).Take(expected.Length).SequenceEqual(expected));
+            }
+            UiThread.Run(form.Dispose);
         }
     }
 }

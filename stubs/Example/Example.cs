@@ -26,7 +26,7 @@ namespace GatewayClientExample
 
         public static int Main(string[] args)
         {
-            string address = "127.0.0.1:48222", user = "admin", password = "admin";
+            string address = "127.0.0.1:48222", user = "operator", password = "radio";
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "-a") address = args[i + 1];

@@ -62,7 +62,7 @@ namespace TurboVUi
             audio = new WindowsAudioAdapter();
             audioManager = new TurboVUiAudioManager(audio);
             client = new TurboVUi_Gateway_Client(LICENSE_TYPE.TURBOVUI_SOLO, null, "", "", null, audio, audioManager);
-            RadioTransmit = new RadioTransmit(client);
+            RadioTransmit = new RadioTransmit(client, audio, micVUMeter);
             emergencyFormController = new EmergencyFormController();
 
             recentHistoryForm = new RecentHistoryForm(client);
@@ -83,6 +83,13 @@ namespace TurboVUi
             client.OnEmergencyReceive += client_OnEmergencyReceive;
             client.OnChannelZoneNameUpdate += client_OnChannelZoneNameUpdate;
             client.OnChannelZoneStateChange += client_OnChannelZoneStateChange;
+            client.OnExitCallAlert += TurboVUi_Sounds.StopCallAlert;
+            // After the form's own handlers, so a user the list cannot take does not stop them.
+            userComboBox.DispatchSubscriberList.GatewayList.AddClient(client);
+            audioManager.OnSetAudioProperties += audioManager_OnSetAudioProperties;
+            radioControl.OnPressButton += client.PressButton;
+            radioControl.ContextMenuStrip = HotkeyMenu;
+            micVolume.OnVolumeChange += SetMicVolume;
 
             hotKeys = new HotkeyManager();
             hotKeys.OnHotkeyActivated += hotKeys_OnHotkeyActivated;
@@ -99,6 +106,7 @@ namespace TurboVUi
         private void Form1_Load(object sender, EventArgs e)
         {
             SetClientSettings();
+            speakerVolume.Volume = GlobalClientSettings.ClientSettings.RadioVolume;
             setFormFont();
             notifyIcon.Visible = true;
 
@@ -325,22 +333,47 @@ namespace TurboVUi
         private void speakerVolume_OnVolumeChange()
         {
             GlobalClientSettings.ClientSettings.RadioVolume = speakerVolume.Volume;
+            audioManager.AdjustAllAudioStreamData();
         }
+
+        /// <summary>
+        /// Received audio plays at the speaker volume; zero (muted) silences it.
+        /// </summary>
+        private void audioManager_OnSetAudioProperties(PlayerData playerData)
+        {
+            playerData.ClearVolumeInfo();
+            playerData.AddVolumeInfo(GlobalClientSettings.ClientSettings.RadioVolume, VolumeTypeEnum.Select);
+        }
+
+        /// <summary>
+        /// Emergency Revert: the radio goes to channel 2-5 of its zone in emergency, and back to
+        /// the current channel when the emergency time is over.
+        /// </summary>
+        private void EmergencyRevert(ushort revertChan)
+        {
+            client.EmergencyRevert(client.Zone, revertChan, EmergencyRevertSeconds, client.Zone, client.Channel);
+        }
+
+        private const int EmergencyRevertSeconds = 30;
 
         private void chan1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            EmergencyRevert(2);
         }
 
         private void chan2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            EmergencyRevert(3);
         }
 
         private void chan3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            EmergencyRevert(4);
         }
 
         private void chan4ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            EmergencyRevert(5);
         }
 
         private void technicalSupportToolStripMenuItem_Click(object sender, EventArgs e)

@@ -186,10 +186,11 @@ namespace TurboVUi
 
             UpdateFeatures();
 
-            // The PTT button caption shows the target of the call.
+            // The PTT button caption shows the target of the call, and "Push To Talk" once it ends.
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
             {
-                SetButtonText(pttButton, toUser.ToString(), "");
+                SetButtonText(pttButton, dir == CALL_DIRECTION.NONE ? "Push To Talk" : toUser.ToString(), "");
+                UpdateCallAlertControls();
             }));
         }
 
@@ -250,6 +251,7 @@ namespace TurboVUi
                 string level = (value > 5) ? "5" : value.ToString(); 
                 Image signalImage = SignalStrengthImageList.Images["sig_" + level + ".png"];
                 SignalStrength.Image = signalImage;
+                SignalStrength.Visible = true;
             }
             else if (id == INDICATOR_ID.DIVIDER_LINE)
             {
@@ -279,6 +281,8 @@ namespace TurboVUi
         {
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
             {
+                lowToolStripMenuItem.Checked = level == XCMP_PWR_LEVEL.LOW;
+                hightToolStripMenuItem.Checked = level == XCMP_PWR_LEVEL.HIGH;
             }));
         }
 
@@ -300,6 +304,14 @@ namespace TurboVUi
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
             {
                 this.recentHistoryForm.SetZoneDataSource(new BindingSource(zones, null));
+                channelToolStripMenuItem.DropDownItems.Clear();
+                foreach (Zone z in zones)
+                {
+                    ZoneToolStripMenuItem zoneItem = new ZoneToolStripMenuItem(z);
+                    zoneItem.OnMenuSelectZoneChannel += item_OnMenuSelectZoneChannel;
+                    channelToolStripMenuItem.DropDownItems.Add(zoneItem);
+                }
+                setFormFont();
             }));
 
             // Once the new zone list is bound, the current zone and channel are applied again so
@@ -313,6 +325,13 @@ namespace TurboVUi
             {
                 this.recentHistoryForm.setZone(zone);
                 this.recentHistoryForm.setChannel(chan);
+                foreach (ZoneToolStripMenuItem zoneItem in channelToolStripMenuItem.DropDownItems)
+                {
+                    zoneItem.Checked = zoneItem.zone.id == zone;
+                    foreach (ChannelToolStripMenuItem chanItem in zoneItem.DropDownItems)
+                        chanItem.Checked = zoneItem.Checked && chanItem.channel.id == chan;
+                }
+                UpdateCallAlertControls();
             }));
 
             UpdateFeatures();
@@ -494,7 +513,8 @@ namespace TurboVUi
         {
             ContextMenuStrip owner = (ContextMenuStrip)((ToolStripMenuItem)sender).Owner;
             string hotkeyName = "";
-            switch (owner.SourceControl.Name)
+            Control source = owner.SourceControl ?? pttButton; // Mono's Show(control, x, y) leaves SourceControl unset; the menu opens on PTT only
+            switch (source.Name)
             {
                 case "panel1":
                     hotkeyName = "Menu Button";
@@ -540,7 +560,7 @@ namespace TurboVUi
                     break;
             }
 
-            hotKeys.SetHotkey(owner.SourceControl, HotkeyLib.HOTKEY_EVENTS.MOUSE_UP_DOWN, hotkeyName);
+            hotKeys.SetHotkey(source, HotkeyLib.HOTKEY_EVENTS.MOUSE_UP_DOWN, hotkeyName);
         }
 
         private void replyAudioButton_Click(object sender, EventArgs e)

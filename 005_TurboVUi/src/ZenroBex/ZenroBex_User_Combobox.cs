@@ -284,8 +284,10 @@ namespace TurboVUi
                 }
             }
 
-			// nothing found
+			// nothing found: the typed text stays, so a typed radio id can still be called
+			string typed = this.Text;
 			this.SelectedUser = User.CreateUnknownId();
+			this.Text = typed;
 			return;
 		}
 

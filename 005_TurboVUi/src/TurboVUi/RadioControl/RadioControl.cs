@@ -54,12 +54,14 @@ namespace TurboVUi.RadioControl
             }
 
             leds.Dock = DockStyle.Fill;
+            // The main form's signal strength picture sits above the lamps.
+            leds.Margin = new Padding(0, 54, 0, 0);
             display.Dock = DockStyle.Fill;
 
             layout.Dock = DockStyle.Fill;
             layout.ColumnCount = 3;
             layout.RowCount = 2;
-            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40));
+            layout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 60));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 60));
             layout.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
@@ -114,7 +116,7 @@ namespace TurboVUi.RadioControl
             set
             {
                 squashHorizontally = value;
-                layout.ColumnStyles[0].Width = value ? 0 : 40;
+                layout.ColumnStyles[0].Width = value ? 0 : 60;
                 layout.ColumnStyles[2].Width = value ? 0 : 60;
             }
         }
