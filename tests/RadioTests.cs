@@ -138,6 +138,12 @@ namespace Tests
             }
         }
 
+        static bool SamePixels(Image a, Image b)
+        {
+            Bitmap x = new Bitmap(a), y = new Bitmap(b);
+            return Enumerable.Range(0, 256).All(i => x.GetPixel(i % 16, i / 16) == y.GetPixel(i % 16, i / 16));
+        }
+
         static int Peak(short[] s) => s.Length == 0 ? 0 : s.Max(v => Math.Abs((int)v));
 
         string GatewayLog() => File.ReadAllText(Path.Combine(fx.Gateway.LogFolder, "gateway.log"));
@@ -165,10 +171,7 @@ namespace Tests
             fx.Gateway.Command("indicator DIVIDER_LINE 0");
             Assert.True(Until(() => !Ui<TurboVUi.RadioControl.RadioControl>("radioControl").Display.ShowDivider));
             fx.Gateway.Command("indicator RSSI 2");
-            Assert.True(Until(() => signal.Visible));
-            Bitmap shown = On(() => new Bitmap(signal.Image));
-            Bitmap two = On(() => new Bitmap(Ui<ImageList>("SignalStrengthImageList").Images["sig_2.png"]));
-            Assert.Equal(Enumerable.Range(0, 256).Select(i => two.GetPixel(i % 16, i / 16)), Enumerable.Range(0, 256).Select(i => shown.GetPixel(i % 16, i / 16)));
+            Assert.True(Until(() => signal.Visible && SamePixels(signal.Image, Ui<ImageList>("SignalStrengthImageList").Images["sig_2.png"])));
             fx.Gateway.Command("indicator RSSI auto");
             fx.Gateway.Command("indicator DIVIDER_LINE auto");
         }

@@ -113,7 +113,7 @@ namespace TurboVUi
 
         private static TableLayoutPanel NewTable(TabPage page)
         {
-            TableLayoutPanel table = new TableLayoutPanel() { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true, Padding = new Padding(6) };
+            TableLayoutPanel table = new TableLayoutPanel() { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, Padding = new Padding(6) };
             page.Controls.Add(table);
             return table;
         }

@@ -28,7 +28,7 @@ namespace TurboVUi
             Text = "Recent History";
             Size = new Size(640, 480);
 
-            FlowLayoutPanel pickers = new FlowLayoutPanel() { Dock = DockStyle.Top, Height = 30 };
+            FlowLayoutPanel pickers = new FlowLayoutPanel() { Dock = DockStyle.Top, AutoSize = true };
             pickers.Controls.Add(new Label() { Text = "Zone:", AutoSize = true, Padding = new Padding(0, 5, 0, 0) });
             pickers.Controls.Add(zoneCombo);
             pickers.Controls.Add(new Label() { Text = "Channel:", AutoSize = true, Padding = new Padding(0, 5, 0, 0) });
@@ -99,7 +99,9 @@ namespace TurboVUi
                 historyList.Items[index] = CreateItem(e);
                 return;
             }
-            historyList.Items.Add(CreateItem(e)).EnsureVisible();
+            ListViewItem added = historyList.Items.Add(CreateItem(e));
+            if (Visible)
+                added.EnsureVisible();
         }
 
         private void RemoveEvent(HistoryEvent e)

@@ -33,7 +33,9 @@ namespace TurboVUi
         {
             ListViewItem item = new ListViewItem(new string[] { time.ToLocalTime().ToString("g"), from, text, state });
             Items.Add(item);
-            item.EnsureVisible();
+            // Under Mono, scrolling a list that was never shown can throw (larger fonts).
+            if (Visible)
+                item.EnsureVisible();
             return item;
         }
 

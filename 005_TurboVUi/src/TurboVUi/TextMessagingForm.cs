@@ -31,7 +31,7 @@ namespace TurboVUi
             GatewaySubscriberList gatewayList = new GatewaySubscriberList(true);
             gatewayList.AddClient(client);
             userComboBox.DispatchSubscriberList = new DispatchSubscriberList(gatewayList);
-            FlowLayoutPanel top = new FlowLayoutPanel() { Dock = DockStyle.Top, Height = 30 };
+            FlowLayoutPanel top = new FlowLayoutPanel() { Dock = DockStyle.Top, AutoSize = true };
             top.Controls.Add(new Label() { Text = "To:", AutoSize = true, Padding = new Padding(0, 5, 0, 0) });
             top.Controls.Add(userComboBox);
             top.Controls.Add(openButton);

@@ -306,6 +306,11 @@ namespace TurboVUi
             Control status = statusPanel;
             FontHelper.SetAllFonts(ref status, fontSize, 0, 1);
             statusPanel.Height = FontHelper.GetPanelHeight(fontSize);
+            foreach (Form view in new Form[] { recentHistoryForm, textMessagingForm, activeUsersForm, browseHistoryForm })
+            {
+                Control window = view;
+                FontHelper.SetAllFonts(ref window, fontSize, 0, 4);
+            }
         }
 
         /// <summary>
@@ -378,14 +383,35 @@ namespace TurboVUi
 
         private void technicalSupportToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            using (SelvoRix.RemoteSupportForm form = new SelvoRix.RemoteSupportForm())
+            {
+                form.StartPosition = FormStartPosition.CenterParent;
+                form.ShowDialog(this);
+            }
         }
 
         private void showConsoleToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            showConsoleToolStripMenuItem.Checked = !showConsoleToolStripMenuItem.Checked;
+            if (showConsoleToolStripMenuItem.Checked)
+                SelvoRix.ConsoleWindow.Show();
+            else
+                SelvoRix.ConsoleWindow.Hide();
         }
 
+        /// <summary>
+        /// Opens the log folder; where the system cannot open a folder, its path is shown instead.
+        /// </summary>
         private void logsToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            try
+            {
+                System.Diagnostics.Process.Start(FileLog.Path);
+            }
+            catch (Exception ex)
+            {
+                KryptonMessageBox.Show(this, "The log folder could not be opened (" + ex.Message + "). The logs are in:\n" + FileLog.Path, "Logs", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
         }
     }
 }

@@ -30,6 +30,8 @@ namespace TurboVUi
             bottom.Controls.Add(sendButton);
             Controls.Add(Body);
             Controls.Add(bottom);
+            // The send row grows with the font size of the client settings (room for the button text).
+            FontChanged += (s, e) => bottom.Height = Math.Max(26, Font.Height + 14);
 
             quickTexts.Items.AddRange(GlobalClientSettings.ClientSettings.quickTextStrings.ToArray());
             quickTexts.SelectedIndexChanged += (s, e) => { if (quickTexts.SelectedItem != null) input.Text = (string)quickTexts.SelectedItem; };
