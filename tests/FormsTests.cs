@@ -456,5 +456,167 @@ namespace Tests
                 Assert.Equal("OK_SELECT PRESS, OK_SELECT RELEASE", string.Join(", ", gw.Got<PressButtonMsg>().Select(m => m.id + " " + m.state).OrderBy(t => t)));
             }
         }
+
+        // ---- the main form logged into the stand-in gateway (RadioFixture): its menus and session
+
+        static T On<T>(Func<T> read)
+        {
+            T value = default(T);
+            UiThread.Run(() => value = read());
+            return value;
+        }
+
+        /// <summary>Clicks a menu item of the main form as the user does; a modal window it opens stays up.</summary>
+        static void ClickLater(TurboVUi_Solo form, string item)
+        {
+            ToolStripItem menuItem = RadioTests.Get<ToolStripItem>(form, item);
+            UiThread.Run(() => form.BeginInvoke(new MethodInvoker(menuItem.PerformClick)));
+        }
+
+        /// <summary>Waits until no modal window is up (the fixture's connect dialog closes after the login).</summary>
+        static void NoModalWindow()
+        {
+            Assert.True(RadioTests.Until(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
+        }
+
+        static T Opened<T>() where T : Form
+        {
+            T form = null;
+            Assert.True(RadioTests.Until(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault()) != null));
+            return form;
+        }
+
+        /// <summary>Answers the modal message box with this caption.</summary>
+        static void Answer(string caption, DialogResult answer, int seconds = 10)
+        {
+            Form box = null;
+            Assert.True(RadioTests.Until(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Text == caption)) != null, seconds));
+            Answer(box, answer);
+        }
+
+        /// <summary>Closes a modal window with this answer (again if it was given before the window's loop began).</summary>
+        static void Answer(Form window, DialogResult answer)
+        {
+            Assert.True(RadioTests.Until(() =>
+            {
+                if (!Application.OpenForms.Cast<Form>().Contains(window))
+                    return true;
+                window.DialogResult = answer;
+                return false;
+            }));
+        }
+
+        [Fact]
+        public void Session_ClosesToTheTrayExitAsksAndDisconnectBringsTheConnectDialog()
+        {
+            ClientSettings settings = GlobalClientSettings.ClientSettings;
+            bool before = settings.SystemtrayOnClose;
+            settings.SystemtrayOnClose = true;
+            try
+            {
+                using (RadioFixture fx = new RadioFixture())
+                {
+                    TurboVUi_Solo form = fx.Form;
+                    NoModalWindow();
+                    UiThread.Run(form.Close);
+                    Assert.False(On(() => form.Visible));
+                    Assert.True(fx.Client.IsConnected());
+                    UiThread.Run(RadioTests.Get<ToolStripItem>(form, "openToolStripMenuItem").PerformClick);
+                    Assert.True(On(() => form.Visible));
+
+                    ClickLater(form, "exitToolStripMenuItem");
+                    Answer("ObleRo Solo", DialogResult.No);
+                    NoModalWindow();
+                    Assert.False(On(() => form.IsDisposed));
+
+                    ClickLater(form, "connectToolStripMenuItem");
+                    Answer("Disconnect", DialogResult.OK);
+                    ConnectDialog dialog = Opened<ConnectDialog>();
+                    Assert.True(RadioTests.Until(() => !fx.Client.IsConnected()));
+                    Answer(dialog, DialogResult.Cancel);
+                    Assert.True(RadioTests.Until(() => form.IsDisposed));
+                }
+            }
+            finally
+            {
+                settings.SystemtrayOnClose = before;
+            }
+        }
+
+        [Fact]
+        public void Session_DemoNoticeShowsItsPopupWhenItsMinutesAreUpThenTheConnectDialog()
+        {
+            using (RadioFixture fx = new RadioFixture())
+            {
+                NoModalWindow();
+                fx.Gateway.Command("notify This gateway runs in demo mode, this session ends after 2 minutes.");
+                System.Windows.Forms.Timer timer = null;
+                Assert.True(RadioTests.Until(() => (timer = RadioTests.Get<System.Windows.Forms.Timer>(fx.Form, "noticeTimer")) != null));
+                Assert.Equal(120000, On(() => timer.Interval));
+                // The two minutes pass.
+                MethodInfo tick = typeof(System.Windows.Forms.Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance);
+                UiThread.Run(() => fx.Form.BeginInvoke(new MethodInvoker(() => tick.Invoke(timer, new object[] { EventArgs.Empty }))));
+                Answer("Demo Trial License Timeout", DialogResult.OK);
+                ConnectDialog dialog = Opened<ConnectDialog>();
+                Assert.True(RadioTests.Until(() => !fx.Client.IsConnected()));
+                Answer(dialog, DialogResult.Cancel);
+                Assert.True(RadioTests.Until(() => fx.Form.IsDisposed));
+            }
+        }
+
+        [Fact]
+        public void Settings_ClientOkAppliesTheFontSizeToTheWindows()
+        {
+            ClientSettings settings = GlobalClientSettings.ClientSettings;
+            string before = settings.FontSize;
+            try
+            {
+                using (RadioFixture fx = new RadioFixture())
+                {
+                    NoModalWindow();
+                    ClickLater(fx.Form, "clientConfigToolStripMenuItem");
+                    ClientConfigForm config = Opened<ClientConfigForm>();
+                    UiThread.Run(() =>
+                    {
+                        Find<ComboBox>(config, "fontSize").SelectedItem = "Large";
+                        Click(config, "okButton");
+                    });
+                    TextMessagingForm texts = RadioTests.Get<TextMessagingForm>(fx.Form, "textMessagingForm");
+                    Assert.True(RadioTests.Until(() => Find<Control>(texts, "conversations").Font.Size == 18f));
+
+                    // A text arriving before the window was ever shown opens it, in the large font.
+                    fx.Gateway.Command("text 1001 large print");
+                    Assert.True(RadioTests.Until(() => texts.Visible && texts.Controls.Find("tab_1001", true).Length == 1));
+                    Assert.Equal(18f, On(() => Find<UserTabPage>(texts, "tab_1001").Body.Font.Size));
+                }
+            }
+            finally
+            {
+                settings.FontSize = before;
+                settings.SaveSettings();
+            }
+        }
+
+        [Fact]
+        public void Help_TechnicalSupportReportsTheFailedDownload()
+        {
+            using (RadioFixture fx = new RadioFixture())
+            {
+                NoModalWindow();
+                ClickLater(fx.Form, "technicalSupportToolStripMenuItem");
+                SelvoRix.RemoteSupportForm support = Opened<SelvoRix.RemoteSupportForm>();
+                try
+                {
+                    UiThread.Run(() => Click(support, "launchButton"));
+                    // No network here: the download fails and a message box says so.
+                    Answer("", DialogResult.OK, 30);
+                    Assert.True(RadioTests.Until(() => Find<Button>(support, "launchButton").Text == "Launch Remote Support"));
+                }
+                finally
+                {
+                    UiThread.Run(support.Close);
+                }
+            }
+        }
     }
 }
