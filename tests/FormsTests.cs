@@ -607,7 +607,15 @@ namespace Tests
                 SelvoRix.RemoteSupportForm support = Opened<SelvoRix.RemoteSupportForm>();
                 try
                 {
-                    UiThread.Run(() => Click(support, "launchButton"));
+                    UiThread.Run(() =>
+                    {
+                        // Mono posts WinForms async completions through the first thread that made a control, which
+                        // may be another test's ended thread: the download reports from a pool thread instead.
+                        SynchronizationContext context = SynchronizationContext.Current;
+                        SynchronizationContext.SetSynchronizationContext(null);
+                        Click(support, "launchButton");
+                        SynchronizationContext.SetSynchronizationContext(context);
+                    });
                     // No network here: the download fails and a message box says so.
                     Answer("", DialogResult.OK, 30);
                     Assert.True(RadioTests.Until(() => Find<Button>(support, "launchButton").Text == "Launch Remote Support"));
