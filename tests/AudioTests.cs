@@ -17,14 +17,14 @@ namespace Tests
     public class AudioTests
     {
         /// <summary>Points the stand-in speaker at a new WAV file and returns its path.</summary>
-        static string UseNewSpeakerFile()
+        internal static string UseNewSpeakerFile()
         {
             string path = Path.Combine(Path.GetTempPath(), "speaker-" + Guid.NewGuid() + ".wav");
             Environment.SetEnvironmentVariable("OBLERO_SPEAKER_WAV", path);
             return path;
         }
 
-        static short[] ReadSamples(string path)
+        internal static short[] ReadSamples(string path)
         {
             if (!File.Exists(path)) return new short[0];
             using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))

@@ -169,13 +169,12 @@ namespace Tests
             foreach (var c in new[] { new { mute = true, sound = "ding2" }, new { mute = false, sound = "ding1" } })
             {
                 short[] expected = Samples(AudioUtil.NormalizeAudio(Pcm(resources.GetStream(c.sound)), 16));
-                string speaker = Path.Combine(Path.GetTempPath(), "speaker-" + Guid.NewGuid() + ".wav");
-                Environment.SetEnvironmentVariable("OBLERO_SPEAKER_WAV", speaker);
+                string speaker = AudioTests.UseNewSpeakerFile();
 
                 buttonStateChange(new HIDButtonState { Mute = c.mute });
 
                 short[] played = new short[0];
-                WaitFor(() => File.Exists(speaker) && (played = Samples(Pcm(new FileStream(speaker, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))).Length >= expected.Length);
+                WaitFor(() => (played = AudioTests.ReadSamples(speaker)).Length >= expected.Length);
                 Assert.Contains(Enumerable.Range(0, Math.Max(0, played.Length - expected.Length + 1)), i => played.Skip(i).Take(expected.Length).SequenceEqual(expected));
             }
             UiThread.Run(form.Dispose);

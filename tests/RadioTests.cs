@@ -117,27 +117,6 @@ namespace Tests
             return path;
         }
 
-        static string NewSpeakerFile()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "radio-speaker-" + Guid.NewGuid() + ".wav");
-            Environment.SetEnvironmentVariable("OBLERO_SPEAKER_WAV", path);
-            return path;
-        }
-
-        static short[] Samples(string wav)
-        {
-            if (!File.Exists(wav)) return new short[0];
-            using (FileStream fs = new FileStream(wav, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (WaveFileReader reader = new WaveFileReader(fs))
-            {
-                byte[] data = new byte[reader.Length];
-                int n = reader.Read(data, 0, data.Length);
-                short[] s = new short[n / 2];
-                Buffer.BlockCopy(data, 0, s, 0, n & ~1);
-                return s;
-            }
-        }
-
         static bool SamePixels(Image a, Image b)
         {
             Bitmap x = new Bitmap(a), y = new Bitmap(b);
@@ -226,16 +205,16 @@ namespace Tests
         public void PushToTalk_SendsTheMicrophoneToThePickedOrTypedRadio()
         {
             TurboVUi_User_Combobox combo = Ui<TurboVUi_User_Combobox>("userComboBox");
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             On(() => combo.SelectByNameOrId("Unit 1002"));
             int files = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length;
 
             Assert.Equal("1002 Unit 1002", HoldPtt());
             Assert.True(Until(() => Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length == files + 1 && GatewayLog().Contains("audio from alice")));
             string sent = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").OrderBy(File.GetLastWriteTimeUtc).Last();
-            Assert.True(Until(() => Samples(sent).Length > 11025 / 2));
-            Assert.True(Peak(Samples(sent)) > 6000);
-            Assert.True(Peak(Samples(speaker)) > 1000, "the key sound did not play");
+            Assert.True(Until(() => AudioTests.ReadSamples(sent).Length > 11025 / 2));
+            Assert.True(Peak(AudioTests.ReadSamples(sent)) > 6000);
+            Assert.True(Peak(AudioTests.ReadSamples(speaker)) > 1000, "the key sound did not play");
 
             // A typed id that names no listed radio is called as typed.
             On(() => { combo.Text = "4242"; combo.SelectByNameOrId(combo.Text); });
@@ -266,21 +245,21 @@ namespace Tests
         [Fact]
         public void Receive_ACallPlaysAtTheSpeakerVolumeAndShowsOnThePttButton()
         {
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             fx.Gateway.Command("call 1001 tone 1");
             Assert.True(Until(() => PttText() == "1 All Units"));
-            Assert.True(Until(() => PttText() == "Push To Talk" && Samples(speaker).Length >= 8000));
-            int full = Peak(Samples(speaker));
+            Assert.True(Until(() => PttText() == "Push To Talk" && AudioTests.ReadSamples(speaker).Length >= 8000));
+            int full = Peak(AudioTests.ReadSamples(speaker));
             Assert.True(full > 4000);
 
             VolumeCtrl volume = Ui<VolumeCtrl>("speakerVolume");
             try
             {
                 On(() => volume.Volume = 0.5f);
-                speaker = NewSpeakerFile();
+                speaker = AudioTests.UseNewSpeakerFile();
                 fx.Gateway.Command("call 1001 tone 1");
-                Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.NONE && Samples(speaker).Length >= 8000));
-                Assert.InRange(Peak(Samples(speaker)), full * 0.4, full * 0.6);
+                Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.NONE && AudioTests.ReadSamples(speaker).Length >= 8000));
+                Assert.InRange(Peak(AudioTests.ReadSamples(speaker)), full * 0.4, full * 0.6);
             }
             finally
             {
@@ -295,10 +274,10 @@ namespace Tests
             Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.RX));
             Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.NONE));
             Thread.Sleep(300);
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             On(() => Ui<KryptonButton>("replayButton").PerformClick());
-            Assert.True(Until(() => Samples(speaker).Length >= 8000));
-            Assert.True(Peak(Samples(speaker)) > 4000);
+            Assert.True(Until(() => AudioTests.ReadSamples(speaker).Length >= 8000));
+            Assert.True(Peak(AudioTests.ReadSamples(speaker)) > 4000);
         }
 
         [Fact]
@@ -315,10 +294,10 @@ namespace Tests
             // While the radio restarts the gateway refuses the alert.
             client.ResetRadio();
             Assert.True(Until(() => !client.IsRadioConnected));
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             On(() => alert.PerformClick());
             Assert.Contains("call alert to 1002 Unit 1002: failed", GatewayLog());
-            Assert.True(Until(() => Peak(Samples(speaker)) > 1000), "no error honk");
+            Assert.True(Until(() => Peak(AudioTests.ReadSamples(speaker)) > 1000), "no error honk");
             Assert.True(Until(() => client.IsRadioConnected));
         }
 
@@ -326,21 +305,21 @@ namespace Tests
         public void IncomingCallAlert_SoundsAndRaisesTheWindowUntilExited()
         {
             On(() => form.Hide());
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             fx.Gateway.Command("alert 1001");
             Assert.True(Until(() => form.Visible));
-            Assert.True(Until(() => Samples(speaker).Length > 11025), "the alert sound does not go on");
+            Assert.True(Until(() => AudioTests.ReadSamples(speaker).Length > 11025), "the alert sound does not go on");
             client.ForceExitCallAlert();
             Thread.Sleep(200);
-            int stopped = Samples(speaker).Length;
+            int stopped = AudioTests.ReadSamples(speaker).Length;
             Thread.Sleep(500);
-            Assert.Equal(stopped, Samples(speaker).Length);
+            Assert.Equal(stopped, AudioTests.ReadSamples(speaker).Length);
         }
 
         [Fact]
         public void Emergency_OneWindowPerUserWithTheAlarmUntilClosed()
         {
-            string speaker = NewSpeakerFile();
+            string speaker = AudioTests.UseNewSpeakerFile();
             fx.Gateway.Command("emergency 1001");
             fx.Gateway.Command("emergency 1002");
             fx.Gateway.Command("emergency 1001");
@@ -348,13 +327,13 @@ namespace Tests
             Assert.True(Until(() => windows().Length == 2));
             Thread.Sleep(500);
             Assert.Equal(new ulong[] { 1001, 1002 }, On(() => windows().Select(w => w.User.id).OrderBy(i => i).ToArray()));
-            Assert.True(Peak(Samples(speaker)) > 1000);
+            Assert.True(Peak(AudioTests.ReadSamples(speaker)) > 1000);
 
             On(() => { foreach (EmergencyForm w in windows()) w.Close(); });
             Thread.Sleep(200);
-            int stopped = Samples(speaker).Length;
+            int stopped = AudioTests.ReadSamples(speaker).Length;
             Thread.Sleep(500);
-            Assert.Equal(stopped, Samples(speaker).Length);
+            Assert.Equal(stopped, AudioTests.ReadSamples(speaker).Length);
         }
 
         [Fact]
@@ -381,11 +360,11 @@ namespace Tests
             {
                 On(() => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(speakerVolume.Controls[0], new object[] { EventArgs.Empty }));
                 Assert.Equal(0f, GlobalClientSettings.ClientSettings.RadioVolume);
-                string speaker = NewSpeakerFile();
+                string speaker = AudioTests.UseNewSpeakerFile();
                 fx.Gateway.Command("call 1001 tone 1");
                 Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.RX));
-                Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.NONE && Samples(speaker).Length >= 8000));
-                Assert.Equal(0, Peak(Samples(speaker)));
+                Assert.True(Until(() => client.CallDirection == CALL_DIRECTION.NONE && AudioTests.ReadSamples(speaker).Length >= 8000));
+                Assert.Equal(0, Peak(AudioTests.ReadSamples(speaker)));
 
                 On(() => micVolume.Volume = 0.5f);
                 Assert.Equal(0.5f, TurboVUi_Gateway_Client.ClientVolumePercent, 2);
