@@ -94,7 +94,7 @@ namespace Tests
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             gateway.Start(port, new[] { new UserAccount("alice", "secret", true) });
-            Func<string, bool> logged = text => File.ReadAllText(Path.Combine(gateway.LogFolder, "gateway.log")).Contains(text);
+            Func<string, bool> logged = text => RadioTests.ReadGatewayLog(gateway).Contains(text);
             TurboVUi_Solo form = null;
             try
             {

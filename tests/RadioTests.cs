@@ -125,7 +125,14 @@ namespace Tests
 
         static int Peak(short[] s) => s.Length == 0 ? 0 : s.Max(v => Math.Abs((int)v));
 
-        string GatewayLog() => File.ReadAllText(Path.Combine(fx.Gateway.LogFolder, "gateway.log"));
+        string GatewayLog() => ReadGatewayLog(fx.Gateway);
+
+        /// <summary>Reads the gateway's log while it may append to it (a plain read would make its append fail).</summary>
+        internal static string ReadGatewayLog(Gateway gateway)
+        {
+            using (StreamReader r = new StreamReader(new FileStream(Path.Combine(gateway.LogFolder, "gateway.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return r.ReadToEnd();
+        }
 
         string PttText() => Ui<KryptonButton>("pttButton").Values.Text;
 
