@@ -346,35 +346,33 @@ namespace Tests
         [Fact]
         public void TextMessaging_SendsAndShowsAcknowledgedAndReceivedTexts()
         {
-            using (FakeGateway gw = new FakeGateway())
+            using (RadioFixture fx = new RadioFixture())
             {
-                User radio = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 100, "Truck 1");
-                gw.Listener.RegisterObject<SendTextMsg>((c, m, a) =>
-                {
-                    gw.Received.Enqueue(m);
-                    c.SendObject(new OnSendTextMsg(User.CreateClientId(1, "dispatcher"), m.toUser, m.text, 42, DateTime.UtcNow));
-                    Thread.Sleep(200); // the radio's acknowledgement comes later
-                    c.SendObject(new AckTextMsg(m.toUser, 42, true));
-                });
+                NoModalWindow();
+                TextMessagingForm form = RadioTests.Get<TextMessagingForm>(fx.Form, "textMessagingForm");
+                fx.Gateway.Command("text 1001 need help at gate 3");
+                Assert.True(RadioTests.Until(() => form.Visible && form.Controls.Find("tab_1001", true).Length == 1));
+                UserTabPage page = null, unknown = null;
+                string[] texts = { "on my way", "at the gate", "all clear", "back at base" };
                 UiThread.Run(() =>
                 {
-                    using (TextMessagingForm form = new TextMessagingForm(gw.Client))
+                    page = Find<UserTabPage>(form, "tab_1001");
+                    Assert.Equal("need help at gate 3", page.Body.Items[0].SubItems[2].Text);
+                    foreach (string text in texts)
                     {
-                        gw.Connect();
-                        gw.Send(new ReceiveTextMsg(radio, "need help at gate 3", DateTime.UtcNow));
-                        Assert.True(UiThread.WaitFor(() => form.Visible && form.Controls.Find("tab_100", true).Length == 1));
-                        UserTabPage page = Find<UserTabPage>(form, "tab_100");
-                        Assert.Equal("need help at gate 3", page.Body.Items[0].SubItems[2].Text);
-
-                        Find<TextBox>(page, "input").Text = "on my way";
+                        Find<TextBox>(page, "input").Text = text;
                         Click(page, "sendButton");
-                        UiThread.WaitFor(() => page.Body.Items.Count == 2 && page.Body.Items[1].SubItems[3].Text == TMSBody.Delivered);
-                        Assert.Equal(TMSBody.Delivered, page.Body.Items.Cast<ListViewItem>().Last().SubItems[3].Text);
-                        Assert.Equal(2, page.Body.Items.Count);
-                        Assert.Equal("on my way", page.Body.Items[1].SubItems[2].Text);
                     }
+                    // A radio id the gateway does not know, typed and opened.
+                    Find<TurboVUi_User_Combobox>(form, "userComboBox").Text = "4242";
+                    Click(form, "openButton");
+                    unknown = Find<UserTabPage>(form, "tab_4242");
+                    Find<TextBox>(unknown, "input").Text = "anyone there";
+                    Click(unknown, "sendButton");
                 });
-                Assert.Equal((ulong)100, gw.Got<SendTextMsg>().Single().toUser.id);
+                Assert.True(RadioTests.Until(() => unknown.Body.Items[0].SubItems[3].Text == TMSBody.Failed));
+                Assert.True(RadioTests.Until(() => page.Body.Items.Count == 5 && page.Body.Items.Cast<ListViewItem>().Skip(1).All(i => i.SubItems[3].Text == TMSBody.Delivered)));
+                Assert.Equal(texts, page.Body.Items.Cast<ListViewItem>().Skip(1).Select(i => i.SubItems[2].Text).ToArray());
             }
         }
 

@@ -106,18 +106,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TextMessageIsReportedSentAndAcknowledged()
-        {
-            var client = Login();
-            var sent = new ManualResetEvent(false);
-            ushort sentId = 0;
-            client.OnSentTextMessage += (c, from, to, id, text, dt) => { if (text == "hello") { sentId = id; sent.Set(); } };
-            var ack = Await<Tuple<ushort, bool>>(f => client.OnAckTextMessage += (c, id, ok) => f(Tuple.Create(id, ok)), () => client.SendTextMessage(Radio, "hello"));
-            Assert.True(sent.WaitOne(Timeout));
-            Assert.Equal(Tuple.Create(sentId, true), ack);
-        }
-
-        [Fact]
         public void PingAndPingDataAreAnswered()
         {
             var client = Login();

@@ -23,6 +23,7 @@ namespace Tests
     {
         private const int WM_KEYDOWN = 0x0100;
         private const int WM_KEYUP = 0x0101;
+        private const int WM_CONTEXTMENU = 0x007B;
 
         private static void Key(HotkeyManager hotKeys, int message, Keys key)
         {
@@ -56,20 +57,22 @@ namespace Tests
         }
 
         [Fact]
-        public void RegisteredHotkeyPressesAndReleasesTheControl()
+        public void RegisteredHotkeyPressesReleasesAndClicksTheControl()
         {
             HotkeyManager hotKeys = new HotkeyManager();
             int activated = 0;
             hotKeys.OnHotkeyActivated += () => activated++;
             Button button = new Button();
             List<string> seen = Watch(button);
+            button.Click += (s, e) => seen.Add("click");
             hotKeys.SetHotkey(new KeyCmd(Keys.Space, false, false, false), button, HOTKEY_EVENTS.MOUSE_UP_DOWN, "PTT");
 
             Key(hotKeys, WM_KEYDOWN, Keys.Space);
             Key(hotKeys, WM_KEYDOWN, Keys.Space);
             Assert.Equal(new[] { "down Left" }, seen);
             Key(hotKeys, WM_KEYUP, Keys.Space);
-            Assert.Equal(new[] { "down Left", "up Left" }, seen);
+            // Released, a button is clicked as by the mouse (Replay acts on its Click).
+            Assert.Equal(new[] { "down Left", "up Left", "click" }, seen);
             Assert.Equal(1, activated);
         }
 
@@ -86,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SetHotkeyOnPttTransmitsWhileTheKeyIsHeldAndRaisesTheWindow()
+        public void SetHotkeyOnPttAndIntercomTransmitsWhileTheKeyIsHeldAndRaisesTheWindow()
         {
             Gateway gateway = new Gateway { LogFolder = Path.Combine(Path.GetTempPath(), "hotkey-tests-" + Guid.NewGuid().ToString("N")) };
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -130,6 +133,30 @@ namespace Tests
                 Assert.False(logged("-> AudioStreamEndMsg"));
                 UiThread.Run(() => Key(hotKeys, WM_KEYUP, Keys.F8));
                 Assert.True(WaitFor(() => logged("-> AudioStreamEndMsg")));
+
+                // A right-click on Intercom opens the same menu on it; its hotkey holds an intercom call.
+                Control intercom = Field<Control>(form, "intercomButton");
+                UiThread.Run(() =>
+                {
+                    Message m = Message.Create(intercom.Handle, WM_CONTEXTMENU, intercom.Handle, (IntPtr)(-1));
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(intercom, new object[] { m });
+                    form.BeginInvoke(new MethodInvoker(Field<ToolStripMenuItem>(form, "setHotkeyToolStripMenuItem").PerformClick));
+                });
+                Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<SetHotkeyForm>().FirstOrDefault()) != null));
+                UiThread.Run(() =>
+                {
+                    Assert.Equal("Press the key for Intercom", dialog.Controls[0].Text);
+                    Message m = Message.Create(dialog.Handle, WM_KEYDOWN, (IntPtr)Keys.F9, IntPtr.Zero);
+                    dialog.PreProcessMessage(ref m);
+                });
+                Assert.True(WaitFor(() => dialog.IsDisposed));
+                UiThread.Run(() => Key(hotKeys, WM_KEYDOWN, Keys.F9));
+                Assert.True(WaitFor(() => logged("transmit INTERCOM") && logged("-> AudioStreamBeginMsg")));
+                Func<int> ends = () => RadioTests.ReadGatewayLog(gateway).Split('\n').Count(line => line.Contains("-> AudioStreamEndMsg"));
+                Thread.Sleep(300);
+                Assert.Equal(1, ends());
+                UiThread.Run(() => Key(hotKeys, WM_KEYUP, Keys.F9));
+                Assert.True(WaitFor(() => ends() == 2));
             }
             finally
             {

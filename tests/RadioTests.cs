@@ -324,7 +324,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Emergency_OneWindowPerUserWithTheAlarmUntilClosed()
+        public void Emergency_OneWindowPerUserWithTheAlarmUntilTheLastIsClosed()
         {
             string speaker = AudioTests.UseNewSpeakerFile();
             fx.Gateway.Command("emergency 1001");
@@ -336,7 +336,13 @@ namespace Tests
             Assert.Equal(new ulong[] { 1001, 1002 }, On(() => windows().Select(w => w.User.id).OrderBy(i => i).ToArray()));
             Assert.True(Peak(AudioTests.ReadSamples(speaker)) > 1000);
 
-            On(() => { foreach (EmergencyForm w in windows()) w.Close(); });
+            // Acknowledging one emergency leaves the alarm sounding for the other.
+            On(() => windows().Single(w => w.User.id == 1001).Close());
+            Thread.Sleep(200);
+            int sounding = AudioTests.ReadSamples(speaker).Length;
+            Assert.True(Until(() => AudioTests.ReadSamples(speaker).Length > sounding + 4000));
+
+            On(() => windows().Single().Close());
             Thread.Sleep(200);
             int stopped = AudioTests.ReadSamples(speaker).Length;
             Thread.Sleep(500);
@@ -344,25 +350,31 @@ namespace Tests
         }
 
         [Fact]
-        public void TargetCombo_ListsTheGatewaysRadiosAndGroupsAndEnterPicksATypedName()
+        public void TargetCombo_ListsTheGatewaysRadiosAndGroupsAndEnterPicksATypedNameOrId()
         {
             TurboVUi_User_Combobox combo = Ui<TurboVUi_User_Combobox>("userComboBox");
             string[] gateways = { "(Default)", "1 All Units", "1001 Unit 1001", "1002 Unit 1002", "1003 Unit 1003" };
             Assert.True(Until(() => combo.Items.Count >= 5));
             Assert.Subset(new HashSet<string>(On(() => combo.Items.Cast<object>().Select(i => i.ToString()).ToArray())), new HashSet<string>(gateways));
-            On(() =>
+            Func<string, ulong> enter = typed => On(() =>
             {
-                combo.Text = "unit 1003";
+                combo.Text = typed;
                 typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { new KeyPressEventArgs('\r') });
+                return combo.SelectedUser.id;
             });
-            Assert.Equal((ulong)1003, On(() => combo.SelectedUser.id));
+            Assert.Equal((ulong)1002, enter("unit 1002"));
+            // A typed id picks the item with that id, not group 1 whose id it starts with.
+            Assert.Equal((ulong)1003, enter("1003"));
         }
 
         [Fact]
-        public void Volumes_SpeakerMuteSilencesMicVolumeReachesTransmitAndTheMeterMoves()
+        public void Volumes_SpeakerMuteSilencesMicVolumeAndItsMinimumReachTransmitAndTheMeterMoves()
         {
             VolumeCtrl speakerVolume = Ui<VolumeCtrl>("speakerVolume");
             MicVolumeCtrlWrapper micVolume = Ui<MicVolumeCtrlWrapper>("micVolume");
+            MicrophoneDeviceSoloSettings mic = GlobalClientSettings.ClientSettings.InputDeviceSettings;
+            bool software = mic.UseSoftwareVolumeControl;
+            int minimum = mic.MinMic;
             try
             {
                 On(() => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(speakerVolume.Controls[0], new object[] { EventArgs.Empty }));
@@ -376,6 +388,17 @@ namespace Tests
                 On(() => micVolume.Volume = 0.5f);
                 Assert.Equal(0.5f, TurboVUi_Gateway_Client.ClientVolumePercent, 2);
 
+                // Software volume with a minimum of 50 %: the slider at the bottom sends the microphone at about sqrt(0.5).
+                mic.UseSoftwareVolumeControl = true;
+                mic.MinMic = 50;
+                On(() => { form.SetClientSettings(); micVolume.Volume = 0; });
+                int files = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length;
+                HoldPtt();
+                Assert.True(Until(() => Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length == files + 1));
+                string sent = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").OrderBy(File.GetLastWriteTimeUtc).Last();
+                Assert.True(Until(() => AudioTests.ReadSamples(sent).Length > 11025 / 2));
+                Assert.InRange(Peak(AudioTests.ReadSamples(sent)), 3500, 7000);
+
                 CalculateAudioLevel meter = Get<CalculateAudioLevel>(Ui<Shared.MiniVUMeter>("micVUMeter"), "CalculateDB");
                 KryptonButton ptt = Ui<KryptonButton>("pttButton");
                 On(() => Mouse(ptt, "OnMouseDown"));
@@ -384,7 +407,9 @@ namespace Tests
             }
             finally
             {
-                On(() => { speakerVolume.Volume = 1; micVolume.Volume = 1; });
+                mic.UseSoftwareVolumeControl = software;
+                mic.MinMic = minimum;
+                On(() => { form.SetClientSettings(); speakerVolume.Volume = 1; micVolume.Volume = 1; });
             }
         }
     }

@@ -159,5 +159,30 @@ namespace Tests
                 Assert.True(program.Join(20000), "the program did not end");
             }
         }
+
+        [Fact]
+        public void GatewayOfAnotherVersionLeavesTheDialogWithTheRequiredVersionWithoutRetrying()
+        {
+            StandInGateway.Gateway gateway = new StandInGateway.Gateway { LogFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N")), MajorVersion = 8, MinorVersion = 1 };
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            gateway.Start(port, new[] { new UserAccount("alice", "secret", true) });
+            TurboVUi_Solo form = StartMainForm(new CommandLineArgs { address = "127.0.0.1:" + port, username = "alice", password = "secret" });
+            try
+            {
+                WaitFor(() => OnUi(() => Application.OpenForms.OfType<ConnectDialog>().Select(d => Field<Control>(d, "statusLabel").Text).FirstOrDefault()) == "Warning: Client version 8.1 required.");
+                Thread.Sleep(3000);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(RadioTests.ReadGatewayLog(gateway), "INCORRECT_VERSION").Cast<object>());
+                Assert.False(Field<TurboVUi_Gateway_Client>(form, "client").IsConnected());
+            }
+            finally
+            {
+                UiThread.Run(() => { foreach (ConnectDialog d in Application.OpenForms.OfType<ConnectDialog>().ToArray()) d.DialogResult = DialogResult.Cancel; });
+                WaitFor(() => OnUi(() => form.IsDisposed));
+                gateway.Stop();
+            }
+        }
     }
 }

@@ -1,8 +1,8 @@
 /*
  * Binds hotkeys to controls. SetHotkey asks for the key and registers it for the control; from then on
- * the key's press and release reach the control as a left-button MouseDown and MouseUp (MOUSE_UP_DOWN)
- * or as a click on press (MOUSE_CLICK), and each press raises OnHotkeyActivated. Key messages come from
- * the keyboard hook and are matched by a HotKeyProcessor.
+ * the key's press and release reach the control as a left-button MouseDown and MouseUp (MOUSE_UP_DOWN;
+ * a button is then clicked, as by the mouse) or as a click on press (MOUSE_CLICK), and each press raises
+ * OnHotkeyActivated. Key messages come from the keyboard hook and are matched by a HotKeyProcessor.
  */
 using System;
 using System.Reflection;
@@ -84,8 +84,12 @@ namespace HotkeyLib
 
         private void processor_HotkeyReleased(object sender, HotKeyEventArgs<HotkeyTarget> e)
         {
-            if (e.data.hotkeyEvent == HOTKEY_EVENTS.MOUSE_UP_DOWN)
-                RaiseOnControl(e.data.control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            if (e.data.hotkeyEvent != HOTKEY_EVENTS.MOUSE_UP_DOWN)
+                return;
+            RaiseOnControl(e.data.control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            // A press and release on a button clicks it, as with the mouse.
+            if (e.data.control is ButtonBase)
+                RaiseOnControl(e.data.control, "OnClick", EventArgs.Empty);
         }
 
         /// <summary>

@@ -8,14 +8,16 @@ namespace StandInGateway
 {
     public static class Program
     {
-        const string Usage = "StandInGateway [-port <port>] -u <user> -p <password> [-u <user> -p <password> ...] [-log <folder>]\n" +
-            "  Stands in for the radio IP gateway on port 48222 by default. The first account is the administrator.";
+        const string Usage = "StandInGateway [-port <port>] -u <user> -p <password> [-u <user> -p <password> ...] [-log <folder>] [-version <major.minor>]\n" +
+            "  Stands in for the radio IP gateway on port 48222 by default. The first account is the administrator.\n" +
+            "  -version: the gateway's version (default: the client's own); a client of another version is refused.";
 
         public static int Main(string[] args)
         {
             int port = Gateway.DefaultPort;
             var accounts = new List<UserAccount>();
             string log = null;
+            string[] version = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 string v = args[i + 1];
@@ -25,6 +27,7 @@ namespace StandInGateway
                     case "-u": accounts.Add(new UserAccount(v, "", accounts.Count == 0)); break;
                     case "-p": if (accounts.Count > 0) accounts[accounts.Count - 1].password = v; break;
                     case "-log": log = v; break;
+                    case "-version": version = v.Split('.'); break;
                     default: Console.WriteLine(Usage); return 1;
                 }
             }
@@ -34,6 +37,11 @@ namespace StandInGateway
                 return 1;
             }
             var gateway = new Gateway { LogFolder = log };
+            if (version != null)
+            {
+                gateway.MajorVersion = int.Parse(version[0]);
+                gateway.MinorVersion = version.Length > 1 ? int.Parse(version[1]) : 0;
+            }
             gateway.Start(port, accounts);
             Console.WriteLine("Type help for the gateway's events.");
             string line;

@@ -20,6 +20,7 @@ namespace StandInGateway
         public const int DefaultPort = 48222;
         const int SampleRate = 11025, Bits = 16, Chunk = 2240; // 2240 bytes = 7 GSM frames, about 0.1 s
         const ulong GatewayMac = 0x0000A0B0C0D0E0F0;
+        const int TextDeliveryMs = 300; // the radio network's time to deliver a text
 
         class Session
         {
@@ -84,6 +85,8 @@ namespace StandInGateway
 
         public string Name = "Stand-in Gateway";
         public string LogFolder;
+        /// <summary>The gateway's version; a client of another major.minor is answered INCORRECT_VERSION.</summary>
+        public int MajorVersion = TurboVUi_Gateway_Client.MajorVersion, MinorVersion = TurboVUi_Gateway_Client.MinorVersion;
 
         public Gateway() : base(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(3))
         {
@@ -104,7 +107,6 @@ namespace StandInGateway
             settings.CAIGroupNetwork = 225;
             settings.ARSPort = 4005;
             settings.TMSPort = 4007;
-            settings.GatewayVersion = TurboVUi_Gateway_Client.MajorVersion + "." + TurboVUi_Gateway_Client.MinorVersion + "." + TurboVUi_Gateway_Client.BuildVersion;
             settings.aliases = radios.Select(r => r.User).Concat(new[] { group }).Select(u => new RadioAlias(u.isGroup) { name = u.name, mototrboId = (uint)u.id }).ToArray();
 
             OnClientConnect += ClientConnected;
@@ -156,6 +158,7 @@ namespace StandInGateway
                 accounts.Clear();
                 accounts.AddRange(accountList);
                 settings.accounts = accounts.ToArray();
+                settings.GatewayVersion = MajorVersion + "." + MinorVersion + "." + TurboVUi_Gateway_Client.BuildVersion;
             }
             if (LogFolder == null)
                 LogFolder = Path.Combine(Path.GetTempPath(), "standin-gateway");
@@ -222,7 +225,7 @@ namespace StandInGateway
             lock (sync)
                 sessions[c] = s;
             Log("client connected");
-            SendObjectTo(c, new ServerConnectVersionMsg { serverMajorVersion = TurboVUi_Gateway_Client.MajorVersion, serverMinorVersion = TurboVUi_Gateway_Client.MinorVersion, serverBuildVersion = TurboVUi_Gateway_Client.BuildVersion });
+            SendObjectTo(c, new ServerConnectVersionMsg { serverMajorVersion = MajorVersion, serverMinorVersion = MinorVersion, serverBuildVersion = TurboVUi_Gateway_Client.BuildVersion });
         }
 
         void ClientDisconnected(SocketConnection c, string reason)
@@ -250,8 +253,9 @@ namespace StandInGateway
         {
             Session s = Get(c);
             LoginReply reply = new LoginReply();
-            reply.serverMajorVersion = req.clientMajorVersion;
-            reply.serverMinorVersion = req.clientMinorVersion;
+            reply.serverMajorVersion = MajorVersion;
+            reply.serverMinorVersion = MinorVersion;
+            bool sameVersion = req.clientMajorVersion == MajorVersion && req.clientMinorVersion == MinorVersion;
             reply.serverBuildVersion = TurboVUi_Gateway_Client.BuildVersion;
             reply.serverProtocolVersion = ProtocolVersion.CustomSerializer;
             UserAccount account;
@@ -262,7 +266,9 @@ namespace StandInGateway
                         ? null : new UserAccount(req.user, "", false);
                 else
                     account = accounts.FirstOrDefault(a => a.user == req.user && (SHA256.GetAsciiHash(a.password) == req.SHA256Password || (req.pass != "" && req.pass == a.password)));
-                reply.response = account != null ? LOGIN_REPLY.SUCCESS_TRIAL : req.license_type == LICENSE_TYPE.GATEWAY_PATCH ? LOGIN_REPLY.ALREADY_IN_PATCH : LOGIN_REPLY.INVALID_ACCOUNT;
+                if (!sameVersion)
+                    account = null;
+                reply.response = account != null ? LOGIN_REPLY.SUCCESS_TRIAL : !sameVersion ? LOGIN_REPLY.INCORRECT_VERSION : req.license_type == LICENSE_TYPE.GATEWAY_PATCH ? LOGIN_REPLY.ALREADY_IN_PATCH : LOGIN_REPLY.INVALID_ACCOUNT;
                 if (account != null)
                 {
                     s.Account = account;
@@ -769,7 +775,8 @@ namespace StandInGateway
                 if (o != null)
                     SendObjectTo(o.Conn, new ReceiveTextMsg(s.User, m.text, now));
             }
-            SendObjectTo(c, new AckTextMsg(m.toUser, tmsid, to != null));
+            // The radio network delivers the text (or finds no such radio) a moment after the send reply.
+            System.Threading.Tasks.Task.Delay(TextDeliveryMs).ContinueWith(t => SendObjectTo(c, new AckTextMsg(m.toUser, tmsid, to != null)));
             if (to != null)
                 AddHistory(new GWTextHistoryEventV2 { user = s.User, toUser = to, text = m.text });
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Shared;
 
@@ -37,9 +38,9 @@ namespace TurboVUi {
         private void form_FormClosed(object sender, FormClosedEventArgs e) {
             EmergencyForm ef = sender as EmergencyForm;
             this.userToFormHash.Remove(ef.User);
-            // Closing any one window stops the alarm, even while windows for other users stay
-            // open.
-            TurboVUi_Sounds.StopEmerg();
+            // The alarm stops when the last emergency window closes.
+            if (!this.userToFormHash.GetValues().Any())
+                TurboVUi_Sounds.StopEmerg();
             TurboVUi_Sounds.StopCallAlert();
         }
     }

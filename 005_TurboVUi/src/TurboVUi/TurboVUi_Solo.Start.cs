@@ -88,7 +88,7 @@ namespace TurboVUi
             userComboBox.DispatchSubscriberList.GatewayList.AddClient(client);
             audioManager.OnSetAudioProperties += audioManager_OnSetAudioProperties;
             radioControl.OnPressButton += client.PressButton;
-            radioControl.ContextMenuStrip = HotkeyMenu;
+            radioControl.ContextMenuStrip = intercomButton.ContextMenuStrip = replayButton.ContextMenuStrip = HotkeyMenu;
             micVolume.OnVolumeChange += SetMicVolume;
 
             hotKeys = new HotkeyManager();

@@ -513,7 +513,7 @@ namespace TurboVUi
         {
             ContextMenuStrip owner = (ContextMenuStrip)((ToolStripMenuItem)sender).Owner;
             string hotkeyName = "";
-            Control source = owner.SourceControl ?? pttButton; // Mono's Show(control, x, y) leaves SourceControl unset; the menu opens on PTT only
+            Control source = owner.SourceControl ?? pttButton; // PTT shows the menu with Show(control, x, y), which leaves SourceControl unset under Mono
             switch (source.Name)
             {
                 case "panel1":

@@ -245,8 +245,7 @@ namespace TurboVUi
             lock (this)
             {
                 // Matching runs in three passes and the first hit wins: exact name, then a typed
-                // text that contains an item's name, then a typed text that starts with an item's
-                // id. With ids 12 and 123 in that order, typing "1234" selects id 12.
+                // text that contains an item's name, then a typed text that is an item's id.
                 str = str.ToLower();
                 
                 // see if the string is exactly the name of a User
@@ -276,7 +275,7 @@ namespace TurboVUi
                 // no name match, maybe the user types in an Id as number
                 foreach (ComboBoxItem comboBoxUserItem in this.Items)
                 {
-                    if (str.StartsWith(comboBoxUserItem.User.id.ToString()))
+                    if (str == comboBoxUserItem.User.id.ToString())
                     {
                         this.SelectedUser = comboBoxUserItem.User;
                         return;
