@@ -111,17 +111,29 @@ namespace Tests
                 Assert.True(WaitFor(() => Field<TurboVUi_Gateway_Client>(form, "client").IsConnected()));
                 HotkeyManager hotKeys = Field<HotkeyManager>(form, "hotKeys");
 
-                // PTT's right-click menu ▸ Set Hotkey, then F8 in the dialog.
-                UiThread.Run(() => form.BeginInvoke(new MethodInvoker(Field<ToolStripMenuItem>(form, "setHotkeyToolStripMenuItem").PerformClick)));
-                SetHotkeyForm dialog = null;
-                Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<SetHotkeyForm>().FirstOrDefault()) != null));
-                UiThread.Run(() =>
+                // The right-click menu (opened on the control, or on PTT when none) ▸ Set Hotkey, then the key in the dialog.
+                Action<Control, string, Keys> setHotkey = (control, name, key) =>
                 {
-                    Assert.Equal("Press the key for PTT", dialog.Controls[0].Text);
-                    Message m = Message.Create(dialog.Handle, WM_KEYDOWN, (IntPtr)Keys.F8, IntPtr.Zero);
-                    dialog.PreProcessMessage(ref m);
-                });
-                Assert.True(WaitFor(() => dialog.IsDisposed));
+                    UiThread.Run(() =>
+                    {
+                        if (control != null)
+                        {
+                            Message menu = Message.Create(control.Handle, WM_CONTEXTMENU, control.Handle, (IntPtr)(-1));
+                            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { menu });
+                        }
+                        form.BeginInvoke(new MethodInvoker(Field<ToolStripMenuItem>(form, "setHotkeyToolStripMenuItem").PerformClick));
+                    });
+                    SetHotkeyForm dialog = null;
+                    Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<SetHotkeyForm>().FirstOrDefault()) != null));
+                    UiThread.Run(() =>
+                    {
+                        Assert.Equal("Press the key for " + name, dialog.Controls[0].Text);
+                        Message m = Message.Create(dialog.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
+                        dialog.PreProcessMessage(ref m);
+                    });
+                    Assert.True(WaitFor(() => dialog.IsDisposed));
+                };
+                setHotkey(null, "PTT", Keys.F8);
 
                 bool visibleOnHotkey = GlobalClientSettings.ClientSettings.VisibleOnHotkey;
                 GlobalClientSettings.ClientSettings.VisibleOnHotkey = true;
@@ -135,21 +147,7 @@ namespace Tests
                 Assert.True(WaitFor(() => logged("-> AudioStreamEndMsg")));
 
                 // A right-click on Intercom opens the same menu on it; its hotkey holds an intercom call.
-                Control intercom = Field<Control>(form, "intercomButton");
-                UiThread.Run(() =>
-                {
-                    Message m = Message.Create(intercom.Handle, WM_CONTEXTMENU, intercom.Handle, (IntPtr)(-1));
-                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(intercom, new object[] { m });
-                    form.BeginInvoke(new MethodInvoker(Field<ToolStripMenuItem>(form, "setHotkeyToolStripMenuItem").PerformClick));
-                });
-                Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<SetHotkeyForm>().FirstOrDefault()) != null));
-                UiThread.Run(() =>
-                {
-                    Assert.Equal("Press the key for Intercom", dialog.Controls[0].Text);
-                    Message m = Message.Create(dialog.Handle, WM_KEYDOWN, (IntPtr)Keys.F9, IntPtr.Zero);
-                    dialog.PreProcessMessage(ref m);
-                });
-                Assert.True(WaitFor(() => dialog.IsDisposed));
+                setHotkey(Field<Control>(form, "intercomButton"), "Intercom", Keys.F9);
                 UiThread.Run(() => Key(hotKeys, WM_KEYDOWN, Keys.F9));
                 Assert.True(WaitFor(() => logged("transmit INTERCOM") && logged("-> AudioStreamBeginMsg")));
                 Func<int> ends = () => RadioTests.ReadGatewayLog(gateway).Split('\n').Count(line => line.Contains("-> AudioStreamEndMsg"));
