@@ -51,10 +51,7 @@ namespace Tests
             ManualResetEvent finished = new ManualResetEvent(false);
             manager.AudioOutputProcessing.OnAudioStreamFinishedPlaying += id => finished.Set();
 
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = LayerTests.FreePort();
             SocketConnection server = null;
             ManualResetEvent connected = new ManualResetEvent(false);
             short[] sent = Tone(4400);

@@ -75,10 +75,7 @@ namespace Tests
 
         public FakeGateway()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = LayerTests.FreePort();
             Listener.Start(port);
             Listener.RegisterObject<LoginRequest>((c, m, a) => c.SendObject(new LoginReply() { response = LOGIN_REPLY.SUCCESS, user = User.CreateClientId(1, m.user) }));
             Client = new TurboVUi_Gateway_Client(LICENSE_TYPE.TURBOVUI_SOLO, new TurboVUiEndPoint(IPAddress.Loopback, port), "dispatcher", "secret", null, null, null);

@@ -25,10 +25,7 @@ namespace Tests
 
         public GatewayTests()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            port = LayerTests.FreePort();
             gateway.Start(port, new[] { new UserAccount("admin", "secret", true), new UserAccount("bob", "pw", false) });
         }
 

@@ -92,10 +92,7 @@ namespace Tests
         public void SetHotkeyOnPttAndIntercomTransmitsWhileTheKeyIsHeldAndRaisesTheWindow()
         {
             Gateway gateway = new Gateway { LogFolder = Path.Combine(Path.GetTempPath(), "hotkey-tests-" + Guid.NewGuid().ToString("N")) };
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = LayerTests.FreePort();
             gateway.Start(port, new[] { new UserAccount("alice", "secret", true) });
             Func<string, bool> logged = text => RadioTests.ReadGatewayLog(gateway).Contains(text);
             TurboVUi_Solo form = null;

@@ -101,7 +101,8 @@ namespace Tests
             }
         }
 
-        static int FreePort()
+        /// <summary>A loopback port that nothing listens on.</summary>
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

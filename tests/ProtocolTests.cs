@@ -29,10 +29,7 @@ namespace Tests
 
             public Loopback(LOGIN_REPLY response)
             {
-                TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-                l.Start();
-                int port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
+                int port = LayerTests.FreePort();
                 Listener.RegisterObject<LoginRequest>((conn, msg, data) =>
                 {
                     Request = msg;

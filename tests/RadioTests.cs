@@ -27,10 +27,7 @@ namespace Tests
 
         public RadioFixture()
         {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            Port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            Port = LayerTests.FreePort();
             Gateway.Start(Port, new[] { new UserAccount("alice", "secret", true), new UserAccount("bob", "pw", false) });
             Environment.SetEnvironmentVariable("OBLERO_MIC_WAV", RadioTests.Tone(3));
             CommandLineArgs args = new CommandLineArgs { address = "127.0.0.1:" + Port, username = "alice", password = "secret" };
@@ -149,6 +146,18 @@ namespace Tests
             return caption;
         }
 
+        /// <summary>Holds PTT; returns the caption it showed and, in sent, the audio the gateway recorded of it.</summary>
+        string HoldPtt(out short[] sent)
+        {
+            int files = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length;
+            string caption = HoldPtt();
+            Assert.True(Until(() => Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length == files + 1));
+            string wav = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").OrderBy(File.GetLastWriteTimeUtc).Last();
+            Assert.True(Until(() => AudioTests.ReadSamples(wav).Length > 11025 / 2));
+            sent = AudioTests.ReadSamples(wav);
+            return caption;
+        }
+
         [Fact]
         public void MirroredRadio_SignalPictureShowsTheLevelAndDividerFollows()
         {
@@ -214,13 +223,11 @@ namespace Tests
             TurboVUi_User_Combobox combo = Ui<TurboVUi_User_Combobox>("userComboBox");
             string speaker = AudioTests.UseNewSpeakerFile();
             On(() => combo.SelectByNameOrId("Unit 1002"));
-            int files = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length;
 
-            Assert.Equal("1002 Unit 1002", HoldPtt());
-            Assert.True(Until(() => Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length == files + 1 && GatewayLog().Contains("audio from alice")));
-            string sent = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").OrderBy(File.GetLastWriteTimeUtc).Last();
-            Assert.True(Until(() => AudioTests.ReadSamples(sent).Length > 11025 / 2));
-            Assert.True(Peak(AudioTests.ReadSamples(sent)) > 6000);
+            short[] sent;
+            Assert.Equal("1002 Unit 1002", HoldPtt(out sent));
+            Assert.True(Until(() => GatewayLog().Contains("audio from alice")));
+            Assert.True(Peak(sent) > 6000);
             Assert.True(Peak(AudioTests.ReadSamples(speaker)) > 1000, "the key sound did not play");
 
             // A typed id that names no listed radio is called as typed.
@@ -392,12 +399,9 @@ namespace Tests
                 mic.UseSoftwareVolumeControl = true;
                 mic.MinMic = 50;
                 On(() => { form.SetClientSettings(); micVolume.Volume = 0; });
-                int files = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length;
-                HoldPtt();
-                Assert.True(Until(() => Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").Length == files + 1));
-                string sent = Directory.GetFiles(fx.Gateway.LogFolder, "tx-*.wav").OrderBy(File.GetLastWriteTimeUtc).Last();
-                Assert.True(Until(() => AudioTests.ReadSamples(sent).Length > 11025 / 2));
-                Assert.InRange(Peak(AudioTests.ReadSamples(sent)), 3500, 7000);
+                short[] sent;
+                HoldPtt(out sent);
+                Assert.InRange(Peak(sent), 3500, 7000);
 
                 CalculateAudioLevel meter = Get<CalculateAudioLevel>(Ui<Shared.MiniVUMeter>("micVUMeter"), "CalculateDB");
                 KryptonButton ptt = Ui<KryptonButton>("pttButton");

@@ -27,10 +27,7 @@ namespace Tests
 
             public LoginServer(string user, string password)
             {
-                TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-                l.Start();
-                Port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
+                Port = LayerTests.FreePort();
                 Listener.RegisterObject<LoginRequest>((conn, msg, data) =>
                 {
                     bool ok = msg.user == user && msg.SHA256Password == Shared.SHA256.GetAsciiHash(password);
@@ -164,10 +161,7 @@ namespace Tests
         public void GatewayOfAnotherVersionLeavesTheDialogWithTheRequiredVersionWithoutRetrying()
         {
             StandInGateway.Gateway gateway = new StandInGateway.Gateway { LogFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N")), MajorVersion = 8, MinorVersion = 1 };
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            int port = LayerTests.FreePort();
             gateway.Start(port, new[] { new UserAccount("alice", "secret", true) });
             TurboVUi_Solo form = StartMainForm(new CommandLineArgs { address = "127.0.0.1:" + port, username = "alice", password = "secret" });
             try

@@ -261,13 +261,13 @@ namespace StandInGateway
             UserAccount account;
             lock (sync)
             {
-                if (req.license_type == LICENSE_TYPE.GATEWAY_PATCH)
+                if (!sameVersion)
+                    account = null;
+                else if (req.license_type == LICENSE_TYPE.GATEWAY_PATCH)
                     account = sessions.Values.Any(o => o.LoggedIn && o.Login.license_type == LICENSE_TYPE.GATEWAY_PATCH && o.Login.patchId == req.patchId && o.Login.MACAddress == req.MACAddress)
                         ? null : new UserAccount(req.user, "", false);
                 else
                     account = accounts.FirstOrDefault(a => a.user == req.user && (SHA256.GetAsciiHash(a.password) == req.SHA256Password || (req.pass != "" && req.pass == a.password)));
-                if (!sameVersion)
-                    account = null;
                 reply.response = account != null ? LOGIN_REPLY.SUCCESS_TRIAL : !sameVersion ? LOGIN_REPLY.INCORRECT_VERSION : req.license_type == LICENSE_TYPE.GATEWAY_PATCH ? LOGIN_REPLY.ALREADY_IN_PATCH : LOGIN_REPLY.INVALID_ACCOUNT;
                 if (account != null)
                 {
