@@ -109,7 +109,7 @@ namespace Tests
                 AudioID aid = new AudioID(User.CreateClientId(5, "carl"), 1, 2);
                 GWHistoryEvent[] gw =
                 {
-                    new GWAudioHistoryEvent { uid = 1, audio_id = aid, event_elaps = TimeSpan.FromSeconds(4) },
+                    new GWAudioHistoryEvent { uid = 1, audio_id = aid, event_elaps = TimeSpan.FromSeconds(4), audio_dir = AUDIOEVENT_DIR.RX_GROUP, user = User.CreateClientId(5, "carl"), toUser = User.CreateGroupId(9, "All") },
                     new GWTextHistoryEventV2 { uid = 2, text = "hello", channelName = "CH 1" },
                     new GWGPSHistoryEventV2 { uid = 3, lat = 1 },
                 };
@@ -126,6 +126,8 @@ namespace Tests
                 AudioHistoryEvent audio = Assert.IsType<AudioHistoryEvent>(events[0]);
                 Assert.True(audio.audio_id == aid);
                 Assert.Equal(TimeSpan.FromSeconds(4), audio.event_elaps);
+                // A received group call names its caller, not the group.
+                Assert.StartsWith("RX Group Call from (" + User.CreateClientId(5, "carl") + ")", audio.GetDetails());
                 TextHistoryEventV2 text = Assert.IsType<TextHistoryEventV2>(events[1]);
                 Assert.Equal("hello", text.text);
                 Assert.Equal("CH 1", text.channelName);

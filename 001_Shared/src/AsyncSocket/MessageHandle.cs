@@ -34,7 +34,6 @@ namespace AsyncSocket
     public class MessageHandle<T> : MessageHandleAbs
     {
         OnReceiveMessageDel<T> callback = null;
-        DateTime startTime;
 
         public MessageHandle(OnReceiveMessageDel<T> callback) : this(callback, true)
         {
@@ -51,15 +50,15 @@ namespace AsyncSocket
 
         public override void Call(SocketConnection sockconn, object msg, PacketHeader header, byte[] rawData)
         {
-            startTime = DateTime.UtcNow;
+            DateTime startTime = DateTime.UtcNow;
 
             if (callAsync)
-                Task.Factory.StartNew(() => InvokeCallback(sockconn, msg, header, rawData));
+                Task.Factory.StartNew(() => InvokeCallback(sockconn, msg, header, rawData, startTime));
             else
-                InvokeCallback(sockconn, msg, header, rawData);
+                InvokeCallback(sockconn, msg, header, rawData, startTime);
         }
 
-        private void InvokeCallback(SocketConnection sockconn, object msg, PacketHeader header, byte[] rawData)
+        private void InvokeCallback(SocketConnection sockconn, object msg, PacketHeader header, byte[] rawData, DateTime startTime)
         {
             TimeSpan asyncCallTime = DateTime.UtcNow.Subtract(startTime);
             if (asyncCallTime.TotalMilliseconds >= 100)

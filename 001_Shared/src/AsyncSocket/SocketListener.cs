@@ -31,7 +31,10 @@ namespace AsyncSocket
 
         private void ObjDispatcher_OnException(Exception ex, SocketConnection sock, object obj, PacketHeader header, byte[] data)
         {
-            OnException(ex, sock, obj, header, data);
+            if (OnException != null)
+                OnException(ex, sock, obj, header, data);
+            else
+                FileLogLib.FileLog.Error(ex.ToString());
         }
 
         public int Port { get; private set; }

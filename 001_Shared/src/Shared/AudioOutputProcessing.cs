@@ -36,9 +36,6 @@ namespace Shared
             this.AllowOnlyOneStream = false;
             hash = new ExpirableDictionary<AudioID, AudioStreamHolder>();
             hash.OnItemExpired += hash_OnItemExpired;
-            // The event is static, so this handler runs when a holder of any AudioOutputProcessing
-            // instance stops, not only this one's.
-            AudioStreamHolder.OnAudioStopped += DSAudioHolder_OnAudioStopped;
         }
 
         /// <summary>
@@ -150,6 +147,8 @@ namespace Shared
                     {
                         IAudioOutputStream outputStream = device.CreateOutputStream(format);
                         ret = new AudioStreamHolder(aid, outputStream, Muted);
+                        // Only this instance's holders report their stop here.
+                        ret.OnAudioStopped += DSAudioHolder_OnAudioStopped;
                         hash.AddItem(aid, ret, playerExpiration);
                     }
                     catch
@@ -217,7 +216,7 @@ namespace Shared
         private float rightVol = 1;
         private bool muted;
 
-        public static event Action<AudioStreamHolder> OnAudioStopped;
+        public event Action<AudioStreamHolder> OnAudioStopped;
         public AudioStreamHolder(AudioID aid, IAudioOutputStream outputStream, bool muted)
         {
             this.AudioId = aid;

@@ -62,15 +62,15 @@ namespace Shared
 
         public void AddItem(K key, V value, TimeSpan itemLifeSpan)
         {
-            if (ContainsKey(key))
-            {
-                RemoveItem(key);
-            }
-            ExpirableListItemContainer<K, V> item = new ExpirableListItemContainer<K, V>(
-                                                        key, value, itemLifeSpan,
-                                                        new Action<ExpirableListItemContainer<K, V>>(this.ExpireItem));
             lock (this)
             {
+                if (ContainsKey(key))
+                {
+                    RemoveItem(key);
+                }
+                ExpirableListItemContainer<K, V> item = new ExpirableListItemContainer<K, V>(
+                                                            key, value, itemLifeSpan,
+                                                            new Action<ExpirableListItemContainer<K, V>>(this.ExpireItem));
                 dictionary.Add(key, item);
             }
         }
@@ -134,9 +134,14 @@ namespace Shared
                     OnItemExpired(itemContainer.Key, itemContainer.Value, ref expireItem);
                 }
 
-                if (expireItem)
+                lock (this)
                 {
-                    RemoveItem_Internal(itemContainer.Key);
+                    // A stale timer of an item that AddItem has since replaced leaves the new item alone.
+                    ExpirableListItemContainer<K, V> current;
+                    if (expireItem && dictionary.TryGetValue(itemContainer.Key, out current) && current == itemContainer)
+                    {
+                        RemoveItem_Internal(itemContainer.Key);
+                    }
                 }
             }
         }

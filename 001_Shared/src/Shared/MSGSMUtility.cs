@@ -105,6 +105,8 @@ namespace Shared
                 if (hash.ContainsKey(aid))
                 {
                     holder = hash[aid];
+                    // Marked used under the lock, so the cleanup cannot dispose it before Convert uses it.
+                    holder.lastUsed = DateTime.Now;
                 }
                 else
                 {

@@ -169,6 +169,7 @@ namespace Shared
                         // -1 means no sequence yet, so the first packet is accepted whatever its
                         // number.
                         d.lastDataPacket = -1;
+                        d.pushedBytes.Clear();
                         
                         if (OnSetAttachmentProperties != null)
                         {
@@ -313,7 +314,7 @@ namespace Shared
 
         /// <summary>
         /// Restarts the idle stopwatch that the timer reads, adds to the byte count, and appends to
-        /// the file when a writer exists.
+        /// the file when a writer exists. A failed write is logged.
         /// </summary>
         private void processBytes(AttachmentData data, byte[] buff)
         {
@@ -327,8 +328,9 @@ namespace Shared
                     data.AttachmentWriter.Write(buff);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                FileLog.Error(ex.ToString());
             }
         }
 
@@ -451,9 +453,14 @@ namespace Shared
                 }
                 foreach (AttachmentIdentifier aid in toRemove)
                 {
-                    this.EndAttachment(aid);
                     lock (this)
                     {
+                        // A transfer that BeginAttachment restarted since the scan above is kept.
+                        if (hash.ContainsKey(aid) && hash[aid].enabled)
+                        {
+                            continue;
+                        }
+                        this.EndAttachment(aid);
                         this.hash.Remove(aid);
                     }
                 }

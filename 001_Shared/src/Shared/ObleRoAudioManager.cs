@@ -228,7 +228,10 @@ namespace Shared
                         // pd is already in the dictionary and enabled, so the count includes it; 2
                         // or more means another active stream has the same radio id. Radio id 0
                         // never counts as a duplicate.
-                        pd.hasDuplicateFromRadioId = fromRadioId == 0 ? false : hash.Values.Where(d => d.enabled && d.fromRadioId == fromRadioId).Count() >= 2;
+                        lock (this)
+                        {
+                            pd.hasDuplicateFromRadioId = fromRadioId == 0 ? false : hash.Values.Where(d => d.enabled && d.fromRadioId == fromRadioId).Count() >= 2;
+                        }
                         // Subscribers run after the stream fields are set, so they can base volume
                         // and priority on them.
                         if (OnSetAudioProperties != null)
@@ -522,9 +525,14 @@ namespace Shared
                 }
                 foreach (AudioID aid in toRemove)
                 {
-                    this.EndAudio(aid);
                     lock (this)
                     {
+                        // A stream that BeginAudio restarted since the scan above is kept.
+                        if (hash.ContainsKey(aid) && hash[aid].enabled)
+                        {
+                            continue;
+                        }
+                        this.EndAudio(aid);
                         this.hash.Remove(aid);
                     }
                 }

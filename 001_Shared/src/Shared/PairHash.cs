@@ -38,6 +38,9 @@ namespace Shared
             {
                 if (t != null && r != null)
                 {
+                    // Drops the old pairs of either item, so both tables stay matched.
+                    if (THash.ContainsKey(t)) RHash.Remove(THash[t]);
+                    if (RHash.ContainsKey(r)) THash.Remove(RHash[r]);
                     THash[t] = r;
                     RHash[r] = t;
                 }

@@ -9,7 +9,7 @@ namespace Shared
     {
         Timer timer;
         TaskTimerDelegate taskTimerDelegate;
-        bool lockCallback = false;
+        int lockCallback = 0;
         public TaskTimer(TaskTimerDelegate taskTimerDelegate, int milliseconds)
             : this(taskTimerDelegate, TimeSpan.FromMilliseconds(milliseconds))
         {
@@ -38,11 +38,11 @@ namespace Shared
         }
         void Callback(object obj)
         {
-            if (taskTimerDelegate != null && !lockCallback)
+            // Taken atomically, so a tick and TryInvoke never run the task at the same time.
+            if (taskTimerDelegate != null && Interlocked.CompareExchange(ref lockCallback, 1, 0) == 0)
             {
                 try
                 {
-                    lockCallback = true;
                     taskTimerDelegate();
                     
                 }
@@ -52,7 +52,7 @@ namespace Shared
                 }
                 finally
                 {
-                    lockCallback = false;
+                    Interlocked.Exchange(ref lockCallback, 0);
                 }
             }
         }

@@ -51,8 +51,8 @@ namespace TurboVUi
                     //there was data here that hasn't been read yet - overwritten data...update the read pointer so it starts after the new data
                     if (totalRead != totalWrite && readPtr >= writePtr && readPtr <= writePtr + len)
                     {
+                        totalRead += writePtr + len - readPtr;
                         readPtr = (writePtr + len) % streamSize;
-                        totalRead += len;
                     }
 
                     total += len;

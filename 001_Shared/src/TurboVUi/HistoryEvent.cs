@@ -94,10 +94,10 @@ namespace TurboVUi
                 extraInfo = "TX Group Call to (" + toUser.ToString() + ")";
     
             if (audio_dir == AUDIOEVENT_DIR.RX_GROUP && toGroup != 0)
-                extraInfo = "RX Group Call from (" + toUser.ToString() + ") on group (" + toGroup.ToString() + ")";
+                extraInfo = "RX Group Call from (" + user.ToString() + ") on group (" + toGroup.ToString() + ")";
 
             if (audio_dir == AUDIOEVENT_DIR.RX_GROUP && toGroup == 0)
-                extraInfo = "RX Group Call from (" + toUser.ToString() + ")";
+                extraInfo = "RX Group Call from (" + user.ToString() + ")";
 
             if (audio_dir == AUDIOEVENT_DIR.RX_PRIVATE)
                 extraInfo = "RX Private Call from (" + user.ToString() + ")";
