@@ -27,6 +27,7 @@ namespace Tests
 
             public LoginServer(string user, string password)
             {
+                RegisterTypes.Init();
                 Port = LayerTests.FreePort();
                 Listener.RegisterObject<LoginRequest>((conn, msg, data) =>
                 {
@@ -120,6 +121,24 @@ namespace Tests
                 WaitFor(() => OnUi(() => status.Text) == "Connected");
 
                 UiThread.Run(form.Close);
+            }
+        }
+
+        [Fact]
+        public void ProgramStartedWithAValueSwitchLastIgnoresItAndLogsIn()
+        {
+            using (LoginServer server = new LoginServer("alice", "secret"))
+            using (System.Diagnostics.Process program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                "ObleRoSolo.exe -a 127.0.0.1:" + server.Port + " -u alice -p secret -u") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
+            {
+                try
+                {
+                    Assert.True(server.LoggedIn.WaitOne(30000), "the program did not log in");
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                }
             }
         }
 

@@ -59,7 +59,9 @@ namespace SelvoRix
         private void RadioDisplayCtrl_Resize(object sender, EventArgs e)
         {
             // Insets the outline by BorderWidth on every side so the border stroke stays inside
-            // the control; a 396x231 control with width 3 gives a 390x225 shape at (3,3).
+            // the control; a 396x231 control with width 3 gives a 390x225 shape at (3,3). The
+            // outline it replaces is disposed.
+            roundedPath.Dispose();
             roundedPath = RoundedRectangle.Create(BorderWidth, BorderWidth, Width - (BorderWidth * 2), Height - (BorderWidth * 2), RoundedRadius);
         }
 
@@ -100,7 +102,8 @@ namespace SelvoRix
 
         private void DrawBackground(Graphics g)
         {
-            g.FillPath(new SolidBrush(DisplayColor), roundedPath);
+            using (SolidBrush brush = new SolidBrush(DisplayColor))
+                g.FillPath(brush, roundedPath);
         }
 
         private void DrawText(Graphics g)
@@ -135,7 +138,8 @@ namespace SelvoRix
             // text in DisplayColor.
             if (text.Inverted)
             {
-                g.FillRectangle(new SolidBrush(FontColor), rect);
+                using (SolidBrush brush = new SolidBrush(FontColor))
+                    g.FillRectangle(brush, rect);
             }
 
             RenderText(g, rect, text);
@@ -143,7 +147,8 @@ namespace SelvoRix
 
         private void DrawBorder(Graphics g)
         {
-            g.DrawPath(new Pen(BorderColor, BorderWidth), roundedPath);
+            using (Pen pen = new Pen(BorderColor, BorderWidth))
+                g.DrawPath(pen, roundedPath);
         }
 
         private void DrawDivider(Graphics g)
@@ -152,7 +157,8 @@ namespace SelvoRix
             {
                 // Draws a one pixel line across the middle of the whole control, regardless of
                 // where the rows fall.
-                g.DrawLine(new Pen(BorderColor, 1f), 2, Height / 2, Width - 4, Height / 2);
+                using (Pen pen = new Pen(BorderColor, 1f))
+                    g.DrawLine(pen, 2, Height / 2, Width - 4, Height / 2);
             }
         }
 
@@ -183,6 +189,8 @@ namespace SelvoRix
             SolidBrush textBrush = textParams.Inverted ? new SolidBrush(DisplayColor) : new SolidBrush(FontColor);
 
             g.DrawString(textParams.Text, f, textBrush, x, y);
+            textBrush.Dispose();
+            f.Dispose();
         }
 
         private int GetFontSize(TextDisplaySize relativeSize, int maxHeight)

@@ -1,7 +1,7 @@
 /*
  * Wraps a vertical track bar as a volume control whose value is a percentage that is never
  * reported below MinVolume. Both the Volume setter and user drags on the track bar raise
- * OnVolumeChange, and a drag below the floor is pushed back up through the setter.
+ * OnVolumeChange once, and a drag below the floor is pushed back up to it.
  */
 using System;
 using System.Drawing;
@@ -35,7 +35,10 @@ namespace SelvoRix
 
                 if (trackBar.Value != val)
                 {
+                    // ValueChanged is held off while the thumb moves, so this change is raised once.
+                    trackBar.ValueChanged -= trackBar_ValueChanged;
                     trackBar.Value = val;
+                    trackBar.ValueChanged += trackBar_ValueChanged;
                     OnVolumeChange?.Invoke();
                 }
             }
@@ -43,10 +46,13 @@ namespace SelvoRix
 
         private void trackBar_ValueChanged(object sender, EventArgs e)
         {
-            // Dragging under the floor sets Volume, which moves the thumb back to the floor value.
+            // Dragging under the floor moves the thumb back to the floor value; the drag is raised
+            // once, below.
             if (TrackbarHelper.GetPercentFromTrackbar(trackBar) < MinVolume)
             {
-                Volume = MinVolume;
+                trackBar.ValueChanged -= trackBar_ValueChanged;
+                TrackbarHelper.SetTrackbarFromPercent(trackBar, MinVolume);
+                trackBar.ValueChanged += trackBar_ValueChanged;
             }
             OnVolumeChange?.Invoke();
         }

@@ -82,7 +82,7 @@ namespace SelvoRix
 
                 string fullPath = Path.Combine(filePath, "TeamViewerQS.exe");
 
-                webClient.DownloadFileAsync(new Uri("http://downloads.example/SoftwareDownloads/TurboVUi/TeamViewerQS_en.exe"), fullPath, fullPath);
+                webClient.DownloadFileAsync(new Uri("https://downloads.example/SoftwareDownloads/TurboVUi/TeamViewerQS_en.exe"), fullPath, fullPath);
             }
             else
             {

@@ -374,10 +374,11 @@ namespace TurboVUi
             else
             {
                 // Clearing autoReconnect makes the attempt limit apply again; ChangeState(false)
-                // stops the timer.
+                // stops the timer, and the attempt under way is dropped.
                 this.autoReconnect = false;
                 statusLabel.Text = "";
                 this.ChangeState(false);
+                client.Disconnect();
             }
         }
 

@@ -9,17 +9,11 @@ namespace TurboVUi
         private void ApplyControlSettings(MicrophoneDeviceSoloSettings deviceSettings)
         {
             chkUseSoftwareVolumeControl.Checked = deviceSettings.UseSoftwareVolumeControl;
-            // The static volume and the boost are loaded only when software volume control is on.
-            // Otherwise those controls keep whatever values they had before.
-            if (deviceSettings.UseSoftwareVolumeControl)
-            {
-                chkApplyStaticWindowsMicVolume.Checked = deviceSettings.ApplyStaticWindowsMicVolume;
-                if (deviceSettings.ApplyStaticWindowsMicVolume)
-                {
-                    updateWindowsMicVolume(deviceSettings.StaticWindowsMicVolume);
-                }
-                updateInitialAmplification(deviceSettings.AudioBoost);
-            }
+            // The static volume and the boost are loaded whether or not they are in use, so the
+            // values of the device shown before never stay in the controls.
+            chkApplyStaticWindowsMicVolume.Checked = deviceSettings.ApplyStaticWindowsMicVolume;
+            updateWindowsMicVolume(deviceSettings.StaticWindowsMicVolume);
+            updateInitialAmplification(deviceSettings.AudioBoost);
 
             UpdateMinMicVolumeSettings(deviceSettings.MinMic);
             // This runs last so that visibility and the restore button state reflect all the
@@ -62,14 +56,14 @@ namespace TurboVUi
             {
                 chkApplyStaticWindowsMicVolume.Visible = true;
                 chkApplyStaticWindowsMicVolume.Enabled = true;
-                // Whether the static volume control is shown follows its own checkbox and not only
-                // this panel.
-                UpdateForceWindowsMicVolume();
                 staticWindowsMicVolume.Visible = true;
                 chkApplyStaticWindowsMicVolume.Visible = true;
                 lblAudioBoost.Visible = true;
                 audioBoostCut.Visible = true;
                 pnlUseSoftwareVolumeControl.Visible = true;
+                // Whether the static volume control is shown follows its own checkbox and not only
+                // this panel, so it is set last.
+                UpdateForceWindowsMicVolume();
             }
             else
             {

@@ -371,7 +371,9 @@ namespace TurboVUi
                         MinMic = 0
                     };
 
-                    device_list.Add(AddMicrophoneDev);
+                    // A wave-in device already listed (e.g. from the stored list) is not added again.
+                    if (!device_list.Any(q => q.Vid == "" && q.Pid == "" && q.WaveInDeviceName == wavename))
+                        device_list.Add(AddMicrophoneDev);
                 }
                 else
                 {
@@ -678,7 +680,10 @@ namespace TurboVUi
                 var pos = TrackbarHelper.GetTrackbarValueFromPercent(trackBar.Minimum, trackBar.Maximum, value);
                 if (trackBar.Value != pos)
                 {
+                    // ValueChanged is held off while the track moves, so listeners hear this once.
+                    trackBar.ValueChanged -= trackBar_ValueChanged;
                     trackBar.Value = pos;
+                    trackBar.ValueChanged += trackBar_ValueChanged;
                     if (volumeChanged != null)
                     {
                         volumeChanged();

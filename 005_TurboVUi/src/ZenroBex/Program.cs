@@ -74,22 +74,23 @@ namespace TurboVUi
 
             CommandLineArgs cmdLineArgs = new CommandLineArgs();
             // Switches are case-insensitive: -a, -u and -p take the next argument as their value
-            // and skip past it, -test takes none, and anything else is ignored. Example: "-U bob
-            // -test" sets username to bob and testing to true.
+            // and skip past it (as the last argument, with no value, they are ignored), -test takes
+            // none, and anything else is ignored. Example: "-U bob -test" sets username to bob and
+            // testing to true.
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i].ToLower())
                 {
                     case "-a":
-                        cmdLineArgs.address = args[i + 1];
+                        if (i + 1 < args.Length) cmdLineArgs.address = args[i + 1];
                         i++;
                         break;
                     case "-u":
-                        cmdLineArgs.username = args[i + 1];
+                        if (i + 1 < args.Length) cmdLineArgs.username = args[i + 1];
                         i++;
                         break;
                     case "-p":
-                        cmdLineArgs.password = args[i + 1];
+                        if (i + 1 < args.Length) cmdLineArgs.password = args[i + 1];
                         i++;
                         break;
                     case "-test":
@@ -170,8 +171,12 @@ namespace TurboVUi
         private static void LogAppSettingsAndNetwork()
         {
             // Refreshes the baseline on each run, including the daily one, so later change events
-            // compare against what the log last showed.
-            lastNetworkSettings = GetNetworkSettings();
+            // compare against what the log last showed. It is set under the lock that the
+            // address-change handler holds.
+            lock (networkCheckLockObject)
+            {
+                lastNetworkSettings = GetNetworkSettings();
+            }
 
             StringBuilder result = new StringBuilder();
             result.AppendLine("");

@@ -348,12 +348,14 @@ namespace TurboVUi
                         // Id 0 is drawn as "(Default)" rather than by name.
                         string userName = comboBoxUserItem.User.id == 0 ? "(Default)" : comboBoxUserItem.User.ToString();
                         // The text starts 5 pixels right of the icon and 3 pixels down.
-                        ea.Graphics.DrawString(userName, ea.Font, new SolidBrush(col), (float)(bounds.Left + iSize.Width + 5), (float)(bounds.Top + 3));
+                        using (SolidBrush brush = new SolidBrush(col))
+                            ea.Graphics.DrawString(userName, ea.Font, brush, (float)(bounds.Left + iSize.Width + 5), (float)(bounds.Top + 3));
                     }
                     else
                     {
                         object combItm = this.Items[ea.Index];
-                        ea.Graphics.DrawString(combItm.ToString(), ea.Font, new SolidBrush(ea.ForeColor), (float)(bounds.Left + iSize.Width + 5), (float)(bounds.Top + 3));
+                        using (SolidBrush brush = new SolidBrush(ea.ForeColor))
+                            ea.Graphics.DrawString(combItm.ToString(), ea.Font, brush, (float)(bounds.Left + iSize.Width + 5), (float)(bounds.Top + 3));
                     }
                 }
 

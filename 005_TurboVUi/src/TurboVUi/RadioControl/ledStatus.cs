@@ -110,7 +110,8 @@ namespace TurboVUi.RadioControl
             Draw3DLed(g, rect, on, back);
 
             // The border is drawn after the fill so it sits on top of the gradient's edge.
-            g.DrawEllipse(new Pen(border, 2), rect);
+            using (Pen pen = new Pen(border, 2))
+                g.DrawEllipse(pen, rect);
         }
 
         private void Draw3DLed(Graphics g, RectangleF rectangle, bool on, Color color)
@@ -120,7 +121,8 @@ namespace TurboVUi.RadioControl
             // fades from dark to dark, so it shows no glow.
             Color main = on ? ControlPaint.Light(color) : dark;
 
-            g.FillEllipse(new SolidBrush(dark), rectangle);
+            using (SolidBrush brush = new SolidBrush(dark))
+                g.FillEllipse(brush, rectangle);
 
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(rectangle);
@@ -144,6 +146,9 @@ namespace TurboVUi.RadioControl
             // Clearing the clip is required, because otherwise the border DrawLed draws next, and
             // the following lamps, would be cut to this circle.
             g.ResetClip();
+            b.Dispose();
+            pgb.Dispose();
+            path.Dispose();
         }
     }
 }
