@@ -428,6 +428,23 @@ namespace Tests
         }
 
         [Fact]
+        public void SubscriberList_KeepsAClientUsersEmergencyWhenItsCallAlertArrives()
+        {
+            using (FakeGateway gw = new FakeGateway())
+            {
+                DispatchCore.UserManager.GatewaySubscriberList list = new DispatchCore.UserManager.GatewaySubscriberList(true);
+                list.AddClient(gw.Client);
+                gw.Connect();
+                User console = User.CreateClientId(2, "console2");
+                gw.Send(new EmergencyReceiveMsg() { user = console });
+                Assert.True(UiThread.WaitFor(() => list.GetAllUserStatus().Any(s => s.HasEmergency)));
+                gw.Send(new CallAlertMsg(console));
+                Assert.True(UiThread.WaitFor(() => list.GetAllUserStatus().Any(s => s.HasCallAlert)));
+                Assert.True(list.GetAllUserStatus().Single().HasEmergency);
+            }
+        }
+
+        [Fact]
         public void RadioFace_KeysPressTheRadiosButtons()
         {
             using (FakeGateway gw = new FakeGateway())

@@ -25,6 +25,7 @@ namespace Tests
             public LoginRequest Request;
             public SocketConnection Conn;
             public LoginReply Reply;
+            public List<LOGIN_REPLY> ReplyChanges = new List<LOGIN_REPLY>();
             public ManualResetEvent Connected = new ManualResetEvent(false);
 
             public Loopback(LOGIN_REPLY response)
@@ -39,6 +40,7 @@ namespace Tests
                 Listener.Start(port);
                 Client = new TurboVUi_Gateway_Client(LICENSE_TYPE.TURBOVUI_SOLO, new TurboVUiEndPoint(IPAddress.Loopback, port), "alice", "secret", null, null, null);
                 Client.OnConnect += (c, reply) => { Reply = reply; Connected.Set(); };
+                Client.OnLoginReplyChange += () => ReplyChanges.Add(Client.LoginReply.response);
                 Client.Connect();
                 Assert.True(Connected.WaitOne(5000));
             }
@@ -61,8 +63,42 @@ namespace Tests
                 Assert.Equal("alice", lb.Request.user);
                 Assert.Equal(Shared.SHA256.GetAsciiHash("secret"), lb.Request.SHA256Password);
                 Assert.Equal(response, lb.Reply.response);
+                Assert.Equal(new[] { LOGIN_REPLY.NO_RESPONSE, response }, lb.ReplyChanges.ToArray());
                 Assert.Equal(42ul, lb.Client.User.id);
                 Assert.Equal(connected, lb.Client.IsConnected());
+            }
+        }
+
+        [Fact]
+        public void TransmitEndedBeforeItsReplyDoesNotFailTheNextRequest()
+        {
+            int saved = TurboVUi_Gateway_Client.TransferTimeout;
+            TurboVUi_Gateway_Client.TransferTimeout = 2000;
+            try
+            {
+                using (Loopback lb = new Loopback(LOGIN_REPLY.SUCCESS))
+                {
+                    int requests = 0;
+                    // The first request goes unanswered; the second is granted 1.5 s after it arrives.
+                    lb.Listener.RegisterObject<RequestToSendAudioMsg>((conn, msg, data) =>
+                    {
+                        if (Interlocked.Increment(ref requests) != 2) return;
+                        Thread.Sleep(1500);
+                        conn.SendObject(new RequestToSendAudioReplyMsg(true, 0, msg.audioDir, msg.user, msg.audioId));
+                    });
+                    User radio = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 1001, "");
+                    List<TRANSMIT_STATUS_CHANGE> states = new List<TRANSMIT_STATUS_CHANGE>();
+                    lb.Client.TransmitRequest(AUDIO_DIRECTION.TRANSMIT_RADIO_TO, radio, 1, (s, r) => { lock (states) states.Add(s); });
+                    lb.Client.EndTransmit();
+                    Thread.Sleep(1000);
+                    lb.Client.TransmitRequest(AUDIO_DIRECTION.TRANSMIT_RADIO_TO, radio, 2, (s, r) => { lock (states) states.Add(s); });
+                    Thread.Sleep(2500);
+                    lock (states) Assert.Equal(new[] { TRANSMIT_STATUS_CHANGE.SUCCESS }, states.ToArray());
+                }
+            }
+            finally
+            {
+                TurboVUi_Gateway_Client.TransferTimeout = saved;
             }
         }
 

@@ -31,6 +31,9 @@ namespace Shared {
         void MiniVUMeter_SizeChanged(object sender, EventArgs e) {
             int cornerRadius = 5;
             int margin = 2;
+            // The paths they replace are disposed.
+            borderPath.Dispose();
+            clipPath.Dispose();
             borderPath = RoundedRectangle.Create(0, 0, this.Width - 1, this.Height - 1, cornerRadius, RoundedRectangle.RectangleCorners.All);
             clipPath = RoundedRectangle.Create(margin, margin, this.Width - margin * 2, this.Height - margin * 2, cornerRadius - 1, RoundedRectangle.RectangleCorners.All);
         }
@@ -163,6 +166,13 @@ namespace Shared {
         protected override void Dispose(bool disposing) {
             if (disposing && components != null) {
                 components.Dispose();
+            }
+            if (disposing) {
+                if (CalculateDB != null) {
+                    CalculateDB.Dispose();
+                }
+                borderPath.Dispose();
+                clipPath.Dispose();
             }
             base.Dispose(disposing);
         }

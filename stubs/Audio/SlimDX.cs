@@ -39,7 +39,7 @@ namespace SlimDX.Multimedia
     }
 
     /// <summary>Reads the format and sample data of a WAV file held in a stream.</summary>
-    public class WaveStream
+    public class WaveStream : IDisposable
     {
         private readonly NAudio.Wave.WaveFileReader reader;
 
@@ -59,6 +59,11 @@ namespace SlimDX.Multimedia
         public int Read(byte[] buffer, int offset, int count)
         {
             return reader.Read(buffer, offset, count);
+        }
+
+        public void Dispose()
+        {
+            reader.Dispose();
         }
     }
 }

@@ -279,9 +279,11 @@ namespace TurboVUi
          if (system != null)
          {
             // The MAC address, local addresses and device id are captured once here and sent at
-            // every login. The addresses go into a static list that every instance appends to.
+            // every login. The addresses go into a static list that every instance shares; each
+            // address is kept once.
             macAddress = system.GetMacAddress().ToString();
-            ipList.AddRange(system.GetLocalAddresses().Select(s => s.ToString()));
+            lock (ipList)
+               ipList.AddRange(system.GetLocalAddresses().Select(s => s.ToString()).Where(s => !ipList.Contains(s)).Distinct().ToArray());
             uniqueDeviceId = system.GetUniqueDeviceID();
          }
          
@@ -420,7 +422,7 @@ namespace TurboVUi
          {
             // This writes through the private LoginReply setter, which raises OnLoginReplyChange
             // before the request is sent.
-            LoginReply.response = LOGIN_REPLY.NO_RESPONSE;
+            LoginReply = new LoginReply() { response = LOGIN_REPLY.NO_RESPONSE };
             // The variable names are swapped relative to their values. The login request gets the
             // user name in its machine-name slot and the machine name in its user-name slot.
             string MachineName = Environment.UserName;
@@ -549,7 +551,7 @@ namespace TurboVUi
 
       void SetLoginReply(LoginReply msg)
       {
-         loginReply = msg;
+         LoginReply = msg;
          // The User setter turns a null user into an empty User, so User is never null after a
          // reply with no user.
          User = loginReply.user;
@@ -1134,6 +1136,9 @@ namespace TurboVUi
                   socket.SendObjectToServer(new RequestToSendAudioMsg(dir, user, sendAudioId));
                   
                   // start the transfer timeout.  This is in case the RECV_RequestToSendAudioReply doesn't return
+                  // A timer left by a request that ended before its reply is dropped, so it cannot fail this one.
+                  if (transferTimeout != null)
+                     transferTimeout.Dispose();
                   transferTimeout = new Timer(AsyncAudioTransferTimeout, null, TransferTimeout, -1);
                   
                   return TransmitResponse.Success();

@@ -22,6 +22,9 @@ namespace TurboVUi {
             
             this.data = tempData;
             this.format = waveStream.Format;
+            // The samples are copied out, so the reader and the stream it read are released.
+            waveStream.Dispose();
+            wavStream.Dispose();
             this.Device = new DeviceInformation();
         }
 

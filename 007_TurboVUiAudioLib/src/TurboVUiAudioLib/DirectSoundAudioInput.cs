@@ -59,7 +59,10 @@ namespace TurboVUiAudioLib {
         }
 
         public void Stop() {
-            waveInRecorder.Stop();
+            // After Dispose there is no recorder left to stop.
+            if (waveInRecorder != null) {
+                waveInRecorder.Stop();
+            }
         }
     }
 }

@@ -111,7 +111,10 @@ namespace TurboVUiAudioLib {
                 throw new ArgumentNullException("Name cannot be null.");
             }
             if (name.ToLower() == MicrosoftSoundMapperStr.ToLower()) {
-                return (OutputList.Count > 1);
+                // Read under the lock, so a refill by the timer is never seen half done.
+                lock (OutputList) {
+                    return (OutputList.Count > 1);
+                }
             }
             return !String.IsNullOrEmpty(GetDeviceInfoFromName(OutputList, name).Name);
         }
@@ -121,7 +124,9 @@ namespace TurboVUiAudioLib {
                 throw new ArgumentNullException("Name cannot be null.");
             }
             if (name.ToLower() == MicrosoftSoundMapperStr.ToLower()) {
-                return (InputList.Count > 1);
+                lock (InputList) {
+                    return (InputList.Count > 1);
+                }
             }
             return !String.IsNullOrEmpty(GetDeviceInfoFromName(InputList, name).Name);
         }

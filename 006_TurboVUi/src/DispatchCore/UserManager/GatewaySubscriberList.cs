@@ -237,7 +237,7 @@ namespace DispatchCore.UserManager
 
         /// <summary>
         /// A mobile user missing from its table falls through to CreateUserStatus and lands in the
-        /// radio user table, so it is not created per host here.
+        /// radio user table, so it is not created per host here; later events find it there again.
         /// </summary>
         private InternalGatewaySubscriberStatus GetOrCreateUserStatus(User user, bool raiseEvents = true)
         {
@@ -255,7 +255,7 @@ namespace DispatchCore.UserManager
 
             if (user.isClient)
             {
-                status = mobileUserStatusHash[user];
+                status = mobileUserStatusHash[user] ?? userStatusHash[user];
             }
             else
             {
