@@ -372,7 +372,7 @@ namespace TurboVUi
                     };
 
                     // A wave-in device already listed (e.g. from the stored list) is not added again.
-                    if (!device_list.Any(q => q.Vid == "" && q.Pid == "" && q.WaveInDeviceName == wavename))
+                    if (!device_list.Any(q => string.IsNullOrEmpty(q.Vid) && q.WaveInDeviceName == wavename))
                         device_list.Add(AddMicrophoneDev);
                 }
                 else
