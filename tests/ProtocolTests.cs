@@ -73,26 +73,27 @@ namespace Tests
         public void TransmitEndedBeforeItsReplyDoesNotFailTheNextRequest()
         {
             int saved = TurboVUi_Gateway_Client.TransferTimeout;
-            TurboVUi_Gateway_Client.TransferTimeout = 2000;
+            TurboVUi_Gateway_Client.TransferTimeout = 3000;
             try
             {
                 using (Loopback lb = new Loopback(LOGIN_REPLY.SUCCESS))
                 {
                     int requests = 0;
-                    // The first request goes unanswered; the second is granted 1.5 s after it arrives.
+                    // The first request goes unanswered; the second, sent 2 s later, is granted 2 s after it
+                    // arrives: after the first request's timeout and before its own.
                     lb.Listener.RegisterObject<RequestToSendAudioMsg>((conn, msg, data) =>
                     {
                         if (Interlocked.Increment(ref requests) != 2) return;
-                        Thread.Sleep(1500);
+                        Thread.Sleep(2000);
                         conn.SendObject(new RequestToSendAudioReplyMsg(true, 0, msg.audioDir, msg.user, msg.audioId));
                     });
                     User radio = User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 1001, "");
                     List<TRANSMIT_STATUS_CHANGE> states = new List<TRANSMIT_STATUS_CHANGE>();
                     lb.Client.TransmitRequest(AUDIO_DIRECTION.TRANSMIT_RADIO_TO, radio, 1, (s, r) => { lock (states) states.Add(s); });
                     lb.Client.EndTransmit();
-                    Thread.Sleep(1000);
+                    Thread.Sleep(2000);
                     lb.Client.TransmitRequest(AUDIO_DIRECTION.TRANSMIT_RADIO_TO, radio, 2, (s, r) => { lock (states) states.Add(s); });
-                    Thread.Sleep(2500);
+                    SpinWait.SpinUntil(() => { lock (states) return states.Count > 0; }, 8000);
                     lock (states) Assert.Equal(new[] { TRANSMIT_STATUS_CHANGE.SUCCESS }, states.ToArray());
                 }
             }
