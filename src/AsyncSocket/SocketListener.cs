@@ -46,14 +46,14 @@ namespace AsyncSocket
             if (server != null)
             {
                 server.Dispose();
-                server.OnSocketAccept -= new OnSocketAcceptDel(server_OnSocketAccept);
-                server.OnSocketRemoval -= new OnSocketRemovalDel(server_OnSocketRemoval);
+                server.OnSocketAccept -= server_OnSocketAccept;
+                server.OnSocketRemoval -= server_OnSocketRemoval;
                 server = null;
             }
             
-            server = new TCPAsyncSocketServer(new IPAddress(0), port);
-            server.OnSocketAccept += new OnSocketAcceptDel(server_OnSocketAccept);
-            server.OnSocketRemoval += new OnSocketRemovalDel(server_OnSocketRemoval);
+            server = new TCPAsyncSocketServer(IPAddress.Any, port);
+            server.OnSocketAccept += server_OnSocketAccept;
+            server.OnSocketRemoval += server_OnSocketRemoval;
         }
 
     
@@ -69,7 +69,7 @@ namespace AsyncSocket
 
             hash.Add(socket, sockconn);
 
-            sockconn.OnReceiveMessage += new OnReceiveMessageDel(sockconn_OnReceiveMessage);
+            sockconn.OnReceiveMessage += sockconn_OnReceiveMessage;
 
             // update our client connection array so the gui can update the list of connected clients
             UpdateConnectionList();
@@ -89,7 +89,7 @@ namespace AsyncSocket
                 SocketConnection conn = hash.Get(socket);
                 if (conn != null)
                 {
-                    conn.OnReceiveMessage -= new OnReceiveMessageDel(sockconn_OnReceiveMessage);
+                    conn.OnReceiveMessage -= sockconn_OnReceiveMessage;
                     
                     conn.Dispose();
                     hash.Remove(conn);
@@ -133,7 +133,7 @@ namespace AsyncSocket
         /// <summary>
         /// Registers a receive delegate for a object with of a given type.
         /// </summary>
-        /// <typeparam name="T">The d.</typeparam>
+        /// <typeparam name="T">The message type.</typeparam>
         /// <param name="del">The delegate.</param>
         public void RegisterObject<T>(OnReceiveMessageDel<T> del)
         {
@@ -143,7 +143,7 @@ namespace AsyncSocket
         /// <summary>
         /// Registers a receive delegate for a object with of a given type.
         /// </summary>
-        /// <typeparam name="T">The d.</typeparam>
+        /// <typeparam name="T">The message type.</typeparam>
         /// <param name="del">The delegate.</param>
         /// <param name="callAsync">if set to <c>true</c> [call in worker thread].</param>
         public void RegisterObject<T>(OnReceiveMessageDel<T> del, bool callAsync)

@@ -62,9 +62,9 @@ namespace CustomSerializer
         {
             using (BinaryReader r = new BinaryReader(new MemoryStream(data)))
             {
-                Type type = GetType(r.ReadUInt16());
+                Type type = GetRegisteredType(r.ReadUInt16());
                 if (type == typeof(Array))
-                    type = GetType(r.ReadUInt16()).MakeArrayType();
+                    type = GetRegisteredType(r.ReadUInt16()).MakeArrayType();
                 return ReadValue(r, type);
             }
         }
@@ -77,7 +77,7 @@ namespace CustomSerializer
             return id;
         }
 
-        private static Type GetType(int id)
+        private static Type GetRegisteredType(int id)
         {
             Type type;
             if (!typesById.TryGetValue(id, out type))
@@ -214,7 +214,7 @@ namespace CustomSerializer
             if (marker == NullValue)
                 return null;
             if (marker == RegisteredType)
-                return ReadValue(r, GetType(r.ReadUInt16()));
+                return ReadValue(r, GetRegisteredType(r.ReadUInt16()));
             object obj = CreateInstance(type);
             foreach (FieldInfo f in GetFields(type))
                 f.SetValue(obj, ReadValue(r, f.FieldType));

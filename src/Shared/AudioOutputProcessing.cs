@@ -148,7 +148,7 @@ namespace Shared
                         IAudioOutputStream outputStream = device.CreateOutputStream(format);
                         ret = new AudioStreamHolder(aid, outputStream, Muted);
                         // Only this instance's holders report their stop here.
-                        ret.OnAudioStopped += DSAudioHolder_OnAudioStopped;
+                        ret.OnAudioStopped += AudioStreamHolder_OnAudioStopped;
                         hash.AddItem(aid, ret, playerExpiration);
                     }
                     catch
@@ -193,7 +193,7 @@ namespace Shared
             return true;
         }
 
-        private void DSAudioHolder_OnAudioStopped(AudioStreamHolder holder)
+        private void AudioStreamHolder_OnAudioStopped(AudioStreamHolder holder)
         {
             if (OnAudioStreamFinishedPlaying != null)
             {

@@ -4,14 +4,12 @@ namespace Shared
     {
         public static string FormatGPSCoords(double lat, double lon)
         {
-            string s = FormatGPSValue(lat) + ", " + FormatGPSValue(lon);
-            return s;
+            return FormatGPSValue(lat) + ", " + FormatGPSValue(lon);
         }
 
         public static string FormatGPSValue(double latOrLon)
         {
-            string st = string.Format("{0:0.000000}", latOrLon);
-            return st;
+            return string.Format("{0:0.000000}", latOrLon);
         }
     }
 }

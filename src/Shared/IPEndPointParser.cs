@@ -52,9 +52,7 @@ namespace Shared
                     endpoint = null;
                     return false;
                 }
-                IPEndPoint ep = IPEndPointParser.Parse(str, defaultPort);
-
-                endpoint = ep;
+                endpoint = IPEndPointParser.Parse(str, defaultPort);
                 return true;
             }
             catch

@@ -14,8 +14,7 @@ namespace Shared
             {
                 byte[] buffer = GetStreamFromObject(source);
                 BinaryFormatter formatter = new BinaryFormatter();
-                object theObject = formatter.Deserialize(new MemoryStream(buffer));
-                return (T)theObject;
+                return (T)formatter.Deserialize(new MemoryStream(buffer));
             }
             else
             {
@@ -96,9 +95,7 @@ namespace Shared
                         continue;
                     }
 
-                    object o = sourceFi.GetValue(src);
-
-                    destFi.SetValue(dst, o);
+                    destFi.SetValue(dst, sourceFi.GetValue(src));
                 }
                 catch
                 {

@@ -82,11 +82,11 @@ namespace Shared
             {
                 lock (this)
                 {
-                    foreach (AttachmentIdentifier newAttach in hash.Keys)
+                    foreach (AttachmentIdentifier existingKey in hash.Keys)
                     {
-                        if (newAttach.attachment_id == attachment_id && newAttach.user != user)
+                        if (existingKey.attachment_id == attachment_id && existingKey.user != user)
                         {
-                            return hash[newAttach];
+                            return hash[existingKey];
                         }
                     }
                 }
@@ -298,11 +298,11 @@ namespace Shared
                     int next = data.lastDataPacket + 1;
                     // Each recursive call drains one more consecutive packet, so a run of stored
                     // packets is all written in one call chain.
-                    if (data.pushedBytes.ContainsKey(data.lastDataPacket + 1))
+                    if (data.pushedBytes.ContainsKey(next))
                     {
-                        byte[] previous = data.pushedBytes[next];
+                        byte[] parkedPacket = data.pushedBytes[next];
                         data.pushedBytes.Remove(next);
-                        AddToAttachmentStream(data, previous, next);
+                        AddToAttachmentStream(data, parkedPacket, next);
                     }
                     
                 }

@@ -48,7 +48,7 @@ namespace Shared
         public AudioInfo AudioInfo = new AudioInfo();
         public User toUser = User.CreateUnknownId();
         public User fromUser = User.CreateUnknownId();
-        public object obj;
+        public object owner;
         public uint fromRadioId;
         public uint pcCrossMuteId;
         public bool isIntercom;
@@ -183,7 +183,7 @@ namespace Shared
         /// 5 against a new 3 takes the new volumes and object. Returns null when the id is already
         /// enabled or an error occurs.
         /// </summary>
-        public PlayerData BeginAudio(AudioID aid, PCMAudioFormat audioFormat, bool playAudio, object objdata, uint crossMuteId, uint fromRadioId, bool isIntercom)
+        public PlayerData BeginAudio(AudioID aid, PCMAudioFormat audioFormat, bool playAudio, object owner, uint crossMuteId, uint fromRadioId, bool isIntercom)
         {
             try
             {
@@ -202,7 +202,7 @@ namespace Shared
                         previousStream.priority = tmp.priority;
                         previousStream.leftVol = tmp.leftVol;
                         previousStream.rightVol = tmp.rightVol;
-                        previousStream.obj = objdata;
+                        previousStream.owner = owner;
                     }
 
                     return previousStream;
@@ -221,7 +221,7 @@ namespace Shared
                         pd.audioFormat = audioFormat;
                         pd.totalBytes = 0;
                         pd.lastDataPacket = -1;
-                        pd.obj = objdata;
+                        pd.owner = owner;
                         pd.pcCrossMuteId = crossMuteId;
                         pd.fromRadioId = fromRadioId;
                         pd.isIntercom = isIntercom;
@@ -382,8 +382,8 @@ namespace Shared
                     {
                         // Milliseconds worked out from the byte count, taking one channel.
                         // Example: 22050 bytes at 16 bits and 11025 Hz give 1000 ms.
-                        int ticks = (int)((1000 * pd.totalBytes) / (pd.audioFormat.bitsPerSample / 8) / pd.audioFormat.sampleRate);
-                        return new TimeSpan(0, 0, 0, 0, ticks);
+                        int milliseconds = (int)((1000 * pd.totalBytes) / (pd.audioFormat.bitsPerSample / 8) / pd.audioFormat.sampleRate);
+                        return new TimeSpan(0, 0, 0, 0, milliseconds);
                     }
                 }
             }

@@ -63,7 +63,7 @@ namespace Shared
                 return new byte[] { };
             }
 
-            OpenGSMStreamHolder holder = this.GetACMConvertStreamHolder(aid);
+            OpenGSMStreamHolder holder = this.GetOpenGSMStreamHolder(aid);
             if (holder == null)
             {
                 return new byte[] { };
@@ -98,7 +98,7 @@ namespace Shared
             return convertedData;
         }
 
-        private OpenGSMStreamHolder GetACMConvertStreamHolder(AudioID aid)
+        private OpenGSMStreamHolder GetOpenGSMStreamHolder(AudioID aid)
         {
             if (aid == null)
             {

@@ -46,9 +46,9 @@ namespace Shared
                     taskTimerDelegate();
                     
                 }
-                catch (Exception X)
+                catch (Exception ex)
                 {
-                    FileLog.Error(X.ToString());
+                    FileLog.Error(ex.ToString());
                 }
                 finally
                 {

@@ -8,41 +8,41 @@ namespace Shared
         {
             if (time.TotalSeconds < 60)
             {
-                return Math.Round((double)time.Seconds).ToString() + "s";
+                return time.Seconds.ToString() + "s";
             }
             if (time.TotalMinutes < 60)
             {
-                return Math.Round((double)time.Minutes).ToString() + "m " +
-                    Math.Round((double)time.Seconds).ToString() + "s";
+                return time.Minutes.ToString() + "m " +
+                    time.Seconds.ToString() + "s";
             }
             if (time.TotalHours < 24)
             {
-                return Math.Round((double)time.Hours).ToString() + "h " +
-                    Math.Round((double)time.Minutes).ToString() + "m " +
-                    Math.Round((double)time.Seconds).ToString() + "s";
+                return time.Hours.ToString() + "h " +
+                    time.Minutes.ToString() + "m " +
+                    time.Seconds.ToString() + "s";
             }
-            return Math.Round((double)time.Days).ToString() + "d " +
-                Math.Round((double)time.Hours).ToString() + "h " +
-                Math.Round((double)time.Minutes).ToString() + "m " +
-                Math.Round((double)time.Seconds).ToString() + "s";
+            return time.Days.ToString() + "d " +
+                time.Hours.ToString() + "h " +
+                time.Minutes.ToString() + "m " +
+                time.Seconds.ToString() + "s";
         }
         public string ToShortString(TimeSpan time)
         {
             if (time.TotalSeconds < 60)
             {
-                return Math.Round((double)time.Seconds).ToString() + "s";
+                return time.Seconds.ToString() + "s";
             }
             if (time.TotalMinutes < 60)
             {
-                return Math.Round((double)time.Minutes).ToString() + "m";
+                return time.Minutes.ToString() + "m";
             }
             if (time.TotalHours < 24)
             {
-                return Math.Round((double)time.Hours).ToString() + "h " +
-                    Math.Round((double)time.Minutes).ToString() + "m";
+                return time.Hours.ToString() + "h " +
+                    time.Minutes.ToString() + "m";
             }
-            return Math.Round((double)time.Days).ToString() + "d " +
-                Math.Round((double)time.Hours).ToString() + "h";
+            return time.Days.ToString() + "d " +
+                time.Hours.ToString() + "h";
         }
     }
 }

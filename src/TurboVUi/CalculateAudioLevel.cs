@@ -44,7 +44,7 @@ namespace TurboVUi
             CalculateDBLookup();
 
             isRunning = true;
-            thread = new Thread(CalulateSamples);
+            thread = new Thread(CalculateSamples);
             thread.Name = "CalculateDb CalculateSamples";
             thread.IsBackground = true;
             thread.Start();
@@ -90,7 +90,7 @@ namespace TurboVUi
             }
         }
 
-        private void CalulateSamples()
+        private void CalculateSamples()
         {
             while (isRunning)
             {
@@ -101,12 +101,12 @@ namespace TurboVUi
 
                     if (stream.GetLength() >= samplesPerBlock)
                     {
-                        byte[] tmp = stream.Read(samplesPerBlock);
+                        byte[] block = stream.Read(samplesPerBlock);
                         int i = 0;
-                        while (i < tmp.Length)
+                        while (i < block.Length)
                         {
-                            uint tmp2 = (uint)(Math.Abs(tmp[i] - 127) * 2);
-                            sampleSum += tmp2 * tmp2;
+                            uint amplitude = (uint)(Math.Abs(block[i] - 127) * 2);
+                            sampleSum += amplitude * amplitude;
                             i += skiprate;
                         }
                     }
@@ -118,12 +118,12 @@ namespace TurboVUi
                     avgSamples[avgSamplePtr] = sampleSum;
                     avgSamplePtr = (avgSamplePtr + 1) % avgSamples.Length;
 
-                    UpdateAverage2();
+                    UpdateAverage();
 
                     UpdatePeakValue((byte)currentAverage);
-                    int x1 = (int)DateTime.Now.Subtract(startTime).TotalMilliseconds;
-                    if (x1 < evalTime)
-                        Thread.Sleep(evalTime - x1);
+                    int elapsedMs = (int)DateTime.Now.Subtract(startTime).TotalMilliseconds;
+                    if (elapsedMs < evalTime)
+                        Thread.Sleep(evalTime - elapsedMs);
                     else
                         Thread.Sleep(10);
 
@@ -153,7 +153,7 @@ namespace TurboVUi
             }
         }
 
-        private void UpdateAverage2()
+        private void UpdateAverage()
         {
             try
             {
@@ -163,8 +163,7 @@ namespace TurboVUi
                     sum = sum + avgSamples[i];
                 }
 
-                var mean = (uint)Math.Sqrt((sum / ((uint)(samplesPerBlock * avgSamples.Length / skiprate))));
-                currentAverage = (float)mean;
+                currentAverage = (uint)Math.Sqrt((sum / ((uint)(samplesPerBlock * avgSamples.Length / skiprate))));
             }
             catch
             {
@@ -193,36 +192,36 @@ namespace TurboVUi
 
         public float  GetAverageDb()
         {
-            byte db = GetAverageRaw();
+            byte level = GetAverageRaw();
 
-            return dbLookup[db];
+            return dbLookup[level];
 
             
         }
 
         public float GetPeakDb()
         {
-            byte db = GetPeakRaw();
+            byte level = GetPeakRaw();
 
-            return dbLookup[db];
+            return dbLookup[level];
             
         }
 
         public byte GetAverageGraph()
         {
-            byte db = GetAverageRaw();
+            byte level = GetAverageRaw();
 
-            return (byte)graphLookup[db];
+            return (byte)graphLookup[level];
             
         }
 
         //0-255
         public byte GetPeakGraph()
         {
-            byte db = GetPeakRaw();
+            byte level = GetPeakRaw();
 
 
-            return (byte)graphLookup[db];
+            return (byte)graphLookup[level];
         }
     }
 }

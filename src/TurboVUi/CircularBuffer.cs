@@ -77,18 +77,18 @@ namespace TurboVUi
                 while (total < len)
                 {
                     //length to begin of stream
-                    int le2 = Math.Min(len - total, (int)stream.Length - readPtr);
+                    int chunkLength = Math.Min(len - total, (int)stream.Length - readPtr);
 
                     //move to the read position of the main stream
                     stream.Position = readPtr;
 
                     //read data out
-                    stream.Read(buffer, total, le2);
+                    stream.Read(buffer, total, chunkLength);
 
                     //update read pointer
-                    total += le2;
-                    readPtr = (readPtr + le2) % streamSize;
-                    totalRead += le2;
+                    total += chunkLength;
+                    readPtr = (readPtr + chunkLength) % streamSize;
+                    totalRead += chunkLength;
                 }
             }
             return buffer;

@@ -305,7 +305,7 @@ namespace TurboVUi
         public string UniqueID = "";
         public string Name = "";
         public string userNames = "";
-        public TimeSpan CondionMetFor = TimeSpan.Zero;
+        public TimeSpan ConditionMetFor = TimeSpan.Zero;
 
         public LatLngRect Region = new LatLngRect();
 
@@ -323,7 +323,7 @@ namespace TurboVUi
 
         public override string GetDetails()
         {
-            return Name + "  for  " + TimeSpanFormat.ToShortString(this.CondionMetFor);
+            return Name + "  for  " + TimeSpanFormat.ToShortString(this.ConditionMetFor);
         }
 
     }

@@ -196,7 +196,7 @@ namespace TurboVUi
                 //create, serialize and deserialize each message
                 object o1 = Activator.CreateInstance(t);
                 byte[] buf = CompactSerializer.Serialize(o1);
-                object o2 = CompactSerializer.Deserialize(buf);
+                CompactSerializer.Deserialize(buf);
 
                 
             }

@@ -12,14 +12,14 @@ namespace TurboVUi
 
     public enum LOCATION_RESULT_CODE : int
     {
-        SUCCESS = (int)0x0,
-        UNSUPPORTED_VERS = (int)0x08,
-        SYNTAX_ERROR = (int)0xa,
-        PROTOCOL_ELEMENT_NOT_SUPPORTED = (int)0x00b,
-        PROTOCOL_ELEMENT_VALUE_OUT_OF_RANGE = (int)0x0d,
-        QUERY_INFO_NOT_ATTAINABLE = (int)0x0f,
-        NO_SUCH_REQUEST = (int)0x15,
-        DUPLICATE_REQUEST_ID = (int)0x16,
+        SUCCESS = 0x0,
+        UNSUPPORTED_VERS = 0x08,
+        SYNTAX_ERROR = 0xa,
+        PROTOCOL_ELEMENT_NOT_SUPPORTED = 0x00b,
+        PROTOCOL_ELEMENT_VALUE_OUT_OF_RANGE = 0x0d,
+        QUERY_INFO_NOT_ATTAINABLE = 0x0f,
+        NO_SUCH_REQUEST = 0x15,
+        DUPLICATE_REQUEST_ID = 0x16,
         BAD_GPS_GEOMETERY = 0x201,
         IRRS_RES_INSUFF_DATA = 0x1005,
         IRRS_RES_NO_PROVIDERS = 0x1006,

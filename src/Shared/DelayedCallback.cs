@@ -17,13 +17,13 @@ namespace Shared
         //time out invoker
         public static DelayedCallback Invoke(TimeSpan delay, Delegate del, params object[] objs)
         {
-            DelayedCallback cfc = new DelayedCallback(new DelayedCallbackData(del, objs));
+            DelayedCallback callback = new DelayedCallback(new DelayedCallbackData(del, objs));
             lock (callbackList)
             {
-                callbackList.Add(cfc);
+                callbackList.Add(callback);
             }
-            cfc.Start(delay);
-            return cfc;
+            callback.Start(delay);
+            return callback;
         }
         #endregion
 

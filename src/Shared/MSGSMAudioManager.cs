@@ -24,7 +24,7 @@ namespace Shared
 
         private IAudio audio;
         private Dictionary<AudioID, ACMConvertStreamHolder> gsmToPcmStreams = new Dictionary<AudioID, ACMConvertStreamHolder>();
-        private Dictionary<AudioID, ACMConvertStreamHolder> pcmToGcmStreams = new Dictionary<AudioID, ACMConvertStreamHolder>();
+        private Dictionary<AudioID, ACMConvertStreamHolder> pcmToGsmStreams = new Dictionary<AudioID, ACMConvertStreamHolder>();
 
         public MSGSMAudioManager(IAudio audio)
         {
@@ -35,7 +35,7 @@ namespace Shared
 
         private void CleanupTask(object obj)
         {
-            CleanupStreamHash(pcmToGcmStreams);
+            CleanupStreamHash(pcmToGsmStreams);
             CleanupStreamHash(gsmToPcmStreams);
         }
 
@@ -92,7 +92,7 @@ namespace Shared
             Dictionary<AudioID, ACMConvertStreamHolder> hash = null;
             if (mode == ConvertMode.PCMToGSM)
             {
-                hash = pcmToGcmStreams;
+                hash = pcmToGsmStreams;
             }
             else
             {
@@ -110,9 +110,9 @@ namespace Shared
                 }
                 else
                 {
-                    int secondsPerSample = GlobalAudioSettings.AudioSettings.SamplesPerSecond;
+                    int samplesPerSecond = GlobalAudioSettings.AudioSettings.SamplesPerSecond;
                     short bitsPerSample = (short)GlobalAudioSettings.AudioSettings.BitsPerSample;
-                    AudioFormat format = AudioFormat.CreatePCM(secondsPerSample, 1, bitsPerSample);
+                    AudioFormat format = AudioFormat.CreatePCM(samplesPerSecond, 1, bitsPerSample);
 
                     if (mode == ConvertMode.PCMToGSM)
                     {
