@@ -1,5 +1,3 @@
-using HIDLib;
-
 namespace HIDLib
 {
     public delegate void OnButtonStateChangeDel(HIDButtonState buttonState);
