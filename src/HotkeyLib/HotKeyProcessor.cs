@@ -41,8 +41,8 @@ namespace HotkeyLib
     }
     #endregion
 
-    #region LowLevelKeyHook Class
-    #region StructAndDelegate
+    #region HotKeyProcessor
+    #region HotkeyItem and delegate
     /// <summary>
     /// IsPressed stays true from a raised press until the matching release, which stops an
     /// auto-repeating held key from raising further press events.
@@ -155,7 +155,7 @@ namespace HotkeyLib
         /// <summary>
         /// A fresh KeyCmd is built on every read from the current key and modifier flags.
         /// </summary>
-        private KeyCmd myKeyCmd
+        private KeyCmd CurrentKeyCmd
         {
             get
             {
@@ -175,15 +175,15 @@ namespace HotkeyLib
             isStateDown = (state == WM_KEYDOWN || state == WM_SYSKEYDOWN);
             isStateUp = (state == WM_KEYUP || state == WM_SYSKEYUP);
 
-            bool isSpecialKeyPressed;
+            bool isModifierKey;
             // These checks stop at the first modifier that matches, and a modifier key never
             // reaches the hotkey checks itself.
-            isSpecialKeyPressed = CheckShift();
-            if (!isSpecialKeyPressed) isSpecialKeyPressed = CheckCtrl();
-            if (!isSpecialKeyPressed) isSpecialKeyPressed = CheckAlt();
+            isModifierKey = CheckShift();
+            if (!isModifierKey) isModifierKey = CheckCtrl();
+            if (!isModifierKey) isModifierKey = CheckAlt();
 
             // If not an special key (ALT, CTRL, SHIFT), then we must process it
-            if (isSpecialKeyPressed == false && IsKeyValid())
+            if (isModifierKey == false && IsKeyValid())
             {
                 // For example, Ctrl down sets ctrl, then F5 down builds KeyCmd(F5, true, false,
                 // false) and raises a press for the entry matching it; held-key repeats find
@@ -231,21 +231,21 @@ namespace HotkeyLib
         {
             foreach (HotkeyItem<T> hotKey in this.hotKeyList)
             {
-                    KeyCmd key = myKeyCmd;
+                    KeyCmd pressedCmd = CurrentKeyCmd;
                     // IsPressed is tested outside the lock to skip it in the common case, then
                     // tested again inside so only one caller flips the flag and raises the event.
-                    if (key.IsEqual(hotKey.keyCmd) && !hotKey.IsPressed)
+                    if (pressedCmd.IsEqual(hotKey.keyCmd) && !hotKey.IsPressed)
                     {
-                        bool isNotCompensated = false;
+                        bool raisePress = false;
                         lock (keyChangeLockObject)
                         {
                             if (!hotKey.IsPressed)
                             {
-                                isNotCompensated = true;
+                                raisePress = true;
                                 hotKey.IsPressed = true;
                             }
                         }
-                        if (isNotCompensated)
+                        if (raisePress)
                         {
                             OnHotkeyPressed(hotKey.keyCmd, hotKey.data);
                             isHandled = true;
@@ -262,16 +262,16 @@ namespace HotkeyLib
                 // before F5 still releases a Ctrl+F5 entry.
                 if (hotKey.keyCmd.Key == key && hotKey.IsPressed)
                 {
-                    bool isCompensated = false;
+                    bool raiseRelease = false;
                     lock (keyChangeLockObject)
                     {
                         if (hotKey.IsPressed)
                         {
-                            isCompensated = true;
+                            raiseRelease = true;
                             hotKey.IsPressed = false;
                         }
                     }
-                    if (isCompensated)
+                    if (raiseRelease)
                     {
                         OnHotkeyReleased(hotKey.keyCmd, hotKey.data);
                         isHandled = true;
