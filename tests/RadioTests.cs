@@ -403,7 +403,7 @@ namespace Tests
                 HoldPtt(out sent);
                 Assert.InRange(Peak(sent), 3500, 7000);
 
-                CalculateAudioLevel meter = Get<CalculateAudioLevel>(Ui<Shared.MiniVUMeter>("micVUMeter"), "CalculateDB");
+                CalculateAudioLevel meter = Get<CalculateAudioLevel>(Ui<Shared.MiniVUMeter>("micVUMeter"), "levelCalculator");
                 KryptonButton ptt = Ui<KryptonButton>("pttButton");
                 On(() => Mouse(ptt, "OnMouseDown"));
                 Assert.True(Until(() => meter.GetAverageGraph() > 0));

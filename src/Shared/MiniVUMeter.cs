@@ -2,7 +2,7 @@
  * Draws a vertical bar level meter from audio that callers feed in. Samples go into a CalculateAudioLevel
  * instance created by the SampleRate setter. A timer polls its GetAverageGraph and invalidates the
  * control only when that value changes, and painting reads GetAverageDb to decide which bars are lit.
- * While CalculateDB is null, every entry point returns early.
+ * While levelCalculator is null, every entry point returns early.
  */
 using System;
 using System.Drawing;
@@ -42,7 +42,7 @@ namespace Shared {
 
         #region props     
 
-        private TurboVUi.CalculateAudioLevel CalculateDB;
+        private TurboVUi.CalculateAudioLevel levelCalculator;
 
         #endregion
 
@@ -54,18 +54,18 @@ namespace Shared {
             }
             set {
 
-                // This also passes while CalculateDB is null, so in design mode, where it is never
+                // This also passes while levelCalculator is null, so in design mode, where it is never
                 // created, every assignment passes this check again.
-                if (sampleRate != value || CalculateDB == null) {
+                if (sampleRate != value || levelCalculator == null) {
                     sampleRate = value;
                     if (!DesignMode) {
 
-                        // Only recreate calculateDB when the sampleRate has changed
-                        if (CalculateDB != null) {
+                        // Only recreate levelCalculator when the sampleRate has changed
+                        if (levelCalculator != null) {
                             // The previous instance is disposed before it is replaced.
-                            CalculateDB.Dispose();
+                            levelCalculator.Dispose();
                         }
-                        CalculateDB = new TurboVUi.CalculateAudioLevel(sampleRate, 20, 10);
+                        levelCalculator = new TurboVUi.CalculateAudioLevel(sampleRate, 20, 10);
                     }
                 }
             }
@@ -80,8 +80,8 @@ namespace Shared {
         /// Reads the bytes as 16-bit samples and turns each into an unsigned 8-bit sample; for
         /// example 16384 gives 64, halved to 32, plus 128 is 160, and -32768 gives 64.
         /// </summary>
-        public void SetStereoData(byte[] data) {
-            if (CalculateDB != null) {
+        public void Set16BitData(byte[] data) {
+            if (levelCalculator != null) {
                 short[] sData = new short[data.Length / 2];
                 System.Buffer.BlockCopy(data, 0, sData, 0, data.Length);
                 byte[] mData = new byte[sData.Length];
@@ -89,13 +89,13 @@ namespace Shared {
                     // scale the 16-bit sample down to 8 bits, halve it to avoid clipping and shift it to unsigned (128 is silence)
                     mData[p] = (byte)((sData[p] / 256) / 2 + 128);
                 }
-                CalculateDB.WriteData(mData);
+                levelCalculator.WriteData(mData);
             }
         }
 
         private void voiceRecorder_OnRecordNewData(object sender, TurboVUi.AudioID aid, byte[] data, int pNum) {
-            if (CalculateDB != null) {
-                CalculateDB.WriteData(data);
+            if (levelCalculator != null) {
+                levelCalculator.WriteData(data);
             }
         }
         /// <summary>
@@ -103,8 +103,8 @@ namespace Shared {
         /// </summary>
         byte lastVal;
         void updateTimer_Tick(object sender, EventArgs e) {
-            if (CalculateDB != null) {
-                byte newLastVal = CalculateDB.GetAverageGraph();
+            if (levelCalculator != null) {
+                byte newLastVal = levelCalculator.GetAverageGraph();
                 if (lastVal != newLastVal) {
                     lastVal = newLastVal;
                     this.Invalidate();
@@ -120,7 +120,7 @@ namespace Shared {
 
         #region PaintMeter
         private void PaintMeter(Graphics g) {
-            if (CalculateDB == null) {
+            if (levelCalculator == null) {
                 return;
             }
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -138,7 +138,7 @@ namespace Shared {
                 Color leadingBarColor;
                 // A bar is lit when its level is below the average: green below -5.5 dB, yellow
                 // from -5.5 dB up to -3 dB, and red from -3 dB upward.
-                if (db < CalculateDB.GetAverageDb()) {
+                if (db < levelCalculator.GetAverageDb()) {
                     leadingBarColor = Color.FromArgb(200, Color.Green);
                     if (db >= MaxGreenDb) {
                         leadingBarColor = Color.FromArgb(200, Color.Yellow);
@@ -168,8 +168,8 @@ namespace Shared {
                 components.Dispose();
             }
             if (disposing) {
-                if (CalculateDB != null) {
-                    CalculateDB.Dispose();
+                if (levelCalculator != null) {
+                    levelCalculator.Dispose();
                 }
                 borderPath.Dispose();
                 clipPath.Dispose();

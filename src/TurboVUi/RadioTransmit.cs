@@ -47,7 +47,7 @@ namespace TurboVUi
         private void Microphone_OnData(byte[] pcm)
         {
             client.TransmitData(pcm, true);
-            vuMeter.SetStereoData(pcm);
+            vuMeter.Set16BitData(pcm);
         }
 
         public void EndTransmit()
