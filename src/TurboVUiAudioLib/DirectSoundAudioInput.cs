@@ -21,7 +21,7 @@ namespace TurboVUiAudioLib {
     }
 
     public class DirectSoundInputStream : IAudioInputStream {
-        private DSRecorder waveInRecorder;
+        private DSRecorder recorder;
         public event Action<byte[]> OnData;
         
         public DirectSoundInputStream(DeviceInfo dev, AudioFormat format, TimeSpan bufferLen) {
@@ -33,17 +33,17 @@ namespace TurboVUiAudioLib {
             waveFormat.BlockAlignment = format.BlockAlignment;
             waveFormat.AverageBytesPerSecond = format.AverageBytesPerSecond;
 
-            waveInRecorder = new DSRecorder(dev.DirectSoundId, waveFormat, 3, bufferLen, 
+            recorder = new DSRecorder(dev.DirectSoundId, waveFormat, 3, bufferLen, 
                 ThreadPoolNotificationManager.Instance);
            
-            waveInRecorder.OnRecordData += new OnRecordDataDel(WaveInRecorder_OnRecordData);
+            recorder.OnRecordData += new OnRecordDataDel(Recorder_OnRecordData);
         }
 
         public void Start() {
-            waveInRecorder.Start();
+            recorder.Start();
         }
 
-        void WaveInRecorder_OnRecordData(byte[] data) {
+        void Recorder_OnRecordData(byte[] data) {
             if (OnData != null) {
                 OnData(data);
             }
@@ -51,17 +51,17 @@ namespace TurboVUiAudioLib {
 
         public void Dispose() {
             Stop();  // must stop first
-            if (waveInRecorder != null) {
-                waveInRecorder.OnRecordData -= new OnRecordDataDel(WaveInRecorder_OnRecordData);
-                waveInRecorder.Dispose();
-                waveInRecorder = null;
+            if (recorder != null) {
+                recorder.OnRecordData -= new OnRecordDataDel(Recorder_OnRecordData);
+                recorder.Dispose();
+                recorder = null;
             }
         }
 
         public void Stop() {
             // After Dispose there is no recorder left to stop.
-            if (waveInRecorder != null) {
-                waveInRecorder.Stop();
+            if (recorder != null) {
+                recorder.Stop();
             }
         }
     }

@@ -89,7 +89,7 @@ namespace TurboVUiAudioLib {
             }
         }
 
-        private static DeviceInfo GetDeviceInfoFromName(List<DeviceInfo> devList, String name, bool includeDefault = true) {
+        private static DeviceInfo GetDeviceInfoFromName(List<DeviceInfo> devList, String name, bool emptyWhenMissing = true) {
             if (name == null) {
                 throw new ArgumentNullException("Device name cannot be null");
             }
@@ -100,7 +100,7 @@ namespace TurboVUiAudioLib {
                     }
                 }
             }
-            if (includeDefault) {
+            if (emptyWhenMissing) {
                 return new DeviceInfo();
             }
             return null;

@@ -57,17 +57,17 @@ namespace TurboVUiAudioLib {
         }
         
         public IAudioFormatConverter GetGsm610Decoder(AudioFormat dst) {
-            ACM_Native.WaveFormatEx fmtSrc = new ACM_Native.WaveFormatEx();
-            fmtSrc.wFormatTag = (Int16)dst.FormatTag;
-            fmtSrc.nSamplesPerSec = dst.SampleRate;
-            fmtSrc.wBitsPerSample = dst.BitsPerSample;
-            fmtSrc.nChannels = dst.Channels;
-            fmtSrc.nBlockAlign = dst.BlockAlignment;
-            fmtSrc.nAvgBytesPerSec = dst.AverageBytesPerSecond;
+            ACM_Native.WaveFormatEx fmtDst = new ACM_Native.WaveFormatEx();
+            fmtDst.wFormatTag = (Int16)dst.FormatTag;
+            fmtDst.nSamplesPerSec = dst.SampleRate;
+            fmtDst.wBitsPerSample = dst.BitsPerSample;
+            fmtDst.nChannels = dst.Channels;
+            fmtDst.nBlockAlign = dst.BlockAlignment;
+            fmtDst.nAvgBytesPerSec = dst.AverageBytesPerSecond;
 
-            ACM_Native.WaveFormatEx fmtDst = ACM.FormatSuggest(fmtSrc, ACM_Native.WAVE_FORMAT_GSM610);
+            ACM_Native.WaveFormatEx fmtSrc = ACM.FormatSuggest(fmtDst, ACM_Native.WAVE_FORMAT_GSM610);
 
-            return new AcmGsm610AudioFormatConverter(fmtDst, fmtSrc);
+            return new AcmGsm610AudioFormatConverter(fmtSrc, fmtDst);
         }
 
         public IAudioFormatConverter GetGsm610Encoder(AudioFormat src) {
