@@ -191,7 +191,7 @@ namespace Tests
                 var call = Await<HistoryEventV2>(f => client.OnHistoryEventV2 += (c, e) => { if (e is AudioHistoryEventV2) f(e); }, client.EndTransmit);
                 Assert.Equal(AUDIOEVENT_DIR.TX_PRIVATE, ((AudioHistoryEventV2)call).audio_dir);
 
-                var events = Await<HistoryEvent[]>(f => client.OnGetPreviosHistoryEvents += (e, fwd) => f(e), () => client.GetPreviousHistoryEvents(DateTime.UtcNow.AddMinutes(1), 10, false));
+                var events = Await<HistoryEvent[]>(f => client.OnGetPreviousHistoryEvents += (e, fwd) => f(e), () => client.GetPreviousHistoryEvents(DateTime.UtcNow.AddMinutes(1), 10, false));
                 var audio = events.OfType<AudioHistoryEventV2>().Single();
                 Assert.Equal(client.GetAudioID(7), audio.audio_id);
                 var states = new List<bool>();

@@ -154,7 +154,7 @@ namespace Tests
                     conn.SendObject(new GetPreviousHistoryEventsMsg { searchForward = msg.searchForward, data = DataUtil.Compress(new SerializationHelper().SerializeGWHistory(gw)) }));
                 HistoryEvent[] events = null;
                 ManualResetEvent got = new ManualResetEvent(false);
-                lb.Client.OnGetPreviosHistoryEvents += (e, fwd) => { events = e; got.Set(); };
+                lb.Client.OnGetPreviousHistoryEvents += (e, fwd) => { events = e; got.Set(); };
 
                 lb.Client.GetPreviousHistoryEvents(DateTime.UtcNow, 10, true);
 

@@ -38,7 +38,7 @@ namespace TurboVUi
             laterButton.Click += (s, e) => client.GetPreviousHistoryEvents(newest, PageSize, true);
             historyList.DoubleClick += historyList_DoubleClick;
             FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; Hide(); } };
-            client.OnGetPreviosHistoryEvents += (events, searchForward) => UIHandler.Instance.Invoke(new MethodInvoker(() => ShowPage(events, searchForward)));
+            client.OnGetPreviousHistoryEvents += (events, searchForward) => UIHandler.Instance.Invoke(new MethodInvoker(() => ShowPage(events, searchForward)));
         }
 
         /// <summary>Starts again from the newest events.</summary>

@@ -129,7 +129,7 @@ namespace TurboVUi
     /// This callback is in response to a GetPreviousHistoryEvents request.
     /// </summary>
     /// <param name="historyEvents">The list of previous history events.</param>
-    public delegate void OnGetPreviosHistoryEventsDel(HistoryEvent[] historyEvents, bool searchForward);
+    public delegate void OnGetPreviousHistoryEventsDel(HistoryEvent[] historyEvents, bool searchForward);
 
     /// <summary>
     /// This callback is called when the voice call history audio file state changes.

@@ -86,7 +86,7 @@ namespace TurboVUi
       public event OnScanStateChangeDel OnScanStateChange = null;
       public event OnChannelZoneStateChangeDel OnChannelZoneStateChange = null;
       public event OnChannelZoneNameUpdateDel OnChannelZoneNameUpdate;
-      public event OnGetPreviosHistoryEventsDel OnGetPreviosHistoryEvents;
+      public event OnGetPreviousHistoryEventsDel OnGetPreviousHistoryEvents;
       public event OnHistoryAudioFileStateChangeDel OnHistoryAudioFileStateChange;
 
       // Gateway
@@ -154,11 +154,11 @@ namespace TurboVUi
       public ushort GatewayBuildVers = 0;
 
       AsyncSocket.SocketClient socket;
-      private ushort pingHashIdx = 0;
+      private ushort nextPingId = 0;
       /// <summary>
       /// Send times of up to 100 pings in flight, indexed by ping id.
       /// </summary>
-      private DateTime[] pingHash = new DateTime[100];
+      private DateTime[] pingSendTimes = new DateTime[100];
 
       TurboVUiAudioManager AudioManager;
 
@@ -652,7 +652,7 @@ namespace TurboVUi
                   System.Threading.Thread.Sleep(10);
 
                   if (OnUpgradeServer != null)
-                     OnUpgradeServer(this, (float)i / (float)data.Length, null);
+                     OnUpgradeServer(this, (float)i / data.Length, null);
                }
 
                if (OnUpgradeServer != null)
@@ -790,12 +790,12 @@ namespace TurboVUi
                var chanid = Channel;
                if (z != null)
                {
-                  var zzz = z.Where(zz => zz.id == zoneid).FirstOrDefault();
-                  if (zzz != null && zzz.channels != null)
+                  var zone = z.Where(zn => zn.id == zoneid).FirstOrDefault();
+                  if (zone != null && zone.channels != null)
                   {
-                     var ccc = zzz.channels.Where(cc => cc.id == chanid).FirstOrDefault();
-                     if (ccc != null)
-                        return ccc.name;
+                     var channel = zone.channels.Where(cn => cn.id == chanid).FirstOrDefault();
+                     if (channel != null)
+                        return channel.name;
                   }
                }
             }
@@ -922,9 +922,9 @@ namespace TurboVUi
       {
          // The send time is stored in a 100-slot ring by id. The reply looks up the same slot, so
          // the ring holds at most 100 pings in flight before an old slot is reused.
-         pingHash[pingHashIdx] = DateTime.Now;
-         socket.SendObjectToServer(new PingMsg(pingHashIdx));
-         pingHashIdx = (ushort)((pingHashIdx + 1) % pingHash.Length);
+         pingSendTimes[nextPingId] = DateTime.Now;
+         socket.SendObjectToServer(new PingMsg(nextPingId));
+         nextPingId = (ushort)((nextPingId + 1) % pingSendTimes.Length);
       }
 
       private ushort pingId = 0;
@@ -933,8 +933,8 @@ namespace TurboVUi
       {
          // PingData takes an id from the same ring without stamping a time, so a PingReplyMsg for
          // that id would be timed against a stale slot.
-         pingId = pingHashIdx;
-         pingHashIdx = (ushort)((pingHashIdx + 1) % pingHash.Length);
+         pingId = nextPingId;
+         nextPingId = (ushort)((nextPingId + 1) % pingSendTimes.Length);
 
          recvPingEvent.Reset();
          DateTime start = DateTime.Now;
@@ -978,11 +978,11 @@ namespace TurboVUi
          {
             // History arrives as compressed serialized data and is decompressed before
             // deserializing. Any failure is logged and no event is raised.
-            var bdata = DataUtil.Decompress(msg.data);
-            var sh = new SerializationHelper();
-            var list = sh.DeserializeGWHistory(bdata);
-            if (OnGetPreviosHistoryEvents != null)
-               OnGetPreviosHistoryEvents(GetEvents(list), msg.searchForward);
+            var historyData = DataUtil.Decompress(msg.data);
+            var serializer = new SerializationHelper();
+            var list = serializer.DeserializeGWHistory(historyData);
+            if (OnGetPreviousHistoryEvents != null)
+               OnGetPreviousHistoryEvents(GetEvents(list), msg.searchForward);
          }
          catch (Exception e)
          {
@@ -1205,7 +1205,7 @@ namespace TurboVUi
                   // read packet from memory stream
                   byte[] origPCM = new byte[Math.Min(packetLength, ms.Length - ms.Position)];
                   ms.Read(origPCM, 0, origPCM.Length);
-                  int bitsPerSample = (int)GlobalAudioSettings.AudioSettings.BitsPerSample;
+                  int bitsPerSample = GlobalAudioSettings.AudioSettings.BitsPerSample;
                   // The raw bytes become normalized samples, get scaled, then are clamped so a
                   // boost cannot wrap past full scale, and are packed back at the global bit
                   // depth.
@@ -1278,7 +1278,7 @@ namespace TurboVUi
          // between the unlock and this check.
          if (sendAudioState == SENDAUDIOSTATE.TRANSFERRING)
          {
-            var ast = msg.audioDir == AUDIO_DIRECTION.INTERCOM ? AudioStreamType.INTERCOM : AudioStreamType.TX;
+            var streamType = msg.audioDir == AUDIO_DIRECTION.INTERCOM ? AudioStreamType.INTERCOM : AudioStreamType.TX;
             var audioFormat =
                   new PCMAudioFormat((ushort)GlobalAudioSettings.AudioSettings.SamplesPerSecond,
                   (ushort)GlobalAudioSettings.AudioSettings.BitsPerSample,
@@ -1286,7 +1286,7 @@ namespace TurboVUi
 
             // The stream begin message has to reach the gateway before any data message of the
             // stream, which is why it is sent ahead of flushing the buffer.
-            socket.SendObjectToServer(new AudioStreamBeginMsg(sendAudioId, audioFormat, ast, msg.toUser, this.User, 0, this.CrossMuteId));
+            socket.SendObjectToServer(new AudioStreamBeginMsg(sendAudioId, audioFormat, streamType, msg.toUser, this.User, 0, this.CrossMuteId));
 
             // The buffered audio is sent with the state already TRANSFERRING, so it is encoded and
             // sent now, starting at packet index 0.
@@ -1843,7 +1843,7 @@ namespace TurboVUi
       {
          // The channel type is read before the zones are swapped. OnChannelZoneStateChange is
          // raised again only if the new zone table changes the current channel's type.
-         var ct = ChannelType;
+         var previousChannelType = ChannelType;
          lock (ZonesLock)
          {
             Zones = msg.zones;
@@ -1851,14 +1851,14 @@ namespace TurboVUi
          if (OnChannelZoneNameUpdate != null)
             OnChannelZoneNameUpdate(msg.zones);
 
-         if (ct != ChannelType && OnChannelZoneStateChange != null)
+         if (previousChannelType != ChannelType && OnChannelZoneStateChange != null)
             OnChannelZoneStateChange(Channel, Zone, ChannelType);
       }
       private void RECV_PingReplyMsg(SocketConnection sockconn, PingReplyMsg msg, ReceiveMessageData<PingReplyMsg> args)
       {
          // The reply id indexes the ring directly. An id of 100 or more would be outside the
          // array.
-         TimeSpan pingTime = DateTime.Now - pingHash[msg.id];
+         TimeSpan pingTime = DateTime.Now - pingSendTimes[msg.id];
          if (OnPingReply != null)
             OnPingReply(pingTime);
       }

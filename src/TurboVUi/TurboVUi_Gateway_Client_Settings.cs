@@ -70,8 +70,7 @@ namespace TurboVUi
             object resp = socket.SendObjectToServerWait(new GetGatewaySettingsMsg());
             if (resp != null && resp is GatewaySettingsMsg)
             {
-                GatewaySettingsMsg msg = (GatewaySettingsMsg)resp;
-                return msg;
+                return (GatewaySettingsMsg)resp;
             }
             return null;
         }

@@ -61,7 +61,7 @@ namespace GatewayClientExample
             var monitored = Await<HistoryEventV2>(f => client.OnHistoryEventV2 += (c, e) => { if (e is AudioHistoryEventV2) f(e); }, () => Print("RemoteMonitorRadio 1003", client.RemoteMonitorRadio(User.CreateRadioId(XCMP_CALLCTRL_REMOTE_ADDR_TYPE.MOTOTRBO_ID, 1003, ""))));
             Print("  OnHistoryEventV2 (audio)", monitored == null ? "none" : monitored.GetDetails());
 
-            var events = Await<HistoryEvent[]>(f => client.OnGetPreviosHistoryEvents += (e, fwd) => f(e), () => client.GetPreviousHistoryEvents(DateTime.UtcNow.AddMinutes(1), 10, false));
+            var events = Await<HistoryEvent[]>(f => client.OnGetPreviousHistoryEvents += (e, fwd) => f(e), () => client.GetPreviousHistoryEvents(DateTime.UtcNow.AddMinutes(1), 10, false));
             Print("GetPreviousHistoryEvents", events == null ? "no answer" : events.Length + " events: " + string.Join(", ", events.Select(e => e.GetType().Name)));
             var audioEvent = events == null ? null : events.OfType<AudioHistoryEventV2>().FirstOrDefault();
             if (audioEvent != null)

@@ -44,7 +44,7 @@ namespace DispatchCore.UserManager
         {
             if (gatewayList == null)
             {
-                throw new ArgumentNullException("gatewayUsers");
+                throw new ArgumentNullException("gatewayList");
             }
 
             // Starts with an empty contact list so GetUserStatus and ClearContacts never see a
@@ -52,7 +52,7 @@ namespace DispatchCore.UserManager
             ContactList = new ContactSubscriberList(new ContactSubscriber[0], null);
 
             GatewayList = gatewayList;
-            GatewayList.OnSubscriberStatusChange += gatewayList_OnAnyUserUpdate;
+            GatewayList.OnSubscriberStatusChange += GatewayList_OnSubscriberStatusChange;
             GatewayList.OnSubscribersStatusesChange += GatewayList_OnSubscribersStatusesChange;
             GatewayList.OnClientUserRemove += GatewayList_OnClientUserRemove;
         }
@@ -66,7 +66,7 @@ namespace DispatchCore.UserManager
                 OnClientRemove(user);
         }
 
-        private void gatewayList_OnAnyUserUpdate(GatewaySubscriberStatus status)
+        private void GatewayList_OnSubscriberStatusChange(GatewaySubscriberStatus status)
         {
             RaiseEvent(status.User);
         }
@@ -154,23 +154,23 @@ namespace DispatchCore.UserManager
         /// Splits users into those still known (changes) and those no longer known (removals) and
         /// reports each group once.
         /// </summary>
-        private void RaiseEventForMultiple(User[] user)
+        private void RaiseEventForMultiple(User[] users)
         {
             List<DispatchSubscriberStatus> statuses = new List<DispatchSubscriberStatus>();
             List<User> remove = new List<User>();
 
-            for (int i = 0; i < user.Length; i++)
+            for (int i = 0; i < users.Length; i++)
             {
-                // The lookup runs outside the try, so an unknown user in the array throws to the
+                // The lookup runs outside the try, so an unknown users in the array throws to the
                 // caller instead of being swallowed.
-                DispatchSubscriberStatus status = GetUserStatus(user[i]);
+                DispatchSubscriberStatus status = GetUserStatus(users[i]);
                 if (status != null)
                 {
                     statuses.Add(status);
                 }
                 else
                 {
-                    remove.Add(user[i]);
+                    remove.Add(users[i]);
                 }
             }
 
@@ -218,7 +218,7 @@ namespace DispatchCore.UserManager
         {
             if (contactList == null)
             {
-                throw new System.ArgumentNullException("contacts");
+                throw new System.ArgumentNullException("contactList");
             }
 
             // Must run before ContactList is swapped, because ClearContacts reads the current list

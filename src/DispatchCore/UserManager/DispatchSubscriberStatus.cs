@@ -10,12 +10,12 @@ namespace DispatchCore.UserManager
     public class DispatchSubscriberStatus
     {
         private readonly GatewaySubscriberStatus gatewayUserStatus;
-        private readonly ContactSubscriber SubscriberContact;
+        private readonly ContactSubscriber contact;
         /// <summary>
         /// These flags record which sources were really supplied, since the constructor fills in
         /// placeholders for missing ones.
         /// </summary>
-        private readonly bool hasSubscriberStatus;
+        private readonly bool hasContact;
         private readonly bool hasGatewayStatus;
         private float fixedLat;
         private float fixedLon;
@@ -30,9 +30,9 @@ namespace DispatchCore.UserManager
             {
                 User user = null;
 
-                if (SubscriberContact != null)
+                if (contact != null)
                 {
-                    user = SubscriberContact.User;
+                    user = contact.User;
                 }
                 else if (gatewayUserStatus != null)
                 {
@@ -66,7 +66,7 @@ namespace DispatchCore.UserManager
                 throw new Exception("Users do not match");
             }
 
-            hasSubscriberStatus = contact != null;
+            hasContact = contact != null;
             hasGatewayStatus = gatewayStatus != null;
             if (gatewayStatus == null)
             {
@@ -82,7 +82,7 @@ namespace DispatchCore.UserManager
                 contact = new ContactSubscriber(gatewayStatus.User, "", null, null);
             }
 
-            SubscriberContact = contact;
+            this.contact = contact;
             gatewayUserStatus = gatewayStatus;
         }
 
@@ -205,7 +205,7 @@ namespace DispatchCore.UserManager
         {
             get
             {
-                return SubscriberContact.GroupNames;
+                return contact.GroupNames;
             }
         }
         /// <summary>
@@ -215,9 +215,9 @@ namespace DispatchCore.UserManager
         {
             get
             {
-                if (hasSubscriberStatus)
+                if (hasContact)
                 {
-                    return SubscriberContact.Alias;
+                    return contact.Alias;
                 }
                 else if (hasGatewayStatus)
                 {
@@ -237,9 +237,9 @@ namespace DispatchCore.UserManager
         {
             get
             {
-                if (hasSubscriberStatus && SubscriberContact.AssignedGateway != null)
+                if (hasContact && contact.AssignedGateway != null)
                 {
-                    return SubscriberContact.AssignedGateway;
+                    return contact.AssignedGateway;
                 }
                 else if (hasGatewayStatus && gatewayUserStatus.Client != null)
                 {

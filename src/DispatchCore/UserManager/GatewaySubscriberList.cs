@@ -72,8 +72,8 @@ namespace DispatchCore.UserManager
             if (_showMobileClientsInSubscriberGrid)
             {
                 // Mobile users are grouped by the gateway's IP address only, without the port.
-                string subscriberClientGuid = ((System.Net.IPEndPoint) client.Host).Address.ToString();
-                foreach (PCUserEx user in mobileUserStatusHash.GetMobileUsersForClientHostAddress(subscriberClientGuid))
+                string clientHostAddress = client.Host.Address.ToString();
+                foreach (PCUserEx user in mobileUserStatusHash.GetMobileUsersForClientHostAddress(clientHostAddress))
                     RemoveUserFromEverywhere(client, user);
             }
         }
@@ -306,7 +306,7 @@ namespace DispatchCore.UserManager
 
             if (newStatus == null)
             {
-                throw new ArgumentNullException("status");
+                throw new ArgumentNullException("newStatus");
             }
 
             processNewUserAvailabilityStatus(client, newStatus, isCurrent);
@@ -331,7 +331,7 @@ namespace DispatchCore.UserManager
         {
             if (newStatus.user == null)
             {
-                throw new ArgumentNullException("status.user");
+                throw new ArgumentNullException("newStatus.user");
             }
 
             if (newStatus.user.id != 0)
@@ -484,7 +484,7 @@ namespace DispatchCore.UserManager
 
         private void OnChangeMobileUserStatus(TurboVUi_Gateway_Client client, PCUserEx pcUserEx, MobileGpsInfo mobileGpsInfo)
         {
-            InternalGatewaySubscriberStatus status = GetOrCreateMobileUserStatus(((System.Net.IPEndPoint)client.Host).Address.ToString(), pcUserEx);
+            InternalGatewaySubscriberStatus status = GetOrCreateMobileUserStatus(client.Host.Address.ToString(), pcUserEx);
 
             if (status != null)
             {
