@@ -189,13 +189,13 @@ namespace Tests
         public void RadioMenu_ChecksFollowTheRadio_PowerRevertAndReboot()
         {
             ToolStripMenuItem scan = Ui<ToolStripMenuItem>("scanToolStripMenuItem"), low = Ui<ToolStripMenuItem>("lowToolStripMenuItem"),
-                high = Ui<ToolStripMenuItem>("hightToolStripMenuItem"), emergency = Ui<ToolStripMenuItem>("emergencyToolStripMenuItem");
+                high = Ui<ToolStripMenuItem>("highToolStripMenuItem"), emergency = Ui<ToolStripMenuItem>("emergencyToolStripMenuItem");
             On(() => scan.PerformClick());
             On(() => low.PerformClick());
             Assert.True(Until(() => scan.Checked && low.Checked && !high.Checked));
 
             // Emergency Revert ▸ Chan 3: the radio goes to channel 3 of its zone in emergency.
-            On(() => Ui<ToolStripMenuItem>("chan2ToolStripMenuItem").PerformClick());
+            On(() => Ui<ToolStripMenuItem>("chan3ToolStripMenuItem").PerformClick());
             Assert.True(Until(() => client.Channel == 3 && emergency.Checked));
             client.EmergencyRevert(1, 1, 1, 1, 1); // ends it in a second instead of after the menu's 30 s
             Assert.True(Until(() => client.Channel == 1 && !emergency.Checked));

@@ -69,9 +69,9 @@ namespace SelvoRix
             webClient.DownloadFileCompleted += webClient_DownloadFileCompleted;
             webClient.DownloadProgressChanged += webClient_DownloadProgressChanged;
 
-            string filePath = GetGoodFileDirectory();
+            string downloadDirectory = GetWritableDownloadDirectory();
 
-            if (filePath != null)
+            if (downloadDirectory != null)
             {
                 UIHandler.Instance.Invoke(new MethodInvoker(
                     delegate
@@ -80,7 +80,7 @@ namespace SelvoRix
                         progressBar.Value = 0;
                     }));
 
-                string fullPath = Path.Combine(filePath, "TeamViewerQS.exe");
+                string fullPath = Path.Combine(downloadDirectory, "TeamViewerQS.exe");
 
                 webClient.DownloadFileAsync(new Uri("https://downloads.example/SoftwareDownloads/TurboVUi/TeamViewerQS_en.exe"), fullPath, fullPath);
             }
@@ -90,16 +90,16 @@ namespace SelvoRix
             }
         }
 
-        private string GetGoodFileDirectory()
+        private string GetWritableDownloadDirectory()
         {
             foreach (var path in this.downloadLocations)
             {
                 try
                 {
-                    string fullpath = Path.Combine(path, "Test.tst");
-                    var fileStream = File.Create(fullpath);
+                    string testFilePath = Path.Combine(path, "Test.tst");
+                    var fileStream = File.Create(testFilePath);
                     fileStream.Close();
-                    File.Delete(fullpath);
+                    File.Delete(testFilePath);
                     return path;
                 }
                 catch (Exception)

@@ -34,18 +34,18 @@ namespace SelvoRix
         {
             // The cast truncates toward zero, e.g. min 0, max 10, percent 0.59 gives 5.9, stored
             // as 5.
-            var fixedPercent = (int)(min + ((max - min) * percent));
+            var trackbarValue = (int)(min + ((max - min) * percent));
             // Percent outside 0 to 1 lands outside the range; clamping keeps the assignment to
             // Value within Minimum and Maximum.
-            if (fixedPercent < min)
+            if (trackbarValue < min)
             {
                 return min;
             }
-            if (fixedPercent > max)
+            if (trackbarValue > max)
             {
                 return max;
             }
-            return fixedPercent;
+            return trackbarValue;
         }
     }
 }

@@ -36,7 +36,7 @@ namespace TurboVUi
             if (!minMicVolumeSettingsUpdating)
             {
                 AnyChanges();
-                checkDefualtButton();
+                checkDefaultButton();
             }
         }
 
@@ -74,10 +74,10 @@ namespace TurboVUi
                 pnlUseSoftwareVolumeControl.Visible = false;
             }
 
-            checkDefualtButton();
+            checkDefaultButton();
         }
 
-        private void checkDefualtButton()
+        private void checkDefaultButton()
         {
             bool anyDeviates = false;
 
@@ -148,7 +148,7 @@ namespace TurboVUi
         private void chkApplyStaticWindowsMicVolume_CheckedChanged(object sender, EventArgs e)
         {
             UpdateForceWindowsMicVolume();
-            checkDefualtButton();
+            checkDefaultButton();
             AnyChanges();
         }
 
@@ -174,7 +174,7 @@ namespace TurboVUi
                 // refreshes the restore button and the stored entry.
                 int micVolume = (int)staticWindowsMicVolume.Value;
                 updateWindowsMicVolume(micVolume);
-                checkDefualtButton();
+                checkDefaultButton();
                 AnyChanges();
             }
         }
@@ -195,7 +195,7 @@ namespace TurboVUi
             {
                 int initialAmplification = (int)audioBoostCut.Value;
                 updateInitialAmplification(initialAmplification);
-                checkDefualtButton();
+                checkDefaultButton();
                 AnyChanges();
             }
         }

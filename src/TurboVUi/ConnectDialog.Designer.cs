@@ -166,7 +166,7 @@ namespace TurboVUi
             this.passwordTextBox.PasswordChar = '*';
             this.passwordTextBox.Size = new System.Drawing.Size(105, 20);
             this.passwordTextBox.TabIndex = 3;
-            this.passwordTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox1_KeyPress);
+            this.passwordTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.loginField_KeyPress);
             // 
             // usernameTextBox
             // 
@@ -174,7 +174,7 @@ namespace TurboVUi
             this.usernameTextBox.Name = "usernameTextBox";
             this.usernameTextBox.Size = new System.Drawing.Size(105, 20);
             this.usernameTextBox.TabIndex = 2;
-            this.usernameTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox1_KeyPress);
+            this.usernameTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.loginField_KeyPress);
             // 
             // kryptonLabel3
             // 
@@ -210,7 +210,7 @@ namespace TurboVUi
             this.gatewayComboBox.StateTracking.Item.Content.Image.Transparency = -1F;
             this.gatewayComboBox.TabIndex = 1;
             this.gatewayComboBox.Text = "kryptonComboBox1";
-            this.gatewayComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.comboBox1_KeyPress);
+            this.gatewayComboBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.loginField_KeyPress);
             // 
             // kryptonLabel1
             // 

@@ -31,7 +31,7 @@ namespace TurboVUi
         /// gets new login info before every attempt.
         /// </summary>
         private TurboVUi_Gateway_Client client;
-        private OnConnectDel onConnectdel;
+        private OnConnectDel onConnectDel;
         private OnNotifyMessageDel onNotifyMessageDel;
 
         /// <summary>
@@ -78,8 +78,8 @@ namespace TurboVUi
 
             this.statusLabel.Text = "";
 
-            this.onConnectdel = new OnConnectDel(client_OnConnect);
-            this.client.OnConnect += this.onConnectdel;
+            this.onConnectDel = new OnConnectDel(client_OnConnect);
+            this.client.OnConnect += this.onConnectDel;
 
             this.onNotifyMessageDel = new OnNotifyMessageDel(client_OnNotifyMessage);
             this.client.OnNotifyMessage += this.onNotifyMessageDel;
@@ -415,9 +415,9 @@ namespace TurboVUi
                     client.Disconnect();
 
                     
-                    TurboVUiEndPoint TurboVUiEndPoint = new TurboVUiEndPoint(endPoint.Address, endPoint.Port);
+                    TurboVUiEndPoint gatewayEndPoint = new TurboVUiEndPoint(endPoint.Address, endPoint.Port);
 
-                    client.SetLoginInfo(TurboVUiEndPoint, this.Username, this.Password);
+                    client.SetLoginInfo(gatewayEndPoint, this.Username, this.Password);
                     // Connect runs on a thread-pool thread, so OnConnect may be raised off the UI
                     // thread.
                     Task.Run(() => {
@@ -505,7 +505,7 @@ namespace TurboVUi
         /// </summary>
         private void CloseDialog(DialogResult result)
         {
-            this.client.OnConnect -= this.onConnectdel;
+            this.client.OnConnect -= this.onConnectDel;
             this.client.OnNotifyMessage -= this.onNotifyMessageDel;
 
             this.DialogResult = result;
@@ -514,9 +514,9 @@ namespace TurboVUi
         /// <summary>
         /// Enter (char 13) in the combo box, username or password acts like the connect button.
         /// </summary>
-        private void comboBox1_KeyPress(object sender, KeyPressEventArgs e)
+        private void loginField_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 connectButton_Click(null, null);
             }

@@ -225,8 +225,7 @@ namespace TurboVUi
             else if (control is TurboVUi.TMSBody)
             {
                 var tmsBody = (TurboVUi.TMSBody)control;
-                // Only CtiFont is changed here; the control's Font property is left as it was and
-                // serves just as the source of the font family.
+                // CtiFont is the control's Font, rebuilt here from its own family at the text size.
                 if (tmsBody != null) tmsBody.CtiFont = GetFont(tmsBody.Font, fontSizeText, 9.0f);
             }
             else if (control is ListView)

@@ -106,7 +106,6 @@ namespace TurboVUi {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Update() {
-			EmergencyHistoryEvent ee = (EmergencyHistoryEvent)Event;
 			SubItems[3].Text = "Emergency";
 		}
 	}

@@ -41,8 +41,8 @@ namespace TurboVUi
             // compare back equal to a matcher through this code.
             if (obj is ClientSettingsLib.MicrophoneDeviceSoloSettings)
             {
-                ClientSettingsLib.MicrophoneDeviceSoloSettings matcher = (ClientSettingsLib.MicrophoneDeviceSoloSettings)obj;
-                return matcher.Vid == this.DeviceVid && matcher.Pid == this.DevicePid;
+                ClientSettingsLib.MicrophoneDeviceSoloSettings settings = (ClientSettingsLib.MicrophoneDeviceSoloSettings)obj;
+                return settings.Vid == this.DeviceVid && settings.Pid == this.DevicePid;
             }
 
             return false;

@@ -90,14 +90,14 @@ namespace TurboVUi
         {
             try
             {
-                var mmDE = new NAudio.CoreAudioApi.MMDeviceEnumerator();
-                MMDevice mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Communications);
+                var deviceEnumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
+                MMDevice mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Communications);
                 if (mmDevice == null)
                 {
-                    mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Multimedia);
+                    mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Multimedia);
                     if (mmDevice == null)
                     {
-                        mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Console);
+                        mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, Role.Console);
                     }
                 }
 
@@ -116,14 +116,14 @@ namespace TurboVUi
         {
             try
             {
-                var mmDE = new NAudio.CoreAudioApi.MMDeviceEnumerator();
-                MMDevice mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Communications);
+                var deviceEnumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
+                MMDevice mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Communications);
                 if (mmDevice == null)
                 {
-                    mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Multimedia);
+                    mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Multimedia);
                     if (mmDevice == null)
                     {
-                        mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Console);
+                        mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Render, Role.Console);
                     }
                 }
 
@@ -145,8 +145,8 @@ namespace TurboVUi
         public MMDevice matchWaveInDevice(string WaveInDeviceName)
         {
 
-            var mmDE = new NAudio.CoreAudioApi.MMDeviceEnumerator();
-            MMDeviceCollection mmDevices = mmDE.EnumerateAudioEndPoints(DataFlow.Capture, DeviceState.Active);
+            var deviceEnumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
+            MMDeviceCollection mmDevices = deviceEnumerator.EnumerateAudioEndPoints(DataFlow.Capture, DeviceState.Active);
             MMDevice matchedDevice = null;
             foreach (MMDevice mmDevice in mmDevices)
             {
@@ -184,7 +184,7 @@ namespace TurboVUi
         public MMDeviceVidPidMatcher GetDeviceVidPidMatcher(MMDevice matchedDevice)
         {
             MMDeviceVidPidMatcher micvidpid = null;
-            Guid dontallocateagain = new Guid("{b3f8fa53-0004-438e-9003-51a46e139bfc}");
+            Guid deviceIdPropertyFormatId = new Guid("{b3f8fa53-0004-438e-9003-51a46e139bfc}");
             if (matchedDevice != null)
             {
                 for (int i = 0; i < matchedDevice.Properties.Count; i++)
@@ -201,12 +201,12 @@ namespace TurboVUi
 
                     if (ptype == "System.String")
                     {
-                        if (p.Key.formatId == dontallocateagain && p.Key.propertyId == 2)
+                        if (p.Key.formatId == deviceIdPropertyFormatId && p.Key.propertyId == 2)
                         {
-                            string DeviceInterface_FriendlyName = p.Value.ToString().ToLower();
+                            string deviceIdText = p.Value.ToString().ToLower();
                             // Both markers must be present. Otherwise the property holds no ids
                             // and the search ends with a null result.
-                            if (DeviceInterface_FriendlyName.Contains("vid") == false || DeviceInterface_FriendlyName.Contains("pid") == false)
+                            if (deviceIdText.Contains("vid") == false || deviceIdText.Contains("pid") == false)
                             {
                                 break;
                             }
@@ -214,10 +214,10 @@ namespace TurboVUi
                             // become tab separators. Example: "x\vid_12ab&pid_34cd&mi_00\y&z&w&v"
                             // splits into x, vid12ab, pid34cd, mi00, y, z, w, v, which is eight
                             // parts, giving vid "12ab" and pid "34cd".
-                            DeviceInterface_FriendlyName = DeviceInterface_FriendlyName.Replace("_", "");
-                            DeviceInterface_FriendlyName = DeviceInterface_FriendlyName.Replace("\\", "\t");
-                            DeviceInterface_FriendlyName = DeviceInterface_FriendlyName.Replace("&", "\t");
-                            string[] parts = DeviceInterface_FriendlyName.Split('\t');
+                            deviceIdText = deviceIdText.Replace("_", "");
+                            deviceIdText = deviceIdText.Replace("\\", "\t");
+                            deviceIdText = deviceIdText.Replace("&", "\t");
+                            string[] parts = deviceIdText.Split('\t');
                             // Only a string that splits into exactly eight parts is accepted. Any
                             // other count yields null, even though vid and pid were present.
                             if (parts.Length == 8)
@@ -446,12 +446,12 @@ namespace TurboVUi
         [MethodImpl(MethodImplOptions.NoInlining)]
         private MMDevice GetDefaultMicMMDevice(Role[] roleSequence)
         {
-            var mmDE = new NAudio.CoreAudioApi.MMDeviceEnumerator();
+            var deviceEnumerator = new NAudio.CoreAudioApi.MMDeviceEnumerator();
             MMDevice result = null;
 
             for (int i = 0; i < roleSequence.Length; i++)
             {
-                var mmDevice = mmDE.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, roleSequence[i]);
+                var mmDevice = deviceEnumerator.GetDefaultAudioEndpoint(NAudio.CoreAudioApi.DataFlow.Capture, roleSequence[i]);
                 if (mmDevice != null)
                 {
                     result = mmDevice;
@@ -466,10 +466,10 @@ namespace TurboVUi
         /// both prefixes. It returns an empty string when none does.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string GetNameMatchFromList(string[] deviceNames, string name1, string name2)
+        private string GetNameMatchFromList(string[] deviceNames, string friendlyName, string deviceFriendlyName)
         {
-            var lfriendlyName = name1.ToLower();
-            var lmicDevFriendlyName = name2.ToLower();
+            var lfriendlyName = friendlyName.ToLower();
+            var lmicDevFriendlyName = deviceFriendlyName.ToLower();
             if (lfriendlyName.Length > 10)
             {
                 lfriendlyName = lfriendlyName.Substring(0, 10);
@@ -501,12 +501,12 @@ namespace TurboVUi
         public string GetDefaultMicWaveInName()
         {
             string inputDevice = "";
-            var recDeviceList = new WaveLib.MicController();
+            var micController = new WaveLib.MicController();
 
             MMDevice DefaultMicMMDevice = GetDefaultMicMMDevice(new Role[] { Role.Communications, Role.Multimedia, Role.Console });
             if (DefaultMicMMDevice != null)
             {
-                inputDevice = GetNameMatchFromList(recDeviceList.RecordingDeviceNames, DefaultMicMMDevice.FriendlyName, DefaultMicMMDevice.DeviceFriendlyName);
+                inputDevice = GetNameMatchFromList(micController.RecordingDeviceNames, DefaultMicMMDevice.FriendlyName, DefaultMicMMDevice.DeviceFriendlyName);
             }
 
 
@@ -522,8 +522,7 @@ namespace TurboVUi
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DeviceInfo GetMicDevInfo_PresetName_Defaults(string selectedPresetWaveInName)
         {
-            string inputDevice = selectedPresetWaveInName;
-            return WaveDeviceLookup.GetInputDeviceInfo(GetMicWaveInName_PresetName_Defaults(inputDevice));
+            return WaveDeviceLookup.GetInputDeviceInfo(GetMicWaveInName_PresetName_Defaults(selectedPresetWaveInName));
         }
 
 /// <summary>
@@ -753,12 +752,12 @@ namespace TurboVUi
             trackBar.VolumeControl = true;
             trackBar.ValueChanged += trackBar_ValueChanged;
             // 
-            // RadioVolumeCtrl
+            // MicVolumeCtrl
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             Controls.Add(kryptonPanel1);
-            Name = "RadioVolumeCtrl";
+            Name = "MicVolumeCtrl";
             Size = new Size(41, 134);
             ((System.ComponentModel.ISupportInitialize)kryptonPanel1).EndInit();
             kryptonPanel1.ResumeLayout(false);

@@ -26,7 +26,7 @@ namespace TurboVUi
         /// Version banner text built in Main; it must be set before the splash screen is created or
         /// LogAppSettingsAndNetwork runs, since both use it.
         /// </summary>
-        private static string appData = "";
+        private static string versionText = "";
         private static string logDir = "";
         public static SplashScreen splashScreen = null;
         /// <summary>
@@ -64,12 +64,12 @@ namespace TurboVUi
             // such as the timer callback, are not routed here.
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
 
-            appData = string.Format("ObleRo Solo ({0}.{1}.{2})", TurboVUi_Gateway_Client.MajorVersion, TurboVUi_Gateway_Client.MinorVersion, TurboVUi_Gateway_Client.BuildVersion);
-            splashScreen = new SplashScreen(appData);
-            // The splash screen gets its own message loop through StartForm, so it stays
+            versionText = string.Format("ObleRo Solo ({0}.{1}.{2})", TurboVUi_Gateway_Client.MajorVersion, TurboVUi_Gateway_Client.MinorVersion, TurboVUi_Gateway_Client.BuildVersion);
+            splashScreen = new SplashScreen(versionText);
+            // The splash screen gets its own message loop through RunSplashScreen, so it stays
             // responsive while arguments are parsed and the main form is built; as a foreground
             // thread it also keeps the process alive until that loop ends.
-            Thread thread = new Thread(StartForm);
+            Thread thread = new Thread(RunSplashScreen);
             thread.Start();
 
             CommandLineArgs cmdLineArgs = new CommandLineArgs();
@@ -181,7 +181,7 @@ namespace TurboVUi
             StringBuilder result = new StringBuilder();
             result.AppendLine("");
             result.AppendLine("******************************************");
-            result.AppendLine("   " + appData);
+            result.AppendLine("   " + versionText);
             result.AppendLine("******************************************");
             result.AppendLine("--- Network Information");
             result.AppendLine(lastNetworkSettings);
@@ -341,7 +341,7 @@ namespace TurboVUi
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void StartForm()
+        public static void RunSplashScreen()
         {
             // Runs the splash screen's message loop on this thread until that form closes.
             Application.Run(splashScreen);

@@ -70,7 +70,7 @@ namespace TurboVUi
             return bitmap;
         }
 
-        /// <summary>The row for an event: the typed rows of HistoryEvent.cs, else its details text.</summary>
+        /// <summary>The row for an event: the typed rows of HistoryEventListItem.cs, else its details text.</summary>
         internal static HistoryEventListItem CreateItem(HistoryEvent e)
         {
             if (e is AudioHistoryEvent) return new AudioHistoryEventListItem((AudioHistoryEvent)e);
@@ -95,8 +95,7 @@ namespace TurboVUi
             HistoryEventListItem known = historyList.Items.Cast<HistoryEventListItem>().FirstOrDefault(i => e.uid != 0 && i.Event.uid == e.uid && i.Event.GetType() == e.GetType());
             if (known != null)
             {
-                int index = known.Index;
-                historyList.Items[index] = CreateItem(e);
+                historyList.Items[known.Index] = CreateItem(e);
                 return;
             }
             ListViewItem added = historyList.Items.Add(CreateItem(e));

@@ -36,7 +36,7 @@ namespace TurboVUi
             this.GUIUpdateTimer = new System.Windows.Forms.Timer(this.components);
             this.SysTrayMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.centerWindowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.MenuChoices = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.IndicatorToolTip = new System.Windows.Forms.ToolTip(this.components);
@@ -49,12 +49,12 @@ namespace TurboVUi
             this.scanToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.powerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.lowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.hightToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.highToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.restartRadioToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.emergencyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.channelToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.viewToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.activeClientsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.textMessagingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.eventHistoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -66,16 +66,16 @@ namespace TurboVUi
             this.gatewayConfigToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.updateLicenseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.sboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.technicalSupportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.showConsoleToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.logsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip = new System.Windows.Forms.MenuStrip();
-            this.emergencyToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.chan1ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.emergencyRevertToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chan2ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chan3ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chan4ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.chan5ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.kryptonPanel1 = new ComponentFactory.Krypton.Toolkit.KryptonPanel();
             this.mainTableLayout = new System.Windows.Forms.TableLayoutPanel();
             this.pttTableLayout = new System.Windows.Forms.TableLayoutPanel();
@@ -163,7 +163,7 @@ namespace TurboVUi
             this.SysTrayMenu.ImageScalingSize = new System.Drawing.Size(20, 20);
             this.SysTrayMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.openToolStripMenuItem,
-            this.viewToolStripMenuItem,
+            this.centerWindowToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.SysTrayMenu.Name = "SysTrayMenu";
             this.SysTrayMenu.Size = new System.Drawing.Size(181, 76);
@@ -175,12 +175,12 @@ namespace TurboVUi
             this.openToolStripMenuItem.Text = "Open";
             this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripMenuItem_Click);
             // 
-            // viewToolStripMenuItem
+            // centerWindowToolStripMenuItem
             // 
-            this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
-            this.viewToolStripMenuItem.Size = new System.Drawing.Size(180, 24);
-            this.viewToolStripMenuItem.Text = "Center Window";
-            this.viewToolStripMenuItem.Click += new System.EventHandler(this.viewToolStripMenuItem_Click);
+            this.centerWindowToolStripMenuItem.Name = "centerWindowToolStripMenuItem";
+            this.centerWindowToolStripMenuItem.Size = new System.Drawing.Size(180, 24);
+            this.centerWindowToolStripMenuItem.Text = "Center Window";
+            this.centerWindowToolStripMenuItem.Click += new System.EventHandler(this.centerWindowToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 
@@ -268,7 +268,7 @@ namespace TurboVUi
             // 
             this.powerToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.lowToolStripMenuItem,
-            this.hightToolStripMenuItem});
+            this.highToolStripMenuItem});
             this.powerToolStripMenuItem.Name = "powerToolStripMenuItem";
             this.powerToolStripMenuItem.Size = new System.Drawing.Size(219, 26);
             this.powerToolStripMenuItem.Text = "Power";
@@ -281,13 +281,13 @@ namespace TurboVUi
             this.lowToolStripMenuItem.Text = "Low";
             this.lowToolStripMenuItem.Click += new System.EventHandler(this.lowToolStripMenuItem_Click);
             // 
-            // hightToolStripMenuItem
+            // highToolStripMenuItem
             // 
-            this.hightToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("hightToolStripMenuItem.Image")));
-            this.hightToolStripMenuItem.Name = "hightToolStripMenuItem";
-            this.hightToolStripMenuItem.Size = new System.Drawing.Size(124, 26);
-            this.hightToolStripMenuItem.Text = "High";
-            this.hightToolStripMenuItem.Click += new System.EventHandler(this.hightToolStripMenuItem_Click);
+            this.highToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("highToolStripMenuItem.Image")));
+            this.highToolStripMenuItem.Name = "highToolStripMenuItem";
+            this.highToolStripMenuItem.Size = new System.Drawing.Size(124, 26);
+            this.highToolStripMenuItem.Text = "High";
+            this.highToolStripMenuItem.Click += new System.EventHandler(this.highToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
@@ -315,16 +315,16 @@ namespace TurboVUi
             this.channelToolStripMenuItem.Size = new System.Drawing.Size(76, 26);
             this.channelToolStripMenuItem.Text = "Channel";
             // 
-            // viewToolStripMenuItem1
+            // viewToolStripMenuItem
             // 
-            this.viewToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.activeClientsToolStripMenuItem1,
             this.textMessagingToolStripMenuItem,
             this.eventHistoryToolStripMenuItem,
             this.browseHistoryToolStripMenuItem});
-            this.viewToolStripMenuItem1.Name = "viewToolStripMenuItem1";
-            this.viewToolStripMenuItem1.Size = new System.Drawing.Size(55, 26);
-            this.viewToolStripMenuItem1.Text = "View";
+            this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
+            this.viewToolStripMenuItem.Size = new System.Drawing.Size(55, 26);
+            this.viewToolStripMenuItem.Text = "View";
             // 
             // activeClientsToolStripMenuItem1
             // 
@@ -338,7 +338,7 @@ namespace TurboVUi
             this.textMessagingToolStripMenuItem.Name = "textMessagingToolStripMenuItem";
             this.textMessagingToolStripMenuItem.Size = new System.Drawing.Size(194, 26);
             this.textMessagingToolStripMenuItem.Text = "Text Messaging";
-            this.textMessagingToolStripMenuItem.Click += new System.EventHandler(this.textMessengingToolStripMenuItem_Click);
+            this.textMessagingToolStripMenuItem.Click += new System.EventHandler(this.textMessagingToolStripMenuItem_Click);
             // 
             // eventHistoryToolStripMenuItem
             // 
@@ -402,7 +402,7 @@ namespace TurboVUi
             // helpToolStripMenuItem
             // 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.sboutToolStripMenuItem,
+            this.aboutToolStripMenuItem,
             this.technicalSupportToolStripMenuItem,
             this.showConsoleToolStripMenuItem,
             this.logsToolStripMenuItem});
@@ -410,12 +410,12 @@ namespace TurboVUi
             this.helpToolStripMenuItem.Size = new System.Drawing.Size(55, 26);
             this.helpToolStripMenuItem.Text = "Help";
             // 
-            // sboutToolStripMenuItem
+            // aboutToolStripMenuItem
             // 
-            this.sboutToolStripMenuItem.Name = "sboutToolStripMenuItem";
-            this.sboutToolStripMenuItem.Size = new System.Drawing.Size(201, 26);
-            this.sboutToolStripMenuItem.Text = "About";
-            this.sboutToolStripMenuItem.Click += new System.EventHandler(this.sboutToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(201, 26);
+            this.aboutToolStripMenuItem.Text = "About";
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // technicalSupportToolStripMenuItem
             // 
@@ -447,55 +447,55 @@ namespace TurboVUi
             this.fileToolStripMenuItem,
             this.radioToolStripMenuItem,
             this.channelToolStripMenuItem,
-            this.viewToolStripMenuItem1,
+            this.viewToolStripMenuItem,
             this.settingsToolStripMenuItem,
             this.helpToolStripMenuItem,
-            this.emergencyToolStripMenuItem1});
+            this.emergencyRevertToolStripMenuItem});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.Size = new System.Drawing.Size(973, 30);
             this.menuStrip.TabIndex = 6;
             this.menuStrip.Text = "menuStrip1";
             // 
-            // emergencyToolStripMenuItem1
+            // emergencyRevertToolStripMenuItem
             // 
-            this.emergencyToolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.chan1ToolStripMenuItem,
+            this.emergencyRevertToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.chan2ToolStripMenuItem,
             this.chan3ToolStripMenuItem,
-            this.chan4ToolStripMenuItem});
-            this.emergencyToolStripMenuItem1.Name = "emergencyToolStripMenuItem1";
-            this.emergencyToolStripMenuItem1.Size = new System.Drawing.Size(142, 24);
-            this.emergencyToolStripMenuItem1.Text = "Emergency Revert";
-            this.emergencyToolStripMenuItem1.Visible = false;
-            // 
-            // chan1ToolStripMenuItem
-            // 
-            this.chan1ToolStripMenuItem.Name = "chan1ToolStripMenuItem";
-            this.chan1ToolStripMenuItem.Size = new System.Drawing.Size(137, 26);
-            this.chan1ToolStripMenuItem.Text = "Chan 2";
-            this.chan1ToolStripMenuItem.Click += new System.EventHandler(this.chan1ToolStripMenuItem_Click);
+            this.chan4ToolStripMenuItem,
+            this.chan5ToolStripMenuItem});
+            this.emergencyRevertToolStripMenuItem.Name = "emergencyRevertToolStripMenuItem";
+            this.emergencyRevertToolStripMenuItem.Size = new System.Drawing.Size(142, 24);
+            this.emergencyRevertToolStripMenuItem.Text = "Emergency Revert";
+            this.emergencyRevertToolStripMenuItem.Visible = false;
             // 
             // chan2ToolStripMenuItem
             // 
             this.chan2ToolStripMenuItem.Name = "chan2ToolStripMenuItem";
             this.chan2ToolStripMenuItem.Size = new System.Drawing.Size(137, 26);
-            this.chan2ToolStripMenuItem.Text = "Chan 3";
+            this.chan2ToolStripMenuItem.Text = "Chan 2";
             this.chan2ToolStripMenuItem.Click += new System.EventHandler(this.chan2ToolStripMenuItem_Click);
             // 
             // chan3ToolStripMenuItem
             // 
             this.chan3ToolStripMenuItem.Name = "chan3ToolStripMenuItem";
             this.chan3ToolStripMenuItem.Size = new System.Drawing.Size(137, 26);
-            this.chan3ToolStripMenuItem.Text = "Chan 4";
+            this.chan3ToolStripMenuItem.Text = "Chan 3";
             this.chan3ToolStripMenuItem.Click += new System.EventHandler(this.chan3ToolStripMenuItem_Click);
             // 
             // chan4ToolStripMenuItem
             // 
             this.chan4ToolStripMenuItem.Name = "chan4ToolStripMenuItem";
             this.chan4ToolStripMenuItem.Size = new System.Drawing.Size(137, 26);
-            this.chan4ToolStripMenuItem.Text = "Chan 5";
+            this.chan4ToolStripMenuItem.Text = "Chan 4";
             this.chan4ToolStripMenuItem.Click += new System.EventHandler(this.chan4ToolStripMenuItem_Click);
+            // 
+            // chan5ToolStripMenuItem
+            // 
+            this.chan5ToolStripMenuItem.Name = "chan5ToolStripMenuItem";
+            this.chan5ToolStripMenuItem.Size = new System.Drawing.Size(137, 26);
+            this.chan5ToolStripMenuItem.Text = "Chan 5";
+            this.chan5ToolStripMenuItem.Click += new System.EventHandler(this.chan5ToolStripMenuItem_Click);
             // 
             // kryptonPanel1
             // 
@@ -1108,7 +1108,7 @@ namespace TurboVUi
             this.replayButton.StateTracking.Content.Image.Transparency = -1;
             this.replayButton.TabIndex = 5;
             this.replayButton.Values.Text = "Replay";
-            this.replayButton.Click += new System.EventHandler(this.replyAudioButton_Click);
+            this.replayButton.Click += new System.EventHandler(this.replayButton_Click);
             // 
             // micVUMeter
             // 
@@ -1284,7 +1284,7 @@ namespace TurboVUi
         private System.Windows.Forms.Timer GUIUpdateTimer;
         private System.Windows.Forms.ContextMenuStrip SysTrayMenu;
         private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem centerWindowToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ContextMenuStrip MenuChoices;
         private System.Windows.Forms.ToolTip IndicatorToolTip;
@@ -1297,12 +1297,12 @@ namespace TurboVUi
         private System.Windows.Forms.ToolStripMenuItem scanToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem powerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem lowToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem hightToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem highToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem restartRadioToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem emergencyToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem channelToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem activeClientsToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem textMessagingToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem eventHistoryToolStripMenuItem;
@@ -1314,16 +1314,16 @@ namespace TurboVUi
         private System.Windows.Forms.ToolStripMenuItem gatewayConfigToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem updateLicenseToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem sboutToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem technicalSupportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem showConsoleToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem logsToolStripMenuItem;
         private System.Windows.Forms.MenuStrip menuStrip;
-        private System.Windows.Forms.ToolStripMenuItem emergencyToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem chan1ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem emergencyRevertToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem chan2ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem chan3ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem chan4ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem chan5ToolStripMenuItem;
         private ComponentFactory.Krypton.Toolkit.KryptonPanel kryptonPanel1;
         private System.Windows.Forms.TableLayoutPanel mainTableLayout;
         private System.Windows.Forms.TableLayoutPanel pttTableLayout;

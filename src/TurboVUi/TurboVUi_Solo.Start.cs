@@ -361,22 +361,22 @@ namespace TurboVUi
 
         private const int EmergencyRevertSeconds = 30;
 
-        private void chan1ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void chan2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             EmergencyRevert(2);
         }
 
-        private void chan2ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void chan3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             EmergencyRevert(3);
         }
 
-        private void chan3ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void chan4ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             EmergencyRevert(4);
         }
 
-        private void chan4ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void chan5ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             EmergencyRevert(5);
         }

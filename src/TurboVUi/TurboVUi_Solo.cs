@@ -150,19 +150,18 @@ namespace TurboVUi
             {
                 TextDisplayParams newDispLine = new TextDisplayParams();
                 newDispLine.Text = l.Text;
-                // Size and Align are tested as byte 0 for the first member. A value that matches
-                // none of the checks leaves the field at its default.
-                if ((byte)l.Style.Size == 0) { newDispLine.Size = TextDisplaySize.Small; }
+                // A value that matches none of the checks leaves the field at its default.
+                if (l.Style.Size == TextSize.Small) { newDispLine.Size = TextDisplaySize.Small; }
                 if (l.Style.Size == TextSize.Medium) { newDispLine.Size = TextDisplaySize.Medium; }
                 if (l.Style.Size == TextSize.Large) { newDispLine.Size = TextDisplaySize.Large; }
 
-                if ((byte)l.Style.Align == 0) { newDispLine.Align = TextDisplayAlign.Left; }
+                if (l.Style.Align == TextAlign.Left) { newDispLine.Align = TextDisplayAlign.Left; }
                 if (l.Style.Align == TextAlign.Right) { newDispLine.Align = TextDisplayAlign.Right; }
                 if (l.Style.Align == TextAlign.Center) { newDispLine.Align = TextDisplayAlign.Center; }
 
                 // Flags is a bit mask, so bold and inverted can both be set on one line.
-                newDispLine.Bold = ((int)(l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Bold)) > 0;
-                newDispLine.Inverted = ((int)(l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Invert)) > 0;
+                newDispLine.Bold = (l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Bold) != RadioDisplayStyleFlagsMsgEnum.None;
+                newDispLine.Inverted = (l.Style.Flags & RadioDisplayStyleFlagsMsgEnum.Invert) != RadioDisplayStyleFlagsMsgEnum.None;
 
                 dispLines.Add(newDispLine);
             }
@@ -249,8 +248,7 @@ namespace TurboVUi
                 // Any RSSI above 5 uses the top image, so the image list needs sig_0.png through
                 // sig_5.png.
                 string level = (value > 5) ? "5" : value.ToString(); 
-                Image signalImage = SignalStrengthImageList.Images["sig_" + level + ".png"];
-                SignalStrength.Image = signalImage;
+                SignalStrength.Image = SignalStrengthImageList.Images["sig_" + level + ".png"];
                 SignalStrength.Visible = true;
             }
             else if (id == INDICATOR_ID.DIVIDER_LINE)
@@ -282,7 +280,7 @@ namespace TurboVUi
             UIHandler.Instance.Invoke(new MethodInvoker(() =>
             {
                 lowToolStripMenuItem.Checked = level == XCMP_PWR_LEVEL.LOW;
-                hightToolStripMenuItem.Checked = level == XCMP_PWR_LEVEL.HIGH;
+                highToolStripMenuItem.Checked = level == XCMP_PWR_LEVEL.HIGH;
             }));
         }
 
@@ -488,7 +486,7 @@ namespace TurboVUi
             }
         }
 
-        private void sboutToolStripMenuItem_Click(object sender, EventArgs e)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ClientConfigForm clientConfig = new ClientConfigForm();
             clientConfig.StartPosition = FormStartPosition.CenterParent;
@@ -563,7 +561,7 @@ namespace TurboVUi
             hotKeys.SetHotkey(source, HotkeyLib.HOTKEY_EVENTS.MOUSE_UP_DOWN, hotkeyName);
         }
 
-        private void replyAudioButton_Click(object sender, EventArgs e)
+        private void replayButton_Click(object sender, EventArgs e)
         {
             recentHistoryForm.ReplayLastAudioStream();
         }
@@ -574,7 +572,7 @@ namespace TurboVUi
             WindowState = FormWindowState.Normal;
         }
 
-        private void viewToolStripMenuItem_Click(object sender, EventArgs e)
+        private void centerWindowToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Show();
             WindowState = FormWindowState.Normal;
@@ -591,7 +589,7 @@ namespace TurboVUi
 
         #endregion
 
-        #region top nemu
+        #region top menu
         private void changePasswordToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             NewPasswordForm form = new NewPasswordForm(client);
@@ -691,7 +689,7 @@ namespace TurboVUi
                
         }
 
-        private void textMessengingToolStripMenuItem_Click(object sender, EventArgs e)
+        private void textMessagingToolStripMenuItem_Click(object sender, EventArgs e)
         {
             textMessagingForm.Show();
             textMessagingForm.WindowState = FormWindowState.Normal;
@@ -718,7 +716,7 @@ namespace TurboVUi
             client.SetPwrState(XCMP_PWR_LEVEL.LOW);
         }
 
-        private void hightToolStripMenuItem_Click(object sender, EventArgs e)
+        private void highToolStripMenuItem_Click(object sender, EventArgs e)
         {
             client.SetPwrState(XCMP_PWR_LEVEL.HIGH);
         }

@@ -121,18 +121,18 @@ namespace TurboVUi
 
 		private void SubscriberList_OnStatusesChange(DispatchSubscriberStatus[] statuses)
 		{
-			bool containsUser = false;
+			bool hasUnlistedUser = false;
 			for(int i = 0; i < statuses.Length; i++)
 			{
 				// One unlisted user is enough to rebuild the list, so the scan stops at the first
 				// one.
 				if (!ContainsUser(statuses[i].User))
 				{
-					containsUser = true;
+					hasUnlistedUser = true;
 					break;
 				}
 			}
-			if (containsUser)
+			if (hasUnlistedUser)
 			{
 				this.ReloadUserList();
 			}
@@ -223,7 +223,7 @@ namespace TurboVUi
 		{
 			// Character 13 is Enter. Marking it handled stops the base control from processing the
 			// key further.
-			if(e.KeyChar ==  (char)13)
+			if(e.KeyChar ==  (char)Keys.Enter)
 			{
 				SelectByNameOrId(this.Text);
 				e.Handled=true; 
@@ -310,7 +310,7 @@ namespace TurboVUi
 					{
 						// The loop keeps going after a match, so the last equal item becomes the
 						// selection.
-						if (((User)comboBoxUserItem.User).IsEqualTo(value))
+						if (comboBoxUserItem.User.IsEqualTo(value))
 						{
 							base.SelectedItem = comboBoxUserItem;
 						}
@@ -322,7 +322,7 @@ namespace TurboVUi
 		{
 			// The rebuild is routed through the shared UI handler, whose context the constructor
 			// tries to set.
-			Shared.UIHandler.Instance.Invoke(new MethodInvoker(doIt));
+			Shared.UIHandler.Instance.Invoke(new MethodInvoker(RebuildItems));
 		}
 		
 		protected override void OnDrawItem(DrawItemEventArgs ea)
@@ -363,7 +363,7 @@ namespace TurboVUi
             
 			}catch{}
 		}
-		private void doIt()
+		private void RebuildItems()
 		{
 			// The list is rebuilt from scratch. When shown, the default entry is always at index
 			// 0.

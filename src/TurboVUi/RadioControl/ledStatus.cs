@@ -66,7 +66,7 @@ namespace TurboVUi.RadioControl
             int onBackAlpha = 200;
             int offBackAlpha = 0;
 
-            PointF center = new PointF((float)this.Width / 2f, (float)this.Height / 2f);
+            PointF center = new PointF(this.Width / 2f, this.Height / 2f);
 
             // Slot radius is the smaller of half the width and a sixth of the height, so three
             // diameters fit the height. For the default 160x212 size: min(80, 35) = 35 and the
@@ -91,9 +91,9 @@ namespace TurboVUi.RadioControl
 
             // A lamp is lit when its mode is On, or when it is Blink during the on phase. Off, and
             // Blink in the off phase, use the off colours.
-            bool on = (mode == LEDMode.On || (mode == LEDMode.Blink && blinkStateOn == true));
+            bool on = (mode == LEDMode.On || (mode == LEDMode.Blink && blinkStateOn));
 
-            if (on == true)
+            if (on)
             {
                 back = onBack;
                 border = onBorder;

@@ -98,7 +98,6 @@ namespace TurboVUi
         }
         private void UpdateCallAlertControls()
         {
-            bool isAnalog = (client.ChannelType == CHANNEL_TYPE.ANALOG) || (client.ChannelType == CHANNEL_TYPE.UKNOWN);
             // UKNOWN counts as digital, so an unknown channel type keeps the user list visible.
             bool isDigital = (client.ChannelType == CHANNEL_TYPE.DIGITAL) || (client.ChannelType == CHANNEL_TYPE.UKNOWN);
             bool isIdle = client.CallDirection == CALL_DIRECTION.NONE;
