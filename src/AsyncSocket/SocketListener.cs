@@ -202,9 +202,9 @@ namespace AsyncSocket
                 sockconn.SendObject(obj);
         }
 
-        public void SendObjectTo(SocketConnection[] sockconn, Object obj)
+        public void SendObjectTo(SocketConnection[] sockconns, Object obj)
         {
-            foreach (var s in sockconn)
+            foreach (var s in sockconns)
             {
                 if (AllowSendObject(s, obj))
                     s.SendObject(obj);

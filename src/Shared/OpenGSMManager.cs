@@ -79,15 +79,15 @@ namespace Shared
                 switch (convertDir)
                 {
                     case OpenGSMConvertDirection.Encode:
-                        short[] shortData = new Int16[data.Length / 2];
-                        Buffer.BlockCopy(data, 0, shortData, 0, data.Length);
-                        convertedData = holder.encoder.encode(shortData);
+                        short[] pcmSamples = new Int16[data.Length / 2];
+                        Buffer.BlockCopy(data, 0, pcmSamples, 0, data.Length);
+                        convertedData = holder.encoder.encode(pcmSamples);
                         break;
 
                     case OpenGSMConvertDirection.Decode:
-                        short[] shortData2 = holder.decoder.decode(data);
-                        convertedData = new Byte[shortData2.Length * 2];
-                        Buffer.BlockCopy(shortData2, 0, convertedData, 0, convertedData.Length);
+                        short[] decodedSamples = holder.decoder.decode(data);
+                        convertedData = new Byte[decodedSamples.Length * 2];
+                        Buffer.BlockCopy(decodedSamples, 0, convertedData, 0, convertedData.Length);
                         break;
 
                     default:
