@@ -55,12 +55,12 @@ namespace TurboVUi
             this.emergencyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.channelToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.activeClientsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.activeUsersToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.textMessagingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.eventHistoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.browseHistoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.settingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.changePasswordToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.changePasswordToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.clientConfigToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.gatewayConfigToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -318,7 +318,7 @@ namespace TurboVUi
             // viewToolStripMenuItem
             // 
             this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.activeClientsToolStripMenuItem1,
+            this.activeUsersToolStripMenuItem,
             this.textMessagingToolStripMenuItem,
             this.eventHistoryToolStripMenuItem,
             this.browseHistoryToolStripMenuItem});
@@ -326,12 +326,12 @@ namespace TurboVUi
             this.viewToolStripMenuItem.Size = new System.Drawing.Size(55, 26);
             this.viewToolStripMenuItem.Text = "View";
             // 
-            // activeClientsToolStripMenuItem1
+            // activeUsersToolStripMenuItem
             // 
-            this.activeClientsToolStripMenuItem1.Name = "activeClientsToolStripMenuItem1";
-            this.activeClientsToolStripMenuItem1.Size = new System.Drawing.Size(194, 26);
-            this.activeClientsToolStripMenuItem1.Text = "Active Users";
-            this.activeClientsToolStripMenuItem1.Click += new System.EventHandler(this.activeClientsToolStripMenuItem1_Click);
+            this.activeUsersToolStripMenuItem.Name = "activeUsersToolStripMenuItem";
+            this.activeUsersToolStripMenuItem.Size = new System.Drawing.Size(194, 26);
+            this.activeUsersToolStripMenuItem.Text = "Active Users";
+            this.activeUsersToolStripMenuItem.Click += new System.EventHandler(this.activeUsersToolStripMenuItem_Click);
             // 
             // textMessagingToolStripMenuItem
             // 
@@ -357,7 +357,7 @@ namespace TurboVUi
             // settingsToolStripMenuItem
             // 
             this.settingsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.changePasswordToolStripMenuItem1,
+            this.changePasswordToolStripMenuItem,
             this.clientConfigToolStripMenuItem,
             this.toolStripSeparator3,
             this.gatewayConfigToolStripMenuItem,
@@ -366,12 +366,12 @@ namespace TurboVUi
             this.settingsToolStripMenuItem.Size = new System.Drawing.Size(76, 26);
             this.settingsToolStripMenuItem.Text = "Settings";
             // 
-            // changePasswordToolStripMenuItem1
+            // changePasswordToolStripMenuItem
             // 
-            this.changePasswordToolStripMenuItem1.Name = "changePasswordToolStripMenuItem1";
-            this.changePasswordToolStripMenuItem1.Size = new System.Drawing.Size(207, 26);
-            this.changePasswordToolStripMenuItem1.Text = "Change Password";
-            this.changePasswordToolStripMenuItem1.Click += new System.EventHandler(this.changePasswordToolStripMenuItem1_Click);
+            this.changePasswordToolStripMenuItem.Name = "changePasswordToolStripMenuItem";
+            this.changePasswordToolStripMenuItem.Size = new System.Drawing.Size(207, 26);
+            this.changePasswordToolStripMenuItem.Text = "Change Password";
+            this.changePasswordToolStripMenuItem.Click += new System.EventHandler(this.changePasswordToolStripMenuItem_Click);
             // 
             // clientConfigToolStripMenuItem
             // 
@@ -1241,9 +1241,9 @@ namespace TurboVUi
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Name = "ObleRo_Solo";
             this.Text = "ObleRo Solo";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.Shown += new System.EventHandler(this.Form1_Shown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.TurboVUi_Solo_FormClosing);
+            this.Load += new System.EventHandler(this.TurboVUi_Solo_Load);
+            this.Shown += new System.EventHandler(this.TurboVUi_Solo_Shown);
             this.Resize += new System.EventHandler(this.TurboVUi_Solo_Resize);
             this.HotkeyMenu.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.SignalStrength)).EndInit();
@@ -1303,12 +1303,12 @@ namespace TurboVUi
         private System.Windows.Forms.ToolStripMenuItem emergencyToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem channelToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem activeClientsToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem activeUsersToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem textMessagingToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem eventHistoryToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem browseHistoryToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem settingsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem changePasswordToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem changePasswordToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem clientConfigToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripMenuItem gatewayConfigToolStripMenuItem;

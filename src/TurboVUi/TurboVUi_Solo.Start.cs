@@ -103,7 +103,7 @@ namespace TurboVUi
             notifyIcon.DoubleClick += openToolStripMenuItem_Click;
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void TurboVUi_Solo_Load(object sender, EventArgs e)
         {
             SetClientSettings();
             speakerVolume.Volume = GlobalClientSettings.ClientSettings.RadioVolume;
@@ -118,7 +118,7 @@ namespace TurboVUi
             }
         }
 
-        private void Form1_Shown(object sender, EventArgs e)
+        private void TurboVUi_Solo_Shown(object sender, EventArgs e)
         {
             if (splashScreen != null)
             {
@@ -131,7 +131,7 @@ namespace TurboVUi
         /// Closing hides to the tray when that setting is on, unless ShutDown asked for a real exit;
         /// File ▸ Exit asks first.
         /// </summary>
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void TurboVUi_Solo_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!shouldExit && e.CloseReason == CloseReason.UserClosing && GlobalClientSettings.ClientSettings.SystemtrayOnClose)
             {

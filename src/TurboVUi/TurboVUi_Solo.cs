@@ -590,7 +590,7 @@ namespace TurboVUi
         #endregion
 
         #region top menu
-        private void changePasswordToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void changePasswordToolStripMenuItem_Click(object sender, EventArgs e)
         {
             NewPasswordForm form = new NewPasswordForm(client);
             form.StartPosition = FormStartPosition.CenterParent;
@@ -695,7 +695,7 @@ namespace TurboVUi
             textMessagingForm.WindowState = FormWindowState.Normal;
         }
 
-        private void activeClientsToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void activeUsersToolStripMenuItem_Click(object sender, EventArgs e)
         {
             activeUsersForm.StartPosition = FormStartPosition.CenterParent;
             // Centers the window over this form, not over the screen.
