@@ -406,7 +406,8 @@ namespace Tests
                 CalculateAudioLevel meter = Get<CalculateAudioLevel>(Ui<Shared.MiniVUMeter>("micVUMeter"), "levelCalculator");
                 KryptonButton ptt = Ui<KryptonButton>("pttButton");
                 On(() => Mouse(ptt, "OnMouseDown"));
-                Assert.True(Until(() => meter.GetAverageGraph() > 0));
+                // The release waits for the call's TX status, so its NONE cannot be handled before it.
+                Assert.True(Until(() => meter.GetAverageGraph() > 0 && client.CallDirection == CALL_DIRECTION.TX));
                 On(() => Mouse(ptt, "OnMouseUp"));
             }
             finally
