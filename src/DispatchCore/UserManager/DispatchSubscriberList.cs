@@ -161,7 +161,7 @@ namespace DispatchCore.UserManager
 
             for (int i = 0; i < users.Length; i++)
             {
-                // The lookup runs outside the try, so an unknown users in the array throws to the
+                // The lookup runs outside the try, so an unknown user in the array throws to the
                 // caller instead of being swallowed.
                 DispatchSubscriberStatus status = GetUserStatus(users[i]);
                 if (status != null)
